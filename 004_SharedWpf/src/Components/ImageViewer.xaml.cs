@@ -1,0 +1,171 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+using System.IO;
+
+using SkiaSharp;
+using Svg.Skia;
+using SkiaSharp.Views.WPF;
+using SkiaSharp.Views.Desktop;
+
+namespace Shared.Wpf.Components;
+
+public partial class ImageViewer : UserControl
+{
+    public static readonly DependencyProperty SourceProperty =
+        DependencyProperty.Register("Source", typeof(object), typeof(ImageViewer),
+            new PropertyMetadata(null, OnSourceChanged));
+
+    public static readonly DependencyProperty FillProperty =
+        DependencyProperty.Register("Fill", typeof(Brush), typeof(ImageViewer),
+            new PropertyMetadata(new SolidColorBrush(Colors.White), OnColorChanged));
+
+    public object Source
+    {
+        get => GetValue(SourceProperty);
+        set => SetValue(SourceProperty, value);
+    }
+    public Brush Fill
+    {
+        get => (Brush)GetValue(FillProperty);
+        set => SetValue(FillProperty, value);
+    }
+
+    public ImageViewer()
+    {
+        InitializeComponent();
+    }
+
+    private static void OnSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+    {
+        if (d is ImageViewer viewer)
+        {
+            viewer.UpdateImageSource();
+        }
+    }
+
+    private static void OnColorChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+    {
+        if (d is ImageViewer viewer)
+        {
+            viewer.SkElement.InvalidateVisual();
+        }
+    }
+
+    private void UpdateImageSource()
+    {
+        if (Source is string path)
+        {
+            if (string.IsNullOrEmpty(path))
+            {
+                this.imageControl.Visibility = Visibility.Collapsed;
+                this.SkElement.Visibility = Visibility.Collapsed;
+                return;
+            }
+
+            if (path.EndsWith(".svg", StringComparison.OrdinalIgnoreCase))
+            {
+                this.imageControl.Visibility = Visibility.Collapsed;
+                this.SkElement.Visibility = Visibility.Visible;
+                this.SkElement.InvalidateVisual();
+            }
+            else
+            {
+                this.SkElement.Visibility = Visibility.Collapsed;
+                this.imageControl.Visibility = Visibility.Visible;
+                this.imageControl.Source = new BitmapImage(new Uri("pack://application:,,,/;component" + path));
+            }
+        }
+        else if (Source is ImageSource img)
+        {
+            this.SkElement.Visibility = Visibility.Collapsed;
+            this.imageControl.Visibility = Visibility.Visible;
+            this.imageControl.Source = img;
+        }
+    }
+
+    private void OnPaintSurface(object? sender, SKPaintSurfaceEventArgs e)
+    {
+        if (sender == null || sender is not SKElement skElement)
+        {
+            return;
+        }
+
+        if (Source is not string svgPath)
+        {
+            return;
+        }
+
+        var canvas = e.Surface.Canvas;
+        canvas.Clear(SKColors.Transparent);
+
+        if (string.IsNullOrEmpty(svgPath))
+        {
+            return;
+        }
+
+        if (Fill == null)
+        {
+            return;
+        }
+
+        var svg = new SKSvg();
+        var packUri = new Uri($"pack://application:,,,/;component{svgPath}");
+
+        try
+        {
+            var resourceInfo = Application.GetResourceStream(packUri);
+            using var stream = resourceInfo.Stream;
+            if (stream != null)
+            {
+                svg.Load(stream);
+            }
+            else
+            {
+                return;
+            }
+        }
+        catch (Exception)
+        {
+            return;
+        }
+
+        if (svg.Picture == null)
+        {
+            return;
+        }
+
+        var wpfColor = ((SolidColorBrush)Fill).Color;
+        // Create paint and set color filter to draw the svg with a single solid color.
+        var paint = new SKPaint
+        {
+            ColorFilter = SKColorFilter.CreateBlendMode(wpfColor.ToSKColor(), SKBlendMode.SrcIn),
+            IsAntialias = true
+        };
+
+        var availableWidth = e.Info.Width;
+        var availableHeight = e.Info.Height;
+
+        var canvasWidth = availableWidth;
+        var canvasHeight = availableHeight;
+        var scaleX = canvasWidth / svg.Picture.CullRect.Width;
+        var scaleY = canvasHeight / svg.Picture.CullRect.Height;
+        var scale = Math.Min(scaleX, scaleY);
+        var ratio = svg.Picture.CullRect.Height / svg.Picture.CullRect.Width;
+
+        var w = (float)Math.Round(svg.Picture.CullRect.Width * scale, 0);
+        var h = w * ratio;
+
+        float x = (canvasWidth - w) / 2;
+        float y = (canvasHeight - h) / 2;
+        
+        // Create impact matrix to properly position svg.
+        var scaleMatrix = SKMatrix.CreateScale(scale, scale);
+        var matrix = SKMatrix.Concat(SKMatrix.CreateTranslation(x, y), scaleMatrix);
+
+        // Draw svg on canvas.
+        canvas.DrawPicture(svg.Picture, ref matrix, paint);
+    }
+}

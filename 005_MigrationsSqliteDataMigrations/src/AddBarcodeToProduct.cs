@@ -1,0 +1,11 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace Migrations.Sqlite.Data.Migrations
+{
+    public partial class AddBarcodeToProduct : Migration
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace Migrations.Sqlite.Data.Migrations
+{
+    /// <inheritdoc />
+    public partial class AddPackingMaterialTransportTerminalScreen : Migration
+    {
+    }
+}

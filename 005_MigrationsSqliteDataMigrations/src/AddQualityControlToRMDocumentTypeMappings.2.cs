@@ -1,0 +1,16 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Shared.Data.DbContexts;
+
+#pragma warning disable CA1814 // Prefer jagged arrays over multidimensional
+
+namespace Migrations.Sqlite.Data.Migrations
+{
+    /// <inheritdoc />
+    [DbContext(typeof(AppDbContext))]
+    [Migration("20250521115007_AddQualityControlToRMDocumentTypeMappings")]
+    public partial class AddQualityControlToRMDocumentTypeMappings : Migration
+    {
+    }
+}

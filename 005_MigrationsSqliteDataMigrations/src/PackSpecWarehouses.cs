@@ -1,0 +1,13 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace Migrations.Sqlite.Data.Migrations
+{
+    public partial class PackSpecWarehouses : Migration
+    {
+        public PackSpecWarehouses()
+        {
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Metadata;
+using Shared.Data.DbContexts;
+
+#nullable disable
+
+namespace Migrations.Sqlite.Data.Migrations
+{
+    [DbContext(typeof(AppDbContext))]
+    [Migration("20250516012750_RemoveSuppliesEggsFromSupplier")]
+    public partial class RemoveSuppliesEggsFromSupplier : Migration
+    {
+        public RemoveSuppliesEggsFromSupplier()
+        {
+        }
+    }
+}
