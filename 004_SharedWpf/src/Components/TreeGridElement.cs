@@ -1,0 +1,10 @@
+namespace Shared.Wpf.Components;
+
+public class TreeGridElement
+{
+    public object? DataItem
+    {
+        get;
+        set;
+    }
+}

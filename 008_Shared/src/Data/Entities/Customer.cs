@@ -1,0 +1,10 @@
+namespace Shared.Data.Entities;
+
+public class Customer : BaseEntity
+{
+    public string? Code { get; set; }
+    public string? Name { get; set; }
+    public string? TaxNumber { get; set; }
+    public string? Address { get; set; }
+    public Guid? CountryId { get; set; }
+}

@@ -1,0 +1,31 @@
+namespace Shared.Data.Entities;
+
+public class PackagingMaterialAllocation : BaseEntity
+{
+    public Guid? OriginLocationId { get; set; }
+    public Location? OriginLocation { get; set; }
+    public Guid? OriginHandlingUnitId { get; set; }
+    public HandlingUnit? OriginHandlingUnit { get; set; }
+    public Guid? DestinationLocationId { get; set; }
+    public Location? DestinationLocation { get; set; }
+    public Guid? DestinationHandlingUnitId { get; set; }
+    public HandlingUnit? DestinationHandlingUnit { get; set; }
+    public Guid? ProductId { get; set; }
+    public Product? Product { get; set; }
+    public string? ProductCode { get; set; }
+    public Guid? UOMId { get; set; }
+    public UOM? UOM { get; set; }
+    public string? QuantityUOM { get; set; }
+    public double PackageQuantity { get; set; }
+    public double Quantity { get; set; }
+    public double TotalQuantity { get; set; }
+    public Guid? DocumentId { get; set; }
+    public int? DocumentNumber { get; set; }
+    public Guid? DocumentLineId { get; set; }
+    public Guid? PackSpecId { get; set; }
+    public Guid? PackSpecMaterialId { get; set; }
+    public Guid? LotId { get; set; }
+    public Lot? Lot { get; set; }
+    public Guid? TransactionId { get; set; }
+    public string? StockMovementType { get; set; }
+}

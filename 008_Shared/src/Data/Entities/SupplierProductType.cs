@@ -1,0 +1,7 @@
+namespace Shared.Data.Entities;
+
+public class SupplierProductType : BaseEntity
+{
+    public Guid? SupplierId { get; set; }
+    public Guid? ProductTypeId { get; set; }
+}

@@ -1,0 +1,7 @@
+namespace Shared.Data.Entities;
+
+public class TerminalState : BaseEntity
+{
+    public Guid? TerminalId { get; set; }
+    public string? State { get; set; }
+}

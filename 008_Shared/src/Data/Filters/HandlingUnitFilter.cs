@@ -1,0 +1,6 @@
+namespace Shared.Data.Filters;
+
+public class HandlingUnitFilter
+{
+    public Guid? SeriesId { get; set; }
+}
