@@ -1,4 +1,3 @@
-using BarnEntry.Configuration;
 using BarnEntry.Managers;
 using BarnEntry.Services;
 using Microsoft.EntityFrameworkCore;
@@ -66,7 +65,7 @@ namespace BarnEntry.Infrastructure
                 // install, for example when launched from build output. The second constructor
                 // argument is derived from that null check, so installed and non-installed runs
                 // report differently.
-                var updateManager = VelopackLocator.GetDefault(null);
+                var updateManager = VelopackLocator.CreateDefaultForPlatform();
                 var currentVersion = updateManager.CurrentlyInstalledVersion;
 
                 return new AppHelperService(ApplicationType.Client, currentVersion != null, currentVersion);

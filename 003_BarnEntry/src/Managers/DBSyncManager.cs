@@ -6,7 +6,6 @@ using Shared.Data.Entities;
 using Shared.Data.Filters;
 using Shared.DB.Interfaces;
 using Shared.Interfaces;
-using BarnEntry.Configuration;
 
 namespace BarnEntry.Managers;
 

@@ -1,0 +1,8 @@
+namespace Shared.Client.Interfaces;
+
+/// <summary>
+/// Calls the server makes on a client.
+/// </summary>
+public interface IApiHubClient
+{
+}

@@ -1,0 +1,5 @@
+namespace Shared.Client.Interfaces;
+
+public interface IDocumentSynchronizer
+{
+}

@@ -1,0 +1,5 @@
+namespace Shared.Client.Services;
+
+public class ReleaseService
+{
+}

@@ -1,0 +1,7 @@
+using Shared.Client.Interfaces;
+
+namespace BarnEntry.Hubs;
+
+public class ApiHubClient : IApiHubClient
+{
+}

@@ -1,0 +1,7 @@
+using Shared.Client.Interfaces;
+
+namespace BarnEntry.Services;
+
+public class DocumentSynchronizer : IDocumentSynchronizer
+{
+}

@@ -1,0 +1,139 @@
+// Stand-in for the product's API server: each IApiHub method answers from this server's own
+// database through Shared's repositories and services.
+using Microsoft.AspNetCore.SignalR;
+using Reporting.Interfaces;
+using Shared.Client.Interfaces;
+using Shared.Data.Entities;
+using Shared.Data.Filters;
+using Shared.DB.Interfaces;
+
+namespace ApiServer;
+
+public class ApiHub : Hub<IApiHubClient>, IApiHub
+{
+    private readonly IServiceProvider _services;
+
+    public ApiHub(IServiceProvider services)
+    {
+        _services = services;
+    }
+
+    private IRepository<T> Repository<T>() where T : BaseEntity => _services.GetRequiredService<IRepository<T>>();
+
+    private Task<List<T>> All<T>() where T : BaseEntity => Repository<T>().GetAllAsync(null, true);
+
+    public Task<List<Customer>> Customer_GetAllAsync() => All<Customer>();
+    public Task<List<Customer>> Customer_GetUpdatedSinceAsync(DateTime since) => Repository<Customer>().GetUpdatedSinceAsync(since);
+
+    public Task<List<EggGrade>> EggGrade_GetAllAsync() => All<EggGrade>();
+    public Task<List<EggGrade>> EggGrade_GetUpdatedSinceAsync(DateTime since) => Repository<EggGrade>().GetUpdatedSinceAsync(since);
+
+    public Task<List<EggProductionSystem>> EggProductionSystem_GetAllAsync() => All<EggProductionSystem>();
+    public Task<List<EggProductionSystem>> EggProductionSystem_GetUpdatedSinceAsync(DateTime since) => Repository<EggProductionSystem>().GetUpdatedSinceAsync(since);
+
+    public Task<List<EggSize>> EggSize_GetAllAsync() => All<EggSize>();
+    public Task<List<EggSize>> EggSize_GetUpdatedSinceAsync(DateTime since) => Repository<EggSize>().GetUpdatedSinceAsync(since);
+
+    public Task<List<Employee>> Employee_GetAllAsync() => All<Employee>();
+    public Task<List<Employee>> Employee_GetUpdatedSinceAsync(DateTime since) => Repository<Employee>().GetUpdatedSinceAsync(since);
+
+    public Task<List<LocationType>> LocationType_GetAllAsync() => All<LocationType>();
+    public Task<List<LocationType>> LocationType_GetUpdatedSinceAsync(DateTime since) => Repository<LocationType>().GetUpdatedSinceAsync(since);
+
+    public Task<List<LotType>> LotType_GetAllAsync() => All<LotType>();
+    public Task<List<LotType>> LotType_GetUpdatedSinceAsync(DateTime since) => Repository<LotType>().GetUpdatedSinceAsync(since);
+
+    public Task<List<UOM>> UOM_GetAllAsync() => All<UOM>();
+    public Task<List<UOM>> UOM_GetUpdatedSinceAsync(DateTime since) => Repository<UOM>().GetUpdatedSinceAsync(since);
+
+    public Task<List<Driver>> Driver_GetAllAsync() => All<Driver>();
+    public Task<List<Driver>> Driver_GetUpdatedSinceAsync(DateTime since) => Repository<Driver>().GetUpdatedSinceAsync(since);
+
+    public Task<List<Location>> Location_GetAllAsync() => All<Location>();
+    public Task<List<Location>> Location_GetUpdatedSinceAsync(DateTime since) => Repository<Location>().GetUpdatedSinceAsync(since);
+
+    public Task<List<HandlingUnitType>> HandlingUnitType_GetAllAsync() => All<HandlingUnitType>();
+    public Task<List<HandlingUnitType>> HandlingUnitType_GetUpdatedSinceAsync(DateTime since) => Repository<HandlingUnitType>().GetUpdatedSinceAsync(since);
+
+    public Task<List<Product>> Product_GetAllAsync() => All<Product>();
+    public Task<List<Product>> Product_GetUpdatedSinceAsync(DateTime since) => Repository<Product>().GetUpdatedSinceAsync(since);
+
+    public Task<List<Series>> Series_GetAllAsync() => All<Series>();
+    public Task<List<Series>> Series_GetUpdatedSinceAsync(DateTime since) => Repository<Series>().GetUpdatedSinceAsync(since);
+
+    public Task<List<Supplier>> Supplier_GetAllAsync() => All<Supplier>();
+    public Task<List<Supplier>> Supplier_GetUpdatedSinceAsync(DateTime since) => Repository<Supplier>().GetUpdatedSinceAsync(since);
+
+    public Task<List<User>> User_GetAllAsync() => All<User>();
+    public Task<List<User>> User_GetUpdatedSinceAsync(DateTime since) => Repository<User>().GetUpdatedSinceAsync(since);
+
+    public Task<List<UOMCategory>> UOMCategory_GetAllAsync() => All<UOMCategory>();
+    public Task<List<UOMCategory>> UOMCategory_GetUpdatedSinceAsync(DateTime since) => Repository<UOMCategory>().GetUpdatedSinceAsync(since);
+
+    public Task<List<Vehicle>> Vehicle_GetAllAsync() => All<Vehicle>();
+    public Task<List<Vehicle>> Vehicle_GetUpdatedSinceAsync(DateTime since) => Repository<Vehicle>().GetUpdatedSinceAsync(since);
+
+    public async Task<Company?> Company_GetAsync() => (await All<Company>()).FirstOrDefault();
+
+    public Task<List<ProductHandlingUnitTypeMapping>> ProductHandlingUnitTypeMapping_GetAllAsync(ProductHandlingUnitTypeMapping? filter, string[] includes, bool includeDeleted) =>
+        Repository<ProductHandlingUnitTypeMapping>().GetAllAsync(includes, includeDeleted);
+
+    public Task<List<PackSpec>> PackSpec_GetAllAsync(string[] includes, bool includeDeleted) => Repository<PackSpec>().GetAllAsync(includes, includeDeleted);
+
+    public Task<List<PackSpecLevel>> PackSpecLevel_GetAllAsync(string[] includes, bool includeDeleted) => Repository<PackSpecLevel>().GetAllAsync(includes, includeDeleted);
+
+    public Task<List<PackSpecMaterial>> PackSpecMaterial_GetAllAsync() => All<PackSpecMaterial>();
+
+    public Task<List<PackSpecProduct>> PackSpecProduct_GetAllAsync() => All<PackSpecProduct>();
+
+    public Task<List<Terminal>> Terminal_GetAllAsync() => All<Terminal>();
+
+    public Task Terminal_UpdateAsync(Terminal terminal) => Repository<Terminal>().SyncAsync(terminal);
+
+    public Task<List<TerminalTemplate>> TerminalTemplate_GetAllAsync() => All<TerminalTemplate>();
+
+    public Task<List<TerminalTemplateScreen>> TerminalTemplateScreen_GetAllAsync() => All<TerminalTemplateScreen>();
+
+    public Task HandlingUnit_SyncManyAsync(List<HandlingUnit> handlingUnits) => HandlingUnits.SyncManyAsync(handlingUnits);
+
+    public Task<DateTime?> HandlingUnit_GetLastUpdatedAtAsync(HandlingUnitFilter filter) => HandlingUnits.GetLastUpdatedAtAsync(filter);
+
+    public Task<List<HandlingUnit>> HandlingUnit_GetAllAsync(HandlingUnitFilter filter) => HandlingUnits.GetAllAsync(filter);
+
+    public Task<List<HandlingUnit>> HandlingUnit_GetUpdatedSinceAsync(DateTime since, HandlingUnitFilter filter) => HandlingUnits.GetUpdatedSinceAsync(since, filter);
+
+    public Task Lot_SyncManyAsync(List<Lot> lots) => Lots.SyncManyAsync(lots);
+
+    public Task<DateTime?> Lot_GetLastUpdatedAtAsync(LotFilter filter) => Lots.GetLastUpdatedAtAsync(filter);
+
+    public Task<List<Lot>> Lot_GetAllAsync(LotFilter filter) => Lots.GetAllAsync(filter);
+
+    public Task<List<Lot>> Lot_GetUpdatedSinceAsync(DateTime since, LotFilter filter) => Lots.GetUpdatedSinceAsync(since, filter);
+
+    public Task<DateTime?> Document_GetLastUpdatedAtAsync(Guid? seriesId, Guid? locationId = null) => Documents.GetLastUpdatedAtAsync(seriesId, locationId);
+
+    /// <summary>
+    /// Stores the documents with their lines and allocations and answers with the stored copies.
+    /// </summary>
+    public async Task<List<Document>> Document_SyncManyAsync(List<Document> documents)
+    {
+        await Documents.SyncManyAsync(documents);
+        return await Documents.GetByIdsAsync(documents.Where(d => d?.Id != null).Select(d => d.Id!.Value));
+    }
+
+    public Task<List<Document>> Document_GetAllAsync(Guid? seriesId, string[] includes) => Documents.GetAllAsync(seriesId!.Value, includes);
+
+    public Task<List<Document>> Document_GetUpdatedSinceAsync(DateTime since, Guid? seriesId, string[] includes) => Documents.GetUpdatedSinceAsync(since, seriesId!.Value, includes);
+
+    public Task<List<ReportFile>> ReportFile_GetAllAsync(bool includeData) => ReportFiles.GetAllAsync(includeData);
+
+    public Task<List<ReportFile>> ReportFile_GetUpdatedSinceAsync(DateTime since, bool includeData) => ReportFiles.GetUpdatedSinceAsync(since, includeData);
+
+    private IHandlingUnitRepository HandlingUnits => _services.GetRequiredService<IHandlingUnitRepository>();
+
+    private ILotRepository Lots => _services.GetRequiredService<ILotRepository>();
+
+    private IDocumentRepository Documents => _services.GetRequiredService<IDocumentRepository>();
+
+    private IReportFileService ReportFiles => _services.GetRequiredService<IReportFileService>();
+}

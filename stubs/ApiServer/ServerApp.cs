@@ -1,0 +1,67 @@
+// Stand-in for the product's API server: builds the web host of ApiHub over its own database.
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using Microsoft.EntityFrameworkCore;
+using Shared.Data.DbContexts;
+using Shared.Data.Entities;
+using Shared.DB.Interfaces;
+using Shared.DB.Repositories;
+
+namespace ApiServer;
+
+public static class ServerApp
+{
+    /// <summary>
+    /// The server on 127.0.0.1 at <paramref name="port"/>, its database migrated and, when a data
+    /// file is given, loaded with it. The hub answers at /hub.
+    /// </summary>
+    public static WebApplication Create(string port, string databaseFile, string? dataFile)
+    {
+        var builder = WebApplication.CreateBuilder();
+        builder.WebHost.UseUrls($"http://127.0.0.1:{port}");
+        builder.Services.AddSignalR()
+            .AddJsonProtocol(o => o.PayloadSerializerOptions.ReferenceHandler = ReferenceHandler.IgnoreCycles);
+        builder.Services.AddDbContext<AppDbContext>(options => options.UseSqlite($"Data Source=\"{databaseFile}\"", b => b.MigrationsAssembly("Migrations.Sqlite")));
+        builder.Services.AddTransient(typeof(IRepository<>), typeof(DBRepository<>));
+        builder.Services.AddTransient<IHandlingUnitRepository, DBHandlingUnitRepository>();
+        builder.Services.AddTransient<ILotRepository, DBLotRepository>();
+        builder.Services.AddTransient<IDocumentRepository, DBDocumentRepository>();
+
+        var app = builder.Build();
+        using (var scope = app.Services.CreateScope())
+        {
+            var context = scope.ServiceProvider.GetRequiredService<AppDbContext>();
+            context.Database.Migrate();
+            if (dataFile != null)
+            {
+                LoadData(context, dataFile);
+            }
+        }
+        app.MapHub<ApiHub>("/hub");
+        return app;
+    }
+
+    /// <summary>
+    /// Adds each row of the file that the database lacks. The keys are entity names ("Series",
+    /// "Location", "Terminal", ...), the values lists of those entities as they travel on the wire.
+    /// A row without an UpdatedAt is stamped now, so that clients take it as newer than theirs.
+    /// </summary>
+    public static void LoadData(AppDbContext context, string path)
+    {
+        using var json = JsonDocument.Parse(File.ReadAllText(path));
+        foreach (var table in json.RootElement.EnumerateObject())
+        {
+            var entityType = context.Model.GetEntityTypes().FirstOrDefault(t => t.ClrType.Name == table.Name)
+                ?? throw new InvalidDataException($"Unknown entity in {path}: {table.Name}");
+            var rows = (System.Collections.IEnumerable)table.Value.Deserialize(typeof(List<>).MakeGenericType(entityType.ClrType))!;
+            foreach (BaseEntity row in rows)
+            {
+                if (row.UpdatedAt == default)
+                    row.UpdatedAt = DateTime.UtcNow;
+                if (row.Id == null || context.Find(entityType.ClrType, row.Id) == null)
+                    context.Add(row);
+            }
+        }
+        context.SaveChanges();
+    }
+}
