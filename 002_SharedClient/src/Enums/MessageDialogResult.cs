@@ -1,0 +1,10 @@
+namespace Shared.Client.Enums;
+
+public enum MessageDialogResult
+{
+    None,
+    OK,
+    Cancel,
+    Yes,
+    No
+}
