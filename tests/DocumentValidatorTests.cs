@@ -14,7 +14,6 @@ public class DocumentValidatorTests
     [InlineData("GR", "origin", "Local de origem inválido ou vazio")]
     [InlineData("MS", "destination", "Local de destino inválido ou vazio")]
     [InlineData("RF", "supplier", "Fornecedor inválido ou vazio")]
-    [InlineData("EC", "customer", "Cliente inválido ou vazio")]
     [InlineData("RF", "origin destination", null)]
     [InlineData("RM", "lines", "Sem linhas")]
     [InlineData("RM", "product", "Existem linhas sem produto")]
@@ -28,7 +27,7 @@ public class DocumentValidatorTests
         {
             DocumentType = new DocumentType { Code = type }, DocumentTypeId = Guid.NewGuid(), SeriesId = Guid.NewGuid(),
             DocumentStatusId = Guid.NewGuid(), OriginLocationId = Guid.NewGuid(), DestinationLocationId = Guid.NewGuid(),
-            SupplierId = Guid.NewGuid(), CustomerId = Guid.NewGuid(),
+            SupplierId = Guid.NewGuid(),
             DocumentLines = [new DocumentLine { LineType = "section" }, line],
         };
         foreach (var field in missing.Split(' ', StringSplitOptions.RemoveEmptyEntries))
@@ -41,7 +40,6 @@ public class DocumentValidatorTests
                 case "origin": document.OriginLocationId = null; break;
                 case "destination": document.DestinationLocationId = null; break;
                 case "supplier": document.SupplierId = null; break;
-                case "customer": document.CustomerId = null; break;
                 case "lines": document.DocumentLines.Remove(line); break;
                 case "product": line.ProductId = null; break;
                 case "uom": line.UOMId = null; break;

@@ -8,15 +8,13 @@ namespace Shared.Common.Validators;
 public class DocumentValidator
 {
     // Header fields each document type needs, by DocumentType code.
-    private static readonly Dictionary<string, (bool Origin, bool Destination, bool Supplier, bool Customer)> Requirements = new()
+    private static readonly Dictionary<string, (bool Origin, bool Destination, bool Supplier)> Requirements = new()
     {
-        ["GR"] = (true, true, false, false),
-        ["MS"] = (true, true, false, false),
-        ["GT"] = (true, true, false, false),
-        ["RF"] = (false, false, true, false),
-        ["RM"] = (false, true, true, false),
-        ["EX"] = (true, false, false, true),
-        ["EC"] = (false, false, false, true),
+        ["GR"] = (true, true, false),
+        ["MS"] = (true, true, false),
+        ["GT"] = (true, true, false),
+        ["RF"] = (false, false, true),
+        ["RM"] = (false, true, true),
     };
 
     public ValidationResult Validate(Document document)
@@ -39,10 +37,6 @@ public class DocumentValidator
             if (needs.Supplier && document.SupplierId == null && document.Supplier == null)
             {
                 return ValidationResult.Invalid("Fornecedor inválido ou vazio");
-            }
-            if (needs.Customer && document.CustomerId == null && document.Customer == null)
-            {
-                return ValidationResult.Invalid("Cliente inválido ou vazio");
             }
             if (needs.Origin && document.OriginLocationId == null && document.OriginLocation == null)
             {
