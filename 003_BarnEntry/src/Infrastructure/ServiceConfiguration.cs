@@ -72,10 +72,9 @@ namespace BarnEntry.Infrastructure
                 return new AppHelperService(ApplicationType.Client, currentVersion != null, currentVersion);
             });
 
-            // The context is scoped, so each scope gets its own instance. The transient services
-            // and repositories resolved within one scope share it. Singletons such as
-            // DBSyncManager should create a scope to get a context, because injecting it directly
-            // would hold one context for the process lifetime.
+            // The context is scoped, so each scope gets its own instance. Repositories and DB
+            // services do not hold one: each call opens a scope of its own and uses a short-lived
+            // context from it, so singletons such as DBSyncManager may hold them.
             collection.AddDbContext<AppDbContext>((serviceProvider, options) =>
             {
                 // The singleton is resolved inside the scoped options callback. This is allowed
@@ -103,8 +102,8 @@ namespace BarnEntry.Infrastructure
 
             // Services
             collection.AddTransient<IAuthService, AuthService>();
-            // Services are transient, so each resolution gets a new instance that shares the
-            // scope's context.
+            // Services are transient, so each resolution gets a new instance; each call opens its
+            // own short-lived context.
             collection.AddTransient<ICompanyService, CompanyService>();
             collection.AddTransient<ICountryService, CountryService>();
             collection.AddTransient<IDriverService, DriverService>();
@@ -141,8 +140,8 @@ namespace BarnEntry.Infrastructure
 
             // Repositories
             collection.AddTransient<IBOMRepository, DBBOMRepository>();
-            // Repositories are transient and backed by the scoped AppDbContext. They must be
-            // resolved within a scope, not from singletons.
+            // Repositories are transient. Each call opens a scope of its own for a short-lived
+            // AppDbContext, so singletons may hold them and concurrent sync stages may share one.
             collection.AddTransient<IBOMLineRepository, DBBOMLineRepository>();
             collection.AddTransient<ICompanyRepository, DBCompanyRepository>();
             collection.AddTransient<ICountryRepository, DBCountryRepository>();

@@ -1,0 +1,6 @@
+namespace Shared.DB.Interfaces;
+
+/// <summary>Registered only; stock is computed by the inventory service.</summary>
+public interface IInventoryRepository
+{
+}

@@ -1,0 +1,7 @@
+using Shared.DB.Interfaces;
+
+namespace Shared.DB.Repositories;
+
+public class DBInventoryRepository : IInventoryRepository
+{
+}

@@ -1,0 +1,7 @@
+using Shared.Interfaces;
+
+namespace Shared.DB.Services;
+
+public class ProductHandlingUnitTypeMappingService : IProductHandlingUnitTypeMappingService
+{
+}

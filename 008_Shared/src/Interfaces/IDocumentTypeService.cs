@@ -1,0 +1,8 @@
+using Shared.Data.Entities;
+
+namespace Shared.Interfaces;
+
+public interface IDocumentTypeService
+{
+    Task<List<DocumentType>> GetAllAsync(string[]? includes = null, bool includeDeleted = false);
+}

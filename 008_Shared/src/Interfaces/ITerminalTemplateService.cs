@@ -1,0 +1,6 @@
+namespace Shared.Interfaces;
+
+/// <summary>Registered only; no code calls it.</summary>
+public interface ITerminalTemplateService
+{
+}

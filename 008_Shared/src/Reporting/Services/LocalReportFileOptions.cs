@@ -1,0 +1,4 @@
+namespace Reporting.Services;
+
+/// <summary>Where LocalReportFileService keeps its files (BarnEntry: PermanentDataDirectory/Reports).</summary>
+public record LocalReportFileOptions(string Folder);

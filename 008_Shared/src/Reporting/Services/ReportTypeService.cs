@@ -1,0 +1,6 @@
+namespace Reporting.Services;
+
+/// <summary>Registered only; no code calls it.</summary>
+public class ReportTypeService
+{
+}
