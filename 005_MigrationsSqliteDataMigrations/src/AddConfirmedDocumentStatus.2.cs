@@ -1,4 +1,3 @@
-using Migrations.Sqlite.Data;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
 
@@ -6,8 +5,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Migrations.Sqlite.Data.Migrations
 {
-    [DbContext(typeof(Shared.Data.DbContexts.AppDbContext))]
-    [Migration("20250616151654_AddConfirmedDocumentStatus")]
     /// <inheritdoc />
     public partial class AddConfirmedDocumentStatus : Migration
     {

@@ -8,8 +8,6 @@ using Shared.Data.DbContexts;
 
 namespace Migrations.Sqlite.Data.Migrations
 {
-    [DbContext(typeof(AppDbContext))]
-    [Migration("20250509045547_AddHasQualityControlToProduct")]
     public partial class AddHasQualityControlToProduct : Migration
     {
     }

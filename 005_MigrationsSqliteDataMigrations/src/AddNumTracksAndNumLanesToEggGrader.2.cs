@@ -7,8 +7,6 @@ using Shared.Data.DbContexts;
 namespace Migrations.Sqlite.Data.Migrations
 {
     /// <inheritdoc />
-    [DbContext(typeof(AppDbContext))]
-    [Migration("20250620145230_AddNumTracksAndNumLanesToEggGrader")]
     public partial class AddNumTracksAndNumLanesToEggGrader : Migration
     {
     }

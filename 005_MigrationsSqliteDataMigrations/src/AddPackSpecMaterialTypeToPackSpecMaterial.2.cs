@@ -7,18 +7,7 @@ using Shared.Data.DbContexts;
 namespace Migrations.Sqlite.Data.Migrations
 {
     /// <inheritdoc />
-    [DbContext(typeof(AppDbContext))]
-    [Migration("20250612104243_AddPackSpecMaterialTypeToPackSpecMaterial")]
     public partial class AddPackSpecMaterialTypeToPackSpecMaterial : Migration
     {
-        /// <inheritdoc />
-        protected override void Up(MigrationBuilder migrationBuilder)
-        {
-        }
-
-        /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
-        {
-        }
     }
 }

@@ -8,8 +8,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace Migrations.Sqlite.Data.Migrations
 {
     /// <inheritdoc />
-    [DbContext(typeof(Shared.Data.DbContexts.AppDbContext))]
-    [Migration("20250429134257_AddPackagingMaterialAllocationTable")]
     public partial class AddPackagingMaterialAllocationTable : Migration
     {
     }

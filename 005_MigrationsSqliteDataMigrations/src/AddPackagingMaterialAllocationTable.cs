@@ -422,54 +422,5 @@ namespace Migrations.Sqlite.Data.Migrations
                 principalTable: "HandlingUnitTypes",
                 principalColumn: "Id");
         }
-
-        /// <inheritdoc />
-        protected override void Down(MigrationBuilder migrationBuilder)
-        {
-            // Down drops the foreign keys by the plural names that Up gave them.
-            migrationBuilder.DropForeignKey(
-                name: "FK_PackSpecMaterials_PackSpecs_PackSpecId",
-                table: "PackSpecMaterials");
-
-            migrationBuilder.DropForeignKey(
-                name: "FK_PackSpecMaterials_Products_ProductId",
-                table: "PackSpecMaterials");
-
-            migrationBuilder.DropForeignKey(
-                name: "FK_PackSpecMaterials_Products_SeparatorProductId",
-                table: "PackSpecMaterials");
-
-            migrationBuilder.DropForeignKey(
-                name: "FK_PackSpecMaterials_UOM_SeparatorUOMId",
-                table: "PackSpecMaterials");
-
-            migrationBuilder.DropForeignKey(
-                name: "FK_PackSpecMaterials_UOM_UOMId",
-                table: "PackSpecMaterials");
-
-            migrationBuilder.DropForeignKey(
-                name: "FK_PackSpecProducts_PackSpecs_PackSpecId",
-                table: "PackSpecProducts");
-
-            migrationBuilder.DropForeignKey(
-                name: "FK_PackSpecProducts_Products_ProductId",
-                table: "PackSpecProducts");
-
-            migrationBuilder.DropForeignKey(
-                name: "FK_PackSpecProducts_UOM_QuantityUOMId",
-                table: "PackSpecProducts");
-
-            migrationBuilder.DropForeignKey(
-                name: "FK_PackSpecProducts_UOM_TotalQuantityUOMId",
-                table: "PackSpecProducts");
-
-            migrationBuilder.DropForeignKey(
-                name: "FK_PackSpecs_HandlingUnitTypes_HandlingUnitTypeId",
-                table: "PackSpecs");
-
-            // Dropping the table also removes its indexes and its own foreign keys.
-            migrationBuilder.DropTable(
-                name: "PackagingMaterialAllocations");
-        }
     }
 }

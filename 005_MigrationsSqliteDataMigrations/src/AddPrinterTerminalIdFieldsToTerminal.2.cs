@@ -7,8 +7,6 @@ using Shared.Data.DbContexts;
 
 namespace Migrations.Sqlite.Data.Migrations
 {
-    [DbContext(typeof(AppDbContext))]
-    [Migration("20250409103443_AddPrinterTerminalIdFieldsToTerminal")]
     public partial class AddPrinterTerminalIdFieldsToTerminal : Migration
     {
     }

@@ -11,5 +11,23 @@ namespace Migrations.Sqlite.Data.Migrations
     [Migration("20250421140853_AddReceivesEggsToLocation")]
     public partial class AddReceivesEggsToLocation : Migration
     {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.AddColumn<bool>(
+                name: "ReceivesEggs",
+                table: "Locations",
+                type: "INTEGER",
+                nullable: false,
+                defaultValue: false);
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.DropColumn(
+                name: "ReceivesEggs",
+                table: "Locations");
+        }
     }
 }

@@ -8,8 +8,6 @@ using Shared.Data.DbContexts;
 
 namespace Migrations.Sqlite.Data.Migrations
 {
-    [DbContext(typeof(AppDbContext))]
-    [Migration("20250530035113_AddStockMovementTypeToPackagingMaterialAllocation")]
     public partial class AddStockMovementTypeToPackagingMaterialAllocation : Migration
     {
     }

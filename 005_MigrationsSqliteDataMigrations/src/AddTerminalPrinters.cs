@@ -15,5 +15,32 @@ namespace Migrations.Sqlite.Data.Migrations
     [Migration("20250408154903_AddTerminalPrinters")]
     public partial class AddTerminalPrinters : Migration
     {
+        /// <inheritdoc />
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.AddColumn<string>(
+                name: "LabelPrinter",
+                table: "Terminals",
+                type: "TEXT",
+                nullable: true);
+
+            migrationBuilder.AddColumn<string>(
+                name: "DocumentPrinter",
+                table: "Terminals",
+                type: "TEXT",
+                nullable: true);
+        }
+
+        /// <inheritdoc />
+        protected override void Down(MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.DropColumn(
+                name: "LabelPrinter",
+                table: "Terminals");
+
+            migrationBuilder.DropColumn(
+                name: "DocumentPrinter",
+                table: "Terminals");
+        }
     }
 }

@@ -7,8 +7,6 @@ using Shared.Data.DbContexts;
 namespace Migrations.Sqlite.Data.Migrations
 {
     /// <inheritdoc />
-    [DbContext(typeof(AppDbContext))]
-    [Migration("20250618061458_CreateProductPackagingAndProductPackagingLine")]
     public partial class CreateProductPackagingAndProductPackagingLine : Migration
     {
     }

@@ -7,8 +7,6 @@ using Shared.Data.DbContexts;
 
 namespace Migrations.Sqlite.Data.Migrations
 {
-    [DbContext(typeof(AppDbContext))]
-    [Migration("20250415140329_FixEggGradeCodeSeeds")]
     public partial class FixEggGradeCodeSeeds : Migration
     {
     }

@@ -30,11 +30,34 @@ namespace Migrations.Sqlite.Data.Migrations
             migrationBuilder.DropColumn(
                 name: "PackSpecId",
                 table: "PackSpecMaterials");
+
+            // The level leaves the material: a pack spec now has its levels in a table of their own.
+            migrationBuilder.CreateTable(
+                name: "PackSpecLevels",
+                columns: table => new
+                {
+                    Id = table.Column<Guid>(type: "TEXT", nullable: false),
+                    PackSpecId = table.Column<Guid>(type: "TEXT", nullable: true),
+                    LevelNumber = table.Column<int>(type: "INTEGER", nullable: false),
+                    Quantity = table.Column<double>(type: "REAL", nullable: false),
+                    CreatedAt = table.Column<DateTime>(type: "TEXT", nullable: false),
+                    CreatedByUserId = table.Column<Guid>(type: "TEXT", nullable: true),
+                    UpdatedAt = table.Column<DateTime>(type: "TEXT", nullable: false),
+                    UpdatedByUserId = table.Column<Guid>(type: "TEXT", nullable: true),
+                    IsDeleted = table.Column<bool>(type: "INTEGER", nullable: false)
+                },
+                constraints: table =>
+                {
+                    table.PrimaryKey("PK_PackSpecLevels", x => x.Id);
+                });
         }
 
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.DropTable(
+                name: "PackSpecLevels");
+
             migrationBuilder.AddColumn<int>(
                 name: "LevelNumber",
                 table: "PackSpecMaterials",

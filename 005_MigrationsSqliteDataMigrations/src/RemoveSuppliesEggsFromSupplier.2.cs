@@ -8,8 +8,6 @@ using Shared.Data.DbContexts;
 
 namespace Migrations.Sqlite.Data.Migrations
 {
-    [DbContext(typeof(AppDbContext))]
-    [Migration("20250516012750_RemoveSuppliesEggsFromSupplier")]
     public partial class RemoveSuppliesEggsFromSupplier : Migration
     {
         public RemoveSuppliesEggsFromSupplier()

@@ -2,8 +2,6 @@
 
 namespace Migrations.Sqlite.Data.Migrations;
 
-[Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(Shared.Data.DbContexts.AppDbContext))]
-[Microsoft.EntityFrameworkCore.Migrations.Migration("20250414170233_UpdateEggProductionSystemNames")]
 public partial class UpdateEggProductionSystemNames : Microsoft.EntityFrameworkCore.Migrations.Migration
 {
     #region UpdateEggProductionSystemNames

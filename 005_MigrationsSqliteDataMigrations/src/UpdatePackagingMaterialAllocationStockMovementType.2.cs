@@ -5,8 +5,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Migrations.Sqlite.Data.Migrations
 {
-    [DbContext(typeof(Shared.Data.DbContexts.AppDbContext))]
-    [Migration("20250530040006_UpdatePackagingMaterialAllocationStockMovementType")]
     public partial class UpdatePackagingMaterialAllocationStockMovementType : Migration
     {
     }

@@ -7,8 +7,6 @@ using Shared.Data.DbContexts;
 
 namespace Migrations.Sqlite.Data.Migrations
 {
-    [DbContext(typeof(AppDbContext))]
-    [Migration("20250404150342_UpdateTerminalsTerminalType")]
     /// <inheritdoc />
     public partial class UpdateTerminalsTerminalType : Migration
     {
