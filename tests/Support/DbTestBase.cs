@@ -1,4 +1,3 @@
-using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Shared.Data.DbContexts;
@@ -7,18 +6,18 @@ using Shared.DB.Repositories;
 namespace Tests.Support;
 
 /// <summary>
-/// A temp SQLite file made from AppDbContext's model, with Shared's DB repositories and services
-/// registered under their interfaces, as BarnEntry registers them. Switch to the migrations here.
+/// A migrated temp SQLite file, with Shared's DB repositories and services registered under their
+/// interfaces, as BarnEntry registers them.
 /// </summary>
 public abstract class DbTestBase : IDisposable
 {
-    private readonly string _path = Path.Join(Path.GetTempPath(), $"eggpacking-{Guid.NewGuid()}.db");
+    private readonly TestDatabase _database = new();
     private readonly ServiceProvider _provider;
 
     protected DbTestBase()
     {
         var services = new ServiceCollection();
-        services.AddDbContext<AppDbContext>(o => o.UseSqlite($"Data Source={_path}"), ServiceLifetime.Scoped);
+        services.AddDbContext<AppDbContext>(o => o.UseSqlite(_database.ConnectionString), ServiceLifetime.Scoped);
         foreach (var type in typeof(DBRepository<>).Assembly.GetTypes().Where(t => t.IsClass && !t.IsAbstract && !t.IsGenericType))
         {
             foreach (var contract in type.GetInterfaces().Where(i => i.Namespace is "Shared.DB.Interfaces" or "Shared.Interfaces" && !i.IsGenericType))
@@ -27,8 +26,6 @@ public abstract class DbTestBase : IDisposable
             }
         }
         _provider = services.BuildServiceProvider();
-        using var scope = _provider.CreateScope();
-        scope.ServiceProvider.GetRequiredService<AppDbContext>().Database.EnsureCreated();
     }
 
     protected T Get<T>() where T : notnull => _provider.GetRequiredService<T>();
@@ -51,7 +48,6 @@ public abstract class DbTestBase : IDisposable
     public void Dispose()
     {
         _provider.Dispose();
-        SqliteConnection.ClearAllPools();
-        File.Delete(_path);
+        _database.Dispose();
     }
 }
