@@ -19,7 +19,10 @@ public static class Program
 {
     public static async Task<int> Main()
     {
-        Log.Logger = new LoggerConfiguration().WriteTo.Console().CreateLogger();
+        Log.Logger = new LoggerConfiguration()
+            .MinimumLevel.Override("Microsoft", Serilog.Events.LogEventLevel.Warning)
+            .WriteTo.Console()
+            .CreateLogger();
 
         var collection = new ServiceCollection();
         ServiceConfiguration.ConfigureServices(collection);

@@ -1,7 +1,7 @@
 // Stand-in for the product's API server: each IApiHub method answers from this server's own
 // database through Shared's repositories and services.
 using Microsoft.AspNetCore.SignalR;
-using Reporting.Interfaces;
+using Reporting.Services;
 using Shared.Client.Interfaces;
 using Shared.Data.Entities;
 using Shared.Data.Filters;
@@ -125,9 +125,9 @@ public class ApiHub : Hub<IApiHubClient>, IApiHub
 
     public Task<List<Document>> Document_GetUpdatedSinceAsync(DateTime since, Guid? seriesId, string[] includes) => Documents.GetUpdatedSinceAsync(since, seriesId!.Value, includes);
 
-    public Task<List<ReportFile>> ReportFile_GetAllAsync(bool includeData) => ReportFiles.GetAllAsync(includeData);
+    public Task<List<ReportFile>> ReportFile_GetAllAsync(bool includeDeleted) => ReportFiles.GetUpdatedSinceAsync(null, includeDeleted);
 
-    public Task<List<ReportFile>> ReportFile_GetUpdatedSinceAsync(DateTime since, bool includeData) => ReportFiles.GetUpdatedSinceAsync(since, includeData);
+    public Task<List<ReportFile>> ReportFile_GetUpdatedSinceAsync(DateTime since, bool includeDeleted) => ReportFiles.GetUpdatedSinceAsync(since, includeDeleted);
 
     private IHandlingUnitRepository HandlingUnits => _services.GetRequiredService<IHandlingUnitRepository>();
 
@@ -135,5 +135,5 @@ public class ApiHub : Hub<IApiHubClient>, IApiHub
 
     private IDocumentRepository Documents => _services.GetRequiredService<IDocumentRepository>();
 
-    private IReportFileService ReportFiles => _services.GetRequiredService<IReportFileService>();
+    private LocalReportFileService ReportFiles => _services.GetRequiredService<LocalReportFileService>();
 }

@@ -6,6 +6,8 @@ using Shared.Data.DbContexts;
 using Shared.Data.Entities;
 using Shared.DB.Interfaces;
 using Shared.DB.Repositories;
+using Shared.Interfaces;
+using Reporting.Services;
 
 namespace ApiServer;
 
@@ -21,11 +23,17 @@ public static class ServerApp
         builder.WebHost.UseUrls($"http://127.0.0.1:{port}");
         builder.Services.AddSignalR()
             .AddJsonProtocol(o => o.PayloadSerializerOptions.ReferenceHandler = ReferenceHandler.IgnoreCycles);
-        builder.Services.AddDbContext<AppDbContext>(options => options.UseSqlite($"Data Source=\"{databaseFile}\"", b => b.MigrationsAssembly("Migrations.Sqlite")));
+        builder.Services.AddDbContext<AppDbContext>(options => options.UseSqlite($"Data Source=\"{databaseFile}\"", b =>
+        {
+            b.MigrationsAssembly("Migrations.Sqlite");
+            b.UseQuerySplittingBehavior(QuerySplittingBehavior.SplitQuery);
+        }));
         builder.Services.AddTransient(typeof(IRepository<>), typeof(DBRepository<>));
         builder.Services.AddTransient<IHandlingUnitRepository, DBHandlingUnitRepository>();
         builder.Services.AddTransient<ILotRepository, DBLotRepository>();
         builder.Services.AddTransient<IDocumentRepository, DBDocumentRepository>();
+        builder.Services.AddSingleton<IAppHelperService>(new ServerDataFolder(Path.GetDirectoryName(Path.GetFullPath(databaseFile))!));
+        builder.Services.AddTransient<LocalReportFileService>();
 
         var app = builder.Build();
         using (var scope = app.Services.CreateScope())
@@ -34,7 +42,7 @@ public static class ServerApp
             context.Database.Migrate();
             if (dataFile != null)
             {
-                LoadData(context, dataFile);
+                LoadData(context, app.Services.GetRequiredService<LocalReportFileService>(), dataFile);
             }
         }
         app.MapHub<ApiHub>("/hub");
@@ -45,12 +53,18 @@ public static class ServerApp
     /// Adds each row of the file that the database lacks. The keys are entity names ("Series",
     /// "Location", "Terminal", ...), the values lists of those entities as they travel on the wire.
     /// A row without an UpdatedAt is stamped now, so that clients take it as newer than theirs.
+    /// "ReportFile" rows go to the server's report files.
     /// </summary>
-    public static void LoadData(AppDbContext context, string path)
+    public static void LoadData(AppDbContext context, LocalReportFileService reportFiles, string path)
     {
         using var json = JsonDocument.Parse(File.ReadAllText(path));
         foreach (var table in json.RootElement.EnumerateObject())
         {
+            if (table.Name == nameof(ReportFile))
+            {
+                reportFiles.SyncManyAsync(table.Value.Deserialize<List<ReportFile>>()!).Wait();
+                continue;
+            }
             var entityType = context.Model.GetEntityTypes().FirstOrDefault(t => t.ClrType.Name == table.Name)
                 ?? throw new InvalidDataException($"Unknown entity in {path}: {table.Name}");
             var rows = (System.Collections.IEnumerable)table.Value.Deserialize(typeof(List<>).MakeGenericType(entityType.ClrType))!;

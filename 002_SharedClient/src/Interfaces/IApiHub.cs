@@ -65,6 +65,6 @@ public interface IApiHub
     Task<List<Document>> Document_SyncManyAsync(List<Document> documents);
     Task<List<Document>> Document_GetAllAsync(Guid? seriesId, string[] includes);
     Task<List<Document>> Document_GetUpdatedSinceAsync(DateTime since, Guid? seriesId, string[] includes);
-    Task<List<ReportFile>> ReportFile_GetAllAsync(bool includeData);
-    Task<List<ReportFile>> ReportFile_GetUpdatedSinceAsync(DateTime since, bool includeData);
+    Task<List<ReportFile>> ReportFile_GetAllAsync(bool includeDeleted);
+    Task<List<ReportFile>> ReportFile_GetUpdatedSinceAsync(DateTime since, bool includeDeleted);
 }

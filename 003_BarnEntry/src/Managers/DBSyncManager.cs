@@ -139,13 +139,20 @@ public class DBSyncManager
 		_reportFileService = reportFileService;
 
 		// Reconnect resyncs only documents, and only after a full initial sync, because document
-		// sync needs _seriesId and _terminal. This is an async void handler, so exceptions from
-		// SyncDocuments are not observed by the caller.
+		// sync needs _seriesId and _terminal. This is an async void handler: nothing awaits it, so
+		// an exception from SyncDocuments is logged here instead of ending the process.
 		_apiClient.Connected += async () =>
 		{
 			if (IsInitialSyncDone)
 			{
-				await SyncDocuments();
+				try
+				{
+					await SyncDocuments();
+				}
+				catch (Exception e)
+				{
+					_logger.LogError(e, "Document resync after reconnect failed");
+				}
 			}
 		};
 	}

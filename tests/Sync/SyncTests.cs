@@ -1,0 +1,134 @@
+using BarnEntry.Managers;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
+using Shared.Client.Interfaces;
+using Shared.Data.Entities;
+using Shared.DB.Interfaces;
+using Shared.Interfaces;
+using Tests.Support;
+
+namespace Tests.Sync;
+
+/// <summary>
+/// BarnEntry's start and DBSyncManager through the real ApiClient against the stand-in server.
+/// </summary>
+public class SyncTests
+{
+    private static readonly Guid GR = new("36ee2dce-beb4-434a-89d7-921cadf8aed2");
+    private static readonly Guid Open = new("b989148d-c484-4440-b330-ce5d61e9f7f7");
+    private static readonly Guid Product = new("b2000000-0000-4000-8000-000000000001");
+    private static readonly Guid Unit = new("4f36f3fe-f2b6-4e92-8e3f-cce7c21c05d1");
+
+    private static Document NewDocumentWithPalletAndLot() => new()
+    {
+        DocumentTypeId = GR, DocumentStatusId = Open, SeriesId = SyncEnvironment.SeriesId, Date = DateTime.Now,
+        DestinationLocationId = SyncEnvironment.WarehouseId,
+        DocumentLines =
+        [
+            new DocumentLine
+            {
+                ProductId = Product, UOMId = Unit, Quantity = 30,
+                DocumentLineAllocations =
+                [
+                    new DocumentLineAllocation
+                    {
+                        ProductId = Product, UOMId = Unit, Quantity = 30, DestinationLocationId = SyncEnvironment.WarehouseId,
+                        DestinationHandlingUnit = new HandlingUnit { HandlingUnitTypeId = new("cd01acda-e418-4196-b80b-f2e429863cf4"), Counter = 1, LabelCode = "PAL0001" },
+                        Lot = new Lot { Code = "2PT0001250501", LotTypeId = new("eb034807-ad4d-4570-b5ef-7e4b115c785f"), ProductId = Product },
+                    },
+                ],
+            },
+        ],
+    };
+
+    [Fact]
+    public async Task SyncAll_PullsTheServersData_SettlesTheTerminal_AndPushesWhatTheTerminalMade()
+    {
+        await using var environment = new SyncEnvironment();
+        await environment.StartServerAsync();
+        var client = environment.Client();
+
+        await BarnEntry.Program.StartAsync(client);
+
+        await using (var local = SyncEnvironment.LocalContext(client))
+        {
+            Assert.Equal("OVO-SOLO", (await local.Products.SingleAsync()).Reference);
+            Assert.Equal(3, await local.Locations.CountAsync());
+            Assert.Equal(SyncEnvironment.SeriesId, (await local.Terminals.SingleAsync()).SeriesId);
+            Assert.Equal(360, (await local.DocumentLineAllocations.SingleAsync()).Quantity);
+        }
+
+        var terminals = client.GetRequiredService<ITerminalRepository>();
+        var terminal = (await terminals.FindByIdAsync(Guid.Parse(SyncEnvironment.TerminalId)))!;
+        terminal.Name = "Terminal da entrada";
+        terminal.UpdatedAt = DateTime.UtcNow;
+        await terminals.SyncAsync(terminal);
+        var saved = await client.GetRequiredService<IDocumentService>().SaveDocumentAsync(NewDocumentWithPalletAndLot());
+
+        await client.GetRequiredService<DBSyncManager>().SyncAll();
+
+        await using var server = environment.ServerContext();
+        Assert.Equal("Terminal da entrada", (await server.Terminals.SingleAsync()).Name);
+        Assert.True(await server.Documents.AnyAsync(d => d.Id == saved.Id));
+        Assert.True(await server.HandlingUnits.AnyAsync(h => h.LabelCode == "PAL0001"));
+        Assert.True(await server.Lots.AnyAsync(l => l.Code == "2PT0001250501"));
+    }
+
+    [Fact]
+    public async Task Reconnect_ResyncsDocuments_OnlyAfterASuccessfulSyncAll()
+    {
+        await using var environment = new SyncEnvironment();
+        await environment.StartServerAsync();
+        var stranger = environment.Client(Guid.NewGuid().ToString());
+        var terminal = environment.Client();
+
+        await Assert.ThrowsAsync<InvalidOperationException>(() => BarnEntry.Program.StartAsync(stranger));
+        await BarnEntry.Program.StartAsync(terminal);
+        var later = NewDocumentWithPalletAndLot();
+        later.Id = Guid.NewGuid();
+        later.DocumentLines = [];
+        later.UpdatedAt = DateTime.UtcNow;
+        await using (var server = environment.ServerContext())
+        {
+            server.Documents.Add(later);
+            await server.SaveChangesAsync();
+        }
+
+        await environment.StopServerAsync();
+        await environment.StartServerAsync(loadSampleData: false);
+
+        Assert.True(await SyncEnvironment.EventuallyAsync(async () =>
+        {
+            await using var local = SyncEnvironment.LocalContext(terminal);
+            return await local.Documents.AnyAsync(d => d.Id == later.Id);
+        }));
+        await using var strangerDb = SyncEnvironment.LocalContext(stranger);
+        Assert.False(await strangerDb.Documents.AnyAsync());
+    }
+
+    [Fact]
+    public async Task TrySyncDocument_IsFalseOffline_AndTrueOnceTheServerHoldsTheDocumentWithItsPalletAndLot()
+    {
+        await using var environment = new SyncEnvironment();
+        await environment.StartServerAsync();
+        var client = environment.Client();
+        var syncManager = client.GetRequiredService<DBSyncManager>();
+        var apiClient = client.GetRequiredService<IApiClient>();
+        await BarnEntry.Program.StartAsync(client);
+        var document = await client.GetRequiredService<IDocumentService>().SaveDocumentAsync(NewDocumentWithPalletAndLot());
+
+        await environment.StopServerAsync();
+        Assert.True(await SyncEnvironment.EventuallyAsync(() => Task.FromResult(!apiClient.IsConnected)));
+        Assert.False(await syncManager.TrySyncDocument(document.Id!.Value));
+
+        await environment.StartServerAsync(loadSampleData: false);
+        Assert.True(await SyncEnvironment.EventuallyAsync(() => Task.FromResult(apiClient.IsConnected)));
+        Assert.True(await syncManager.TrySyncDocument(document.Id!.Value));
+
+        await using var server = environment.ServerContext();
+        var allocation = await server.DocumentLineAllocations.Include(a => a.DestinationHandlingUnit).Include(a => a.Lot)
+            .SingleAsync(a => server.DocumentLines.Any(l => l.Id == a.DocumentLineId && l.DocumentId == document.Id));
+        Assert.NotNull(allocation.DestinationHandlingUnit);
+        Assert.NotNull(allocation.Lot);
+    }
+}
