@@ -5,7 +5,9 @@ using Reporting.Services;
 using Shared.Client.Interfaces;
 using Shared.Data.Entities;
 using Shared.Data.Filters;
+using Shared.Data.Models;
 using Shared.DB.Interfaces;
+using Shared.Interfaces;
 
 namespace ApiServer;
 
@@ -19,6 +21,8 @@ public class ApiHub : Hub<IApiHubClient>, IApiHub
     }
 
     private IRepository<T> Repository<T>() where T : BaseEntity => _services.GetRequiredService<IRepository<T>>();
+
+    private T Service<T>() where T : notnull => _services.GetRequiredService<T>();
 
     private Task<List<T>> All<T>() where T : BaseEntity => Repository<T>().GetAllAsync(null, true);
 
@@ -136,4 +140,62 @@ public class ApiHub : Hub<IApiHubClient>, IApiHub
     private IDocumentRepository Documents => _services.GetRequiredService<IDocumentRepository>();
 
     private LocalReportFileService ReportFiles => _services.GetRequiredService<LocalReportFileService>();
+
+    public Task<List<ReportFile>> ReportFile_GetByTypeIdAsync(Guid typeId) => ReportFiles.GetByTypeIdAsync(typeId);
+
+    public Task ReportFile_SyncManyAsync(List<ReportFile> reportFiles) => ReportFiles.SyncManyAsync(reportFiles);
+
+    public Task<List<BOM>> BOM_GetByProductIdAsync(Guid productId, string[]? includes) => Service<IBOMService>().GetByProductIdAsync(productId, includes);
+
+    public Task<Document?> Document_FindByIdAsync(Guid id, string[]? includes) => Service<IDocumentService>().FindByIdAsync(id, includes);
+
+    public Task<List<Document>> Document_GetByIdsAsync(IEnumerable<Guid> ids) => Service<IDocumentService>().GetByIdsAsync(ids);
+
+    public Task<Document> Document_SaveDocumentAsync(Document document) => Service<IDocumentService>().SaveDocumentAsync(document);
+
+    public Task Document_SetDocumentStatusAsync(Guid documentId, string statusCode) => Service<IDocumentService>().SetDocumentStatusAsync(documentId, statusCode);
+
+    public Task<Document?> Document_GetFirstAsync(Guid documentTypeId, Guid seriesId, string[]? includes) => Service<IDocumentService>().GetFirstAsync(documentTypeId, seriesId, includes);
+
+    public Task<Document?> Document_GetLastAsync(Guid documentTypeId, Guid seriesId, string[]? includes) => Service<IDocumentService>().GetLastAsync(documentTypeId, seriesId, includes);
+
+    public Task<Document?> Document_GetNextAsync(Guid documentTypeId, Guid seriesId, Guid currentDocumentId, string[]? includes) => Service<IDocumentService>().GetNextAsync(documentTypeId, seriesId, currentDocumentId, includes);
+
+    public Task<Document?> Document_GetPreviousAsync(Guid documentTypeId, Guid seriesId, Guid currentDocumentId, string[]? includes) => Service<IDocumentService>().GetPreviousAsync(documentTypeId, seriesId, currentDocumentId, includes);
+
+    public Task<List<Document>> Document_GetDocumentWithRelatedList(Guid documentId, string[]? includes) => Service<IDocumentService>().GetDocumentWithRelatedList(documentId, includes);
+
+    public Task<List<DocumentStatus>> DocumentStatus_GetAllAsync(string[]? includes, bool includeDeleted) => Service<IDocumentStatusService>().GetAllAsync(includes, includeDeleted);
+
+    public Task<List<DocumentTypeDocumentStatusMapping>> DocumentTypeDocumentStatusMapping_GetAllAsync(string[]? includes, bool includeDeleted) => Service<IDocumentTypeDocumentStatusMappingService>().GetAllAsync(includes, includeDeleted);
+
+    public Task<List<DocumentTypeDocumentStatusMapping>> DocumentTypeDocumentStatusMapping_GetByDocumentTypeIdAsync(Guid documentTypeId, string[]? includes) => Service<IDocumentTypeDocumentStatusMappingService>().GetByDocumentTypeIdAsync(documentTypeId, includes);
+
+    public Task<List<DocumentType>> DocumentType_GetAllAsync(string[]? includes, bool includeDeleted) => Service<IDocumentTypeService>().GetAllAsync(includes, includeDeleted);
+
+    public Task<List<HandlingUnit>> HandlingUnit_GetByIdsAsync(IEnumerable<Guid> ids) => Service<IHandlingUnitService>().GetByIdsAsync(ids);
+
+    public Task<List<StockLevel>> Inventory_GetStockLevelsAsync(InventoryFilter filter) => Service<IInventoryService>().GetStockLevelsAsync(filter);
+
+    public Task<StockBalance> Inventory_GetStockBalanceAsync(Guid productId) => Service<IInventoryService>().GetStockBalanceAsync(productId);
+
+    public Task<List<Location>> Location_GetAllByFilterAsync(LocationFilter filter) => Service<ILocationService>().GetAllAsync(filter);
+
+    public Task<Location?> Location_FindByIdAsync(Guid id, string[]? includes) => Service<ILocationService>().FindByIdAsync(id, includes);
+
+    public Task<Product?> Product_FindByIdAsync(Guid id, string[]? includes) => Service<IProductService>().FindByIdAsync(id, includes);
+
+    public Task<Product?> Product_FindByReferenceAsync(string reference, string[]? includes) => Service<IProductService>().FindByReferenceAsync(reference, includes);
+
+    public Task<List<Product>> Product_GetAllByFilterAsync(ProductFilter? filter, string[]? includes) => Service<IProductService>().GetAllAsync(filter, includes);
+
+    public Task<List<ProductType>> ProductType_GetAllAsync(string[]? includes, bool includeDeleted) => Service<IProductTypeService>().GetAllAsync(includes, includeDeleted);
+
+    public Task<List<ProductionState>> ProductionState_GetAllAsync(string[]? includes, bool includeDeleted) => Service<IProductionStateService>().GetAllAsync(includes, includeDeleted);
+
+    public Task<Series?> Series_FindByIdAsync(Guid id, string[]? includes) => Service<ISeriesService>().FindByIdAsync(id, includes);
+
+    public Task<Terminal?> Terminal_FindByIdAsync(Guid id, string[]? includes) => Service<ITerminalService>().FindByIdAsync(id, includes);
+
+    public Task<Terminal> Terminal_SaveAsync(Terminal terminal) => Service<ITerminalService>().SaveAsync(terminal);
 }

@@ -29,9 +29,14 @@ public static class ServerApp
             b.UseQuerySplittingBehavior(QuerySplittingBehavior.SplitQuery);
         }));
         builder.Services.AddTransient(typeof(IRepository<>), typeof(DBRepository<>));
-        builder.Services.AddTransient<IHandlingUnitRepository, DBHandlingUnitRepository>();
-        builder.Services.AddTransient<ILotRepository, DBLotRepository>();
-        builder.Services.AddTransient<IDocumentRepository, DBDocumentRepository>();
+        // Shared's DB repositories and services, each under its interfaces, as BarnEntry has them.
+        foreach (var type in typeof(DBRepository<>).Assembly.GetTypes().Where(t => t.Namespace is "Shared.DB.Repositories" or "Shared.DB.Services" && t.IsClass && !t.IsAbstract && !t.IsGenericType))
+        {
+            foreach (var contract in type.GetInterfaces().Where(i => !i.IsGenericType))
+            {
+                builder.Services.AddTransient(contract, type);
+            }
+        }
         builder.Services.AddSingleton<IAppHelperService>(new ServerDataFolder(Path.GetDirectoryName(Path.GetFullPath(databaseFile))!));
         builder.Services.AddTransient<LocalReportFileService>();
 

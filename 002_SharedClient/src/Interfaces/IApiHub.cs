@@ -1,5 +1,6 @@
 using Shared.Data.Entities;
 using Shared.Data.Filters;
+using Shared.Data.Models;
 
 namespace Shared.Client.Interfaces;
 
@@ -67,4 +68,33 @@ public interface IApiHub
     Task<List<Document>> Document_GetUpdatedSinceAsync(DateTime since, Guid? seriesId, string[] includes);
     Task<List<ReportFile>> ReportFile_GetAllAsync(bool includeDeleted);
     Task<List<ReportFile>> ReportFile_GetUpdatedSinceAsync(DateTime since, bool includeDeleted);
+    Task<List<ReportFile>> ReportFile_GetByTypeIdAsync(Guid typeId);
+    Task ReportFile_SyncManyAsync(List<ReportFile> reportFiles);
+    Task<List<BOM>> BOM_GetByProductIdAsync(Guid productId, string[]? includes);
+    Task<Document?> Document_FindByIdAsync(Guid id, string[]? includes);
+    Task<List<Document>> Document_GetByIdsAsync(IEnumerable<Guid> ids);
+    Task<Document> Document_SaveDocumentAsync(Document document);
+    Task Document_SetDocumentStatusAsync(Guid documentId, string statusCode);
+    Task<Document?> Document_GetFirstAsync(Guid documentTypeId, Guid seriesId, string[]? includes);
+    Task<Document?> Document_GetLastAsync(Guid documentTypeId, Guid seriesId, string[]? includes);
+    Task<Document?> Document_GetNextAsync(Guid documentTypeId, Guid seriesId, Guid currentDocumentId, string[]? includes);
+    Task<Document?> Document_GetPreviousAsync(Guid documentTypeId, Guid seriesId, Guid currentDocumentId, string[]? includes);
+    Task<List<Document>> Document_GetDocumentWithRelatedList(Guid documentId, string[]? includes);
+    Task<List<DocumentStatus>> DocumentStatus_GetAllAsync(string[]? includes, bool includeDeleted);
+    Task<List<DocumentTypeDocumentStatusMapping>> DocumentTypeDocumentStatusMapping_GetAllAsync(string[]? includes, bool includeDeleted);
+    Task<List<DocumentTypeDocumentStatusMapping>> DocumentTypeDocumentStatusMapping_GetByDocumentTypeIdAsync(Guid documentTypeId, string[]? includes);
+    Task<List<DocumentType>> DocumentType_GetAllAsync(string[]? includes, bool includeDeleted);
+    Task<List<HandlingUnit>> HandlingUnit_GetByIdsAsync(IEnumerable<Guid> ids);
+    Task<List<StockLevel>> Inventory_GetStockLevelsAsync(InventoryFilter filter);
+    Task<StockBalance> Inventory_GetStockBalanceAsync(Guid productId);
+    Task<List<Location>> Location_GetAllByFilterAsync(LocationFilter filter);
+    Task<Location?> Location_FindByIdAsync(Guid id, string[]? includes);
+    Task<Product?> Product_FindByIdAsync(Guid id, string[]? includes);
+    Task<Product?> Product_FindByReferenceAsync(string reference, string[]? includes);
+    Task<List<Product>> Product_GetAllByFilterAsync(ProductFilter? filter, string[]? includes);
+    Task<List<ProductType>> ProductType_GetAllAsync(string[]? includes, bool includeDeleted);
+    Task<List<ProductionState>> ProductionState_GetAllAsync(string[]? includes, bool includeDeleted);
+    Task<Series?> Series_FindByIdAsync(Guid id, string[]? includes);
+    Task<Terminal?> Terminal_FindByIdAsync(Guid id, string[]? includes);
+    Task<Terminal> Terminal_SaveAsync(Terminal terminal);
 }

@@ -1,0 +1,7 @@
+using Shared.Client.Interfaces;
+
+namespace Backoffice.Hubs;
+
+public class ApiHubClient : IApiHubClient
+{
+}

@@ -1,0 +1,5 @@
+namespace Backoffice.Hubs;
+
+public class ApiHubService
+{
+}

@@ -1,0 +1,7 @@
+using Shared.Interfaces;
+
+namespace Backoffice.Services;
+
+public class TerminalTemplateService : ITerminalTemplateService
+{
+}

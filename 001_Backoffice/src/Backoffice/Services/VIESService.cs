@@ -1,0 +1,5 @@
+namespace Backoffice.Services;
+
+public class VIESService
+{
+}

@@ -1,0 +1,16 @@
+using Shared.Client.Interfaces;
+using Shared.Data.Entities;
+using Shared.Interfaces;
+
+namespace Backoffice.Services;
+
+/// <summary>
+/// Answers through the API server's hub.
+/// </summary>
+public class VehicleService(IApiClient apiClient) : IVehicleService
+{
+    private IApiHub Hub => apiClient.Hub;
+
+    public async Task<List<Vehicle>> GetAllAsync(string[]? includes = null, bool includeDeleted = false) =>
+        (await Hub.Vehicle_GetAllAsync()).Where(e => includeDeleted || !e.IsDeleted).ToList();
+}

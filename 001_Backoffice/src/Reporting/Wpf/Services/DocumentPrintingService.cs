@@ -1,0 +1,5 @@
+namespace Reporting.Wpf.Services;
+
+public class DocumentPrintingService
+{
+}
