@@ -198,4 +198,6 @@ public class ApiHub : Hub<IApiHubClient>, IApiHub
     public Task<Terminal?> Terminal_FindByIdAsync(Guid id, string[]? includes) => Service<ITerminalService>().FindByIdAsync(id, includes);
 
     public Task<Terminal> Terminal_SaveAsync(Terminal terminal) => Service<ITerminalService>().SaveAsync(terminal);
+
+    public Task<List<Supplier>> Supplier_GetAllWithIncludesAsync(string[]? includes) => Service<ISupplierService>().GetAllAsync(includes);
 }

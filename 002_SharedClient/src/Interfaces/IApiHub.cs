@@ -97,4 +97,5 @@ public interface IApiHub
     Task<Series?> Series_FindByIdAsync(Guid id, string[]? includes);
     Task<Terminal?> Terminal_FindByIdAsync(Guid id, string[]? includes);
     Task<Terminal> Terminal_SaveAsync(Terminal terminal);
+    Task<List<Supplier>> Supplier_GetAllWithIncludesAsync(string[]? includes);
 }

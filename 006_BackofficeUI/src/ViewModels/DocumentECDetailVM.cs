@@ -1,15 +1,11 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Backoffice.UI.Views;
-using Shared.Client.Events;
-using Shared.Client.Helper;
 using Shared.Client.Interfaces;
 using Shared.Client.Managers;
-using Shared.Client.Messages;
 using Shared.Client.Models;
 using Shared.Client.Wpf.Helper;
 using Shared.Common.Validators;
-using Shared.Data.Common;
 using Shared.Data.Entities;
 using Shared.Events;
 using Shared.Events.Interfaces;
@@ -51,6 +47,8 @@ namespace Backoffice.UI.ViewModels
         [NotifyPropertyChangedFor(nameof(DocumentTitle))]
         [NotifyPropertyChangedFor(nameof(DocumentTitleColor))]
         public partial DocumentModel DocumentModel { get; set; } = new();
+
+        public bool IsEditMode => DocumentModel.Id != null;
 
         [ObservableProperty]
         public partial ObservableCollection<DocumentStatus> DocumentStatuses { get; set; } = new();
@@ -598,6 +596,8 @@ namespace Backoffice.UI.ViewModels
         {
             DuplicateDocument();
         }
+
+        protected bool CanDuplicate() => DocumentModel.Id != null;
 
 
         [RelayCommand(CanExecute = nameof(CanDelete))]

@@ -15,6 +15,7 @@ using Shared.Client.Enums;
 using Shared.Client.Interfaces;
 using Shared.Client.Managers;
 using Shared.Client.Models;
+using Shared.Client.ViewModels;
 using Shared.Data.Entities;
 using Shared.Data.Filters;
 using Shared.DI.Infrastructure;
@@ -286,6 +287,7 @@ public partial class DocumentEXDetailVM : ObservableObject
         if (product == null)
             return false;
 
+        await LoadProduct(SelectedLine, product.Id!.Value);
         return true;
     }
 
@@ -474,7 +476,8 @@ public partial class DocumentEXDetailVM : ObservableObject
             }
         }
 
-        var searchDialog = new DocumentECSearchWindow(SelectedSeries.Id!.Value, SelectedCustomer.Id!.Value, sourceDocumentLineIds);
+        var searchDialog = ServiceLocator.GetRequiredService<Func<DocumentECSearchDialogViewModel, IDocumentECSearchDialog>>()(
+            new DocumentECSearchDialogViewModel(SelectedSeries.Id!.Value, SelectedCustomer.Id!.Value, sourceDocumentLineIds));
         var result = searchDialog.ShowDialog();
         if (result != true || result == false)
             return;

@@ -1,14 +1,10 @@
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using Backoffice.UI.Views;
-using Shared.Client.Converters;
 using Shared.Client.Enums;
-using Shared.Client.Events;
-using Shared.Client.Factories;
 using Shared.Client.Interfaces;
 using Shared.Client.Managers;
 using Shared.Client.Models;
-using Shared.Client.Wpf.Extensions;
 using Shared.Client.Wpf.Helper;
 using Shared.Client.Wpf.ViewModels;
 using Shared.Common;
@@ -18,15 +14,11 @@ using Shared.Data.Filters;
 using Shared.Events;
 using Shared.Events.Interfaces;
 using Shared.Interfaces;
-using Shared.Models.Sage50;
 using Shared.Services;
 using System.Collections.ObjectModel;
 using CloneExtensions;
-using Shared.Client.Interfaces.PluginLocators;
 using System.Text;
 using System.Windows;
-using Shared.Data.Common;
-using Shared.Data.Filters.Builders;
 using Shared.DI.Infrastructure;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
@@ -73,6 +65,8 @@ namespace Backoffice.UI.ViewModels
         [NotifyPropertyChangedFor(nameof(IsEditMode)), NotifyPropertyChangedFor(nameof(DocumentTitle))]
         [NotNull]
         private DocumentModel? documentModel = new DocumentModel();
+
+        public bool IsEditMode => DocumentModel.Id != null;
 
         [ObservableProperty]
         [NotNull]
@@ -577,7 +571,7 @@ namespace Backoffice.UI.ViewModels
             var clone = selectedLineModel.GetDocumentLine().GetClone();
             var clonedHandlingUnits = HandlingUnits.ToList();
 
-            var documentDetailWindow = new DocumentLineDetailDialog(_grDocumentType.OperationType, IsClosed, DocumentModel.Series, clone, HandlingUnits.ToList(), DocumentModel.LayDate, DocumentModel.OriginLocation.EggProducerCode, DocumentModel.OriginLocation, false);
+            var documentDetailWindow = new DocumentLineDetailDialog(_grDocumentType.OperationType, IsClosed, DocumentModel.Series, clone, clonedHandlingUnits, DocumentModel.LayDate, DocumentModel.OriginLocation.EggProducerCode, DocumentModel.OriginLocation, false);
             var result = documentDetailWindow.ShowDialog();
             if (result == null || result == false || documentDetailWindow.Result == null)
             {
@@ -761,6 +755,8 @@ namespace Backoffice.UI.ViewModels
             DuplicateDocument();
         }
 
+        protected bool CanDuplicate() => DocumentModel.Id != null;
+
         [RelayCommand(CanExecute = nameof(CanDelete))]
         private async Task Delete()
         {
@@ -784,6 +780,21 @@ namespace Backoffice.UI.ViewModels
             {
                 _messageDialogManager.Show("Erro ao cancelar documento: " + e.Message, "Cancelar Documento", MessageDialogButton.OK, icon: MessageDialogIcon.Error);
             }
+        }
+
+        protected bool CanDelete()
+        {
+            if (DocumentModel.Id == null)
+            {
+                return false;
+            }
+
+            if (DocumentModel.DocumentStatus?.Code == "canceled")
+            {
+                return false;
+            }
+
+            return true;
         }
 
         [RelayCommand]

@@ -12,7 +12,6 @@ using Shared.Client.Managers;
 using Shared.Client.Models;
 using Shared.Client.Wpf.Helper;
 using Shared.Common.Validators;
-using Shared.Data.Common;
 using Shared.Data.Entities;
 using Shared.Data.Filters;
 using Shared.DI.Infrastructure;
@@ -68,6 +67,8 @@ public partial class DocumentGTDetailVM : ObservableObject
     [NotifyCanExecuteChangedFor(nameof(DuplicateCommand))]
     [NotifyCanExecuteChangedFor(nameof(DeleteCommand))]
     private DocumentModel documentModel = new();
+
+    public bool IsEditMode => DocumentModel.Id != null;
 
     [ObservableProperty]
     private ObservableCollection<HandlingUnit> handlingUnits = [];
@@ -758,6 +759,9 @@ public partial class DocumentGTDetailVM : ObservableObject
     {
         DuplicateDocument();
     }
+
+    protected bool CanDuplicate() => DocumentModel.Id != null;
+
     [RelayCommand(CanExecute = nameof(CanDelete))]
     private async Task Delete()
     {

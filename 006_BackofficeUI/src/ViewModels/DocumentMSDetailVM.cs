@@ -1,5 +1,3 @@
-using BCrypt.Net;
-using Shared.Services.Attributes;
 using System;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
@@ -28,8 +26,6 @@ using Shared.Client.Models;
 using Shared.Common.Validators;
 using Shared.Common;
 using Shared.Data.Filters;
-using Backoffice.UI.Services;
-using Reporting.Printing.Enums;
 
 namespace Backoffice.UI.ViewModels;
 
@@ -155,7 +151,7 @@ public partial class DocumentMSDetailVM : ObservableObject
 		var documentLineClone = selectedLineModel.GetDocumentLine().GetClone();
 
 		var hUs = this.HandlingUnits.ToList();
-		var documentLineDetailDialog = new DocumentLineDetailDialog(this._msDocumentType.OperationType, this.IsClosed, this.DocumentModel.Series, documentLineClone, this.HandlingUnits.ToList(), this.DocumentModel.LayDate, this.DocumentModel.OriginLocation.EggProducerCode, this.DocumentModel.OriginLocation, true);
+		var documentLineDetailDialog = new DocumentLineDetailDialog(this._msDocumentType.OperationType, this.IsClosed, this.DocumentModel.Series, documentLineClone, hUs, this.DocumentModel.LayDate, this.DocumentModel.OriginLocation.EggProducerCode, this.DocumentModel.OriginLocation, true);
 		if (documentLineDetailDialog.ShowDialog() != true)
 			return;
 		if (documentLineDetailDialog.Result == null)
@@ -277,7 +273,7 @@ public partial class DocumentMSDetailVM : ObservableObject
 		if(document.DocumentStatus.Code == "finished")
 		{
 			// check if there are lines that are not satisfied
-			var anyMissing = document.DocumentLines.Where(dl => dl.OrderedQuantity < (dl.DocumentLineAllocations ?? new List<DocumentLineAllocation>()).Sum(dla => dla.Quantity)).Any();
+			var anyMissing = document.DocumentLines.Where(dl => dl.OrderedQuantity > (dl.DocumentLineAllocations ?? new List<DocumentLineAllocation>()).Sum(dla => dla.Quantity)).Any();
 			if(anyMissing)
 			{
 				if (this._messageDialogManager.Show("Existem linha não satisfeitas\n Tem a certeza que quer fechar o documento?", "Confirmação", MessageDialogButton.YesNo, MessageDialogIcon.Question) == MessageDialogResult.No)
@@ -327,6 +323,8 @@ public partial class DocumentMSDetailVM : ObservableObject
 	{
 		this.DuplicateDocument();
 	}
+
+	protected bool CanDuplicate() => this.DocumentModel.Id.HasValue;
 	
 	[RelayCommand(CanExecute = nameof(CanDelete))]
 	private async Task Delete()
@@ -499,7 +497,7 @@ public partial class DocumentMSDetailVM : ObservableObject
 		}
 		catch (Exception e)
 		{
-			this._logger.LogError(e, "DocumentRMDetailVM.InitializeAsync");		
+			this._logger.LogError(e, "DocumentMSDetailVM.InitializeAsync");		
 			this._messageDialogManager.Show(e.Message, "Erro interno");
 			this.RequestClose?.Invoke();
 		}
@@ -736,7 +734,7 @@ public partial class DocumentMSDetailVM : ObservableObject
 		this.DocumentModel = new DocumentModel(document);
 		this.DocumentModel.LayDate = this.DocumentModel.LayDate ?? this.DocumentModel.Date;
 		this.DocumentModel.Series = this.Series.FirstOrDefault(s => s.Id == this.DocumentModel.SeriesId);
-		this.DocumentModel.OriginLocation = this.OriginLocations.FirstOrDefault(l => l.Id == this.DocumentModel.DestinationLocationId);
+		this.DocumentModel.OriginLocation = this.OriginLocations.FirstOrDefault(l => l.Id == this.DocumentModel.OriginLocationId);
 		this.DocumentModel.DestinationLocation = this.DestinationLocations.FirstOrDefault(l => l.Id == this.DocumentModel.DestinationLocationId);
 		if (this.DocumentModel.DocumentStatus != null)
 		{

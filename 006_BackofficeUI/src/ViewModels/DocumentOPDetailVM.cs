@@ -342,6 +342,7 @@ namespace Backoffice.UI.ViewModels
                     return true;
                 }
                 Product? product = await _productService.FindByReferenceAsync(SelectedComponentLine.ProductReference, ["UOM"]);
+                if (product != null) await LoadProduct(SelectedComponentLine, product.Id!.Value);
                 return product != null;
             }
 

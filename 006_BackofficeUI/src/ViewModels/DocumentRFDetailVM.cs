@@ -9,11 +9,9 @@ using Shared.Client.Enums;
 using Shared.Client.Interfaces;
 using Shared.Client.Managers;
 using Shared.Client.Models;
-using Shared.Client.Wpf.Extensions;
 using Shared.Client.Wpf.Helper;
 using Shared.Common;
 using Shared.Common.Validators;
-using Shared.Data.Common;
 using Shared.Data.Entities;
 using Shared.Data.Filters;
 using Shared.DI.Infrastructure;
@@ -36,7 +34,10 @@ public partial class DocumentRFDetailVM : ObservableValidator
     [NotifyPropertyChangedFor(nameof(DocumentTitle))]
     [NotifyCanExecuteChangedFor(nameof(DuplicateCommand))]
     [NotifyCanExecuteChangedFor(nameof(DeleteCommand))]
+    [NotifyCanExecuteChangedFor(nameof(AddLineCommand))]
     private DocumentModel documentModel = new();
+
+    public bool IsEditMode => DocumentModel.Id != null;
 
     [ObservableProperty]
     private ObservableCollection<DocumentStatus> documentStatuses = [];
@@ -587,6 +588,8 @@ public partial class DocumentRFDetailVM : ObservableValidator
     {
         DuplicateDocument();
     }
+
+    protected bool CanDuplicate() => DocumentModel.Id != null;
 
     [RelayCommand(CanExecute = nameof(CanDelete))]
     private async Task Delete()

@@ -7,7 +7,6 @@ using Shared.Client.Enums;
 using Shared.Client.Interfaces;
 using Shared.Client.Managers;
 using Shared.Client.Models;
-using Shared.Client.Wpf.Commands;
 using Shared.Client.Wpf.Helper;
 using Shared.Common;
 using Shared.Common.Validators;
@@ -16,8 +15,6 @@ using Shared.Data.Filters;
 using Shared.DI.Infrastructure;
 using Shared.Events;
 using Shared.Events.Interfaces;
-using Shared.ImportExport.Common;
-using Shared.ImportExport.Interfaces;
 using Shared.Interfaces;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
@@ -93,6 +90,8 @@ namespace Backoffice.UI.ViewModels
         [NotifyPropertyChangedFor(nameof(IsEditMode))]
         [NotifyPropertyChangedFor(nameof(DocumentTitle))]
         private DocumentModel documentModel = new DocumentModel();
+
+        public bool IsEditMode => DocumentModel.Id != null;
 
         [ObservableProperty]
         private ObservableCollection<HandlingUnit> handlingUnits = new ObservableCollection<HandlingUnit>();
@@ -788,6 +787,8 @@ namespace Backoffice.UI.ViewModels
         {
             DuplicateDocument();
         }
+
+        protected bool CanDuplicate() => DocumentModel.Id != null;
 
         [RelayCommand(CanExecute = nameof(CanDelete))]
         private async Task Delete()

@@ -6,6 +6,8 @@ public interface IDocumentService
 {
     Task<Document?> FindByIdAsync(Guid id, params string[]? includes);
     Task<List<Document>> GetByIdsAsync(IEnumerable<Guid> ids);
+    /// <summary>The documents of a series, for the screens that attach one document's lines to another.</summary>
+    Task<List<Document>> GetAllAsync(Guid seriesId, params string[]? includes);
     /// <summary>
     /// Saves the document with its lines, allocations and the new pallets and lots they reference.
     /// A new document gets an id and the next number of its type and series.

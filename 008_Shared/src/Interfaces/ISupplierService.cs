@@ -1,6 +1,9 @@
+using Shared.Data.Entities;
+
 namespace Shared.Interfaces;
 
-/// <summary>Registered only; no code calls it.</summary>
 public interface ISupplierService
 {
+    /// <summary>The suppliers that are not deleted, for the supplier search.</summary>
+    Task<List<Supplier>> GetAllAsync(string[]? includes = null);
 }

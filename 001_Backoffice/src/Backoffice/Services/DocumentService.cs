@@ -15,6 +15,8 @@ public class DocumentService(IApiClient apiClient) : IDocumentService
 
     public Task<List<Document>> GetByIdsAsync(IEnumerable<Guid> ids) => Hub.Document_GetByIdsAsync(ids);
 
+    public Task<List<Document>> GetAllAsync(Guid seriesId, params string[]? includes) => Hub.Document_GetAllAsync(seriesId, includes ?? []);
+
     public Task<Document> SaveDocumentAsync(Document document) => Hub.Document_SaveDocumentAsync(document);
 
     public Task SetDocumentStatusAsync(Guid documentId, string statusCode) => Hub.Document_SetDocumentStatusAsync(documentId, statusCode);

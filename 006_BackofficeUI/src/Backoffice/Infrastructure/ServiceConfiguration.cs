@@ -25,7 +25,6 @@ using Shared.ImportExport;
 using Shared.ImportExport.Configurations;
 using Shared.ImportExport.Services;
 using Shared.Services;
-using Shared.Wpf.Managers;
 using Reporting.Wpf.Services;
 using Shared.Client.ViewModels;
 using Shared.Client.Interfaces;
@@ -33,7 +32,6 @@ using Reporting.Interfaces;
 using Reporting.Wpf.Managers;
 using Reporting.Services;
 using Backoffice.Hubs;
-using Backoffice.Configuration;
 using Backoffice.UI.UserControls;
 using Backoffice.Services;
 
@@ -55,7 +53,7 @@ namespace Backoffice.Infrastructure
             services.AddTransient<IMessageDialogManager>(serviceProvider =>
             {
                 var session = serviceProvider.GetRequiredService<SessionManager>();
-                if(session.ApplicationMode is not null && session.ApplicationMode != ApplicationMode.Desktop)
+                if(session.ApplicationMode is not null && session.ApplicationMode != ApplicationMode.Backoffice)
                 {
                     return serviceProvider.GetRequiredService<TerminalMessageDialogManager>();
                 }
@@ -71,7 +69,7 @@ namespace Backoffice.Infrastructure
 
             services.AddSingleton<IAppHelperService, AppHelperService>(serviceProvider =>
             {
-                var currentVersion = VelopackLocator.GetDefault(null).CurrentlyInstalledVersion;
+                var currentVersion = VelopackLocator.CreateDefaultForPlatform().CurrentlyInstalledVersion;
                 var isRunningFromVelopackInstalation = currentVersion != null;
 
                 return new AppHelperService(

@@ -14,6 +14,8 @@ public class DocumentService(IServiceScopeFactory scopeFactory, IDocumentReposit
 
     public Task<List<Document>> GetByIdsAsync(IEnumerable<Guid> ids) => repository.GetByIdsAsync(ids);
 
+    public Task<List<Document>> GetAllAsync(Guid seriesId, params string[]? includes) => repository.GetAllAsync(seriesId, includes);
+
     public Task<Document> SaveDocumentAsync(Document document) => scopeFactory.UseContextAsync(async context =>
     {
         await using var transaction = await context.Database.BeginTransactionAsync();

@@ -1,0 +1,5 @@
+namespace Backoffice.Factories;
+
+public interface IWindowFactory
+{
+}

@@ -1,0 +1,7 @@
+using Shared.Client.Interfaces;
+
+namespace Backoffice.Services;
+
+public class DummyDocumentSynchronizer : IDocumentSynchronizer
+{
+}

@@ -1,0 +1,7 @@
+using System.Windows.Controls;
+
+namespace Backoffice.UI.UserControls;
+
+public class EntityIndexControl : UserControl
+{
+}

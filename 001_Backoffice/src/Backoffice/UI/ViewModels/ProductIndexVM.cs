@@ -1,0 +1,5 @@
+namespace Backoffice.UI.ViewModels;
+
+public class ProductIndexVM
+{
+}

@@ -1,0 +1,7 @@
+using System.Windows;
+
+namespace Backoffice.UI.Views;
+
+public class TerminalTemplateDetailWindow : Window
+{
+}

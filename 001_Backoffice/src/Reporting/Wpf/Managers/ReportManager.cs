@@ -1,0 +1,7 @@
+using Reporting.Interfaces;
+
+namespace Reporting.Wpf.Managers;
+
+public class ReportManager : IReportManager
+{
+}

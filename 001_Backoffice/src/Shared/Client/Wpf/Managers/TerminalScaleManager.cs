@@ -1,0 +1,5 @@
+namespace Shared.Client.Wpf.Managers;
+
+public class TerminalScaleManager
+{
+}

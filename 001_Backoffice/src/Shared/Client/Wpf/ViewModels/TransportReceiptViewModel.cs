@@ -1,0 +1,5 @@
+namespace Shared.Client.Wpf.ViewModels;
+
+public class TransportReceiptViewModel
+{
+}

@@ -1,0 +1,7 @@
+using System.Windows;
+
+namespace Shared.Client.Wpf.Windows;
+
+public class TerminalWindow : Window
+{
+}

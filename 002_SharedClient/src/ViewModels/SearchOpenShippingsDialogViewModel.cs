@@ -1,0 +1,5 @@
+namespace Shared.Client.ViewModels;
+
+public class SearchOpenShippingsDialogViewModel
+{
+}

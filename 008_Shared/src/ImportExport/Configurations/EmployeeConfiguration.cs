@@ -1,0 +1,8 @@
+using Shared.Data.Entities;
+using Shared.ImportExport;
+
+namespace Shared.ImportExport.Configurations;
+
+public class EmployeeConfiguration : IMappingConfiguration<Employee>
+{
+}

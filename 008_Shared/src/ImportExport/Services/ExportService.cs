@@ -1,0 +1,5 @@
+namespace Shared.ImportExport.Services;
+
+public class ExportService
+{
+}

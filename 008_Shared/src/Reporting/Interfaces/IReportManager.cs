@@ -1,0 +1,5 @@
+namespace Reporting.Interfaces;
+
+public interface IReportManager
+{
+}
