@@ -40,5 +40,6 @@ public class HubTests
         Assert.Equal("canceled", reloaded!.DocumentStatus!.Code);
         Assert.Equal(12, Assert.Single(reloaded.DocumentLines!).Quantity);
         Assert.Single(await hub.Inventory_GetStockLevelsAsync(new InventoryFilter { ProductId = product.Id }));
+        Assert.NotNull(Assert.Single(await hub.Supplier_GetAllWithIncludesAsync(["SupplierProductTypes"])).SupplierProductTypes);
     }
 }

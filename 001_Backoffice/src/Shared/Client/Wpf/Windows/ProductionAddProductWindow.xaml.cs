@@ -1,3 +1,4 @@
+using Backoffice.UI.Views;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Shared.Client.Enums;
@@ -101,6 +102,16 @@ namespace Shared.Client.Wpf.Windows
                 EggProductionSystemId = _eggProductionSystem.Id,
                 HasBOM = true
             };
+        }
+
+        [RelayCommand]
+        private void SearchProduct()
+        {
+            var productSearchWindow = new ProductSearchWindow(ProductFilter, ProductIncludes);
+            if (productSearchWindow.ShowDialog() == true)
+            {
+                SelectedProduct = productSearchWindow.Result;
+            }
         }
 
         [RelayCommand]
