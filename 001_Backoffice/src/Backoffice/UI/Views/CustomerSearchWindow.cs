@@ -1,7 +1,0 @@
-using System.Windows;
-
-namespace Backoffice.UI.Views;
-
-public class CustomerSearchWindow : Window
-{
-}
