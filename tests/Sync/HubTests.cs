@@ -42,4 +42,31 @@ public class HubTests
         Assert.Single(await hub.Inventory_GetStockLevelsAsync(new InventoryFilter { ProductId = product.Id }));
         Assert.NotNull(Assert.Single(await hub.Supplier_GetAllWithIncludesAsync(["SupplierProductTypes"])).SupplierProductTypes);
     }
+
+    [Fact]
+    public async Task A_new_pallet_shared_by_two_lines_is_saved_once()
+    {
+        await using var environment = new SyncEnvironment();
+        await environment.StartServerAsync();
+        var apiClient = environment.Client().GetRequiredService<IApiClient>();
+        await apiClient.ConnectAsync();
+        var hub = apiClient.Hub;
+        var grType = (await hub.DocumentType_GetAllAsync(null, false)).Single(t => t.Code == "GR");
+        var open = (await hub.DocumentTypeDocumentStatusMapping_GetByDocumentTypeIdAsync(grType.Id!.Value, null)).Single(m => m.IsInitial);
+        var product = (await hub.Product_FindByReferenceAsync("OVO-SOLO", null))!;
+        var pallet = new HandlingUnit { Counter = 1, LabelCode = "PAL0001" };
+        DocumentLine Line() => new() { ProductId = product.Id, Quantity = 6, DocumentLineAllocations =
+            [new DocumentLineAllocation { ProductId = product.Id, Quantity = 6, DestinationLocationId = SyncEnvironment.WarehouseId, DestinationHandlingUnit = pallet }] };
+
+        var saved = await hub.Document_SaveDocumentAsync(new Document
+        {
+            DocumentTypeId = grType.Id, DocumentStatusId = open.DocumentStatusId, SeriesId = SyncEnvironment.SeriesId, DocumentLines = [Line(), Line()],
+        });
+
+        await using var server = environment.ServerContext();
+        var palletIds = server.DocumentLineAllocations.Where(a => saved.DocumentLines!.Select(l => l.Id).Contains(a.DocumentLineId))
+            .Select(a => a.DestinationHandlingUnitId).Distinct().ToList();
+        Assert.Single(palletIds);
+        Assert.Single(server.HandlingUnits.Where(h => h.LabelCode == "PAL0001"));
+    }
 }
