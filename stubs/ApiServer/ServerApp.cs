@@ -22,7 +22,7 @@ public static class ServerApp
         var builder = WebApplication.CreateBuilder();
         builder.WebHost.UseUrls($"http://127.0.0.1:{port}");
         builder.Services.AddSignalR()
-            .AddJsonProtocol(o => o.PayloadSerializerOptions.ReferenceHandler = ReferenceHandler.IgnoreCycles);
+            .AddJsonProtocol(o => o.PayloadSerializerOptions.ReferenceHandler = ReferenceHandler.Preserve);
         builder.Services.AddDbContext<AppDbContext>(options => options.UseSqlite($"Data Source=\"{databaseFile}\"", b =>
         {
             b.MigrationsAssembly("Migrations.Sqlite");

@@ -20,7 +20,8 @@ public class ApiClient : IApiClient
         _connection = new HubConnectionBuilder()
             .WithUrl(settings.ServerUrl)
             .WithAutomaticReconnect()
-            .AddJsonProtocol(o => o.PayloadSerializerOptions.ReferenceHandler = ReferenceHandler.IgnoreCycles)
+            // Objects that several others share, such as a new pallet on many allocations, stay one object.
+            .AddJsonProtocol(o => o.PayloadSerializerOptions.ReferenceHandler = ReferenceHandler.Preserve)
             .Build();
         _connection.Reconnected += _ =>
         {

@@ -51,24 +51,14 @@ public class DocumentService(IServiceScopeFactory scopeFactory, IDocumentReposit
         }
         document.UpdatedAt = now;
 
-        // A new pallet that several allocations share arrives over the hub as one copy per allocation: save it once.
-        var newHandlingUnits = new Dictionary<string, HandlingUnit>();
         foreach (var line in document.DocumentLines ?? [])
         {
             Stamp(line, now);
             foreach (var allocation in line.DocumentLineAllocations ?? [])
             {
                 Stamp(allocation, now);
-                if (allocation.DestinationHandlingUnit is { Id: null, LabelCode: { } labelCode } && newHandlingUnits.TryGetValue(labelCode, out var saved))
+                if (allocation.DestinationHandlingUnit is { Id: null } handlingUnit)
                 {
-                    allocation.DestinationHandlingUnit = saved;
-                }
-                else if (allocation.DestinationHandlingUnit is { Id: null } handlingUnit)
-                {
-                    if (handlingUnit.LabelCode != null)
-                    {
-                        newHandlingUnits[handlingUnit.LabelCode] = handlingUnit;
-                    }
                     handlingUnit.SeriesId ??= document.SeriesId;
                     handlingUnit.LocationId ??= allocation.DestinationLocation?.Id ?? allocation.DestinationLocationId;
                     Stamp(handlingUnit, now);
