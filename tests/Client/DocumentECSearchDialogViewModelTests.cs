@@ -34,7 +34,7 @@ public class DocumentECSearchDialogViewModelTests : DbTestBase
         };
 
         var viewModel = new DocumentECSearchDialogViewModel(s1.Id!.Value, c1.Id!.Value, attached);
-        await viewModel.Loading;
+        Assert.True(await SyncEnvironment.EventuallyAsync(() => Task.FromResult(viewModel.Documents.Count > 0)));
         (bool, Document?) closed = default;
         viewModel.RequestClose += (ok, document) => closed = (ok, document);
         viewModel.SelectedDocument = Assert.Single(viewModel.Documents);

@@ -23,15 +23,10 @@ public partial class DocumentECSearchDialogViewModel : ObservableObject
         _seriesId = seriesId;
         _customerId = customerId;
         _sourceDocumentLineIds = sourceDocumentLineIds;
-        Loading = LoadAsync();
+        _ = LoadAsync();
     }
 
     public event Action<bool, Document?>? RequestClose;
-
-    /// <summary>
-    /// Completes when <see cref="Documents"/> is filled.
-    /// </summary>
-    public Task Loading { get; }
 
     public ObservableCollection<Document> Documents { get; } = new();
 
