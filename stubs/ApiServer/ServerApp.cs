@@ -21,7 +21,7 @@ public static class ServerApp
     {
         var builder = WebApplication.CreateBuilder();
         builder.WebHost.UseUrls($"http://127.0.0.1:{port}");
-        builder.Services.AddSignalR()
+        builder.Services.AddSignalR(o => o.EnableDetailedErrors = true)
             .AddJsonProtocol(o => o.PayloadSerializerOptions.ReferenceHandler = ReferenceHandler.Preserve);
         builder.Services.AddDbContext<AppDbContext>(options => options.UseSqlite($"Data Source=\"{databaseFile}\"", b =>
         {
