@@ -77,65 +77,7 @@ public class AppDbContext : DbContext
     protected override void OnModelCreating(ModelBuilder modelBuilder)
     {
         modelBuilder.Entity<ActivityStatus>().ToTable("AtivityStatuses");
-        modelBuilder.Entity<BOM>().ToTable("BOMs");
-        modelBuilder.Entity<BOMLine>().ToTable("BOMLines");
-        modelBuilder.Entity<Company>().ToTable("Company");
-        modelBuilder.Entity<Country>().ToTable("Countries");
-        modelBuilder.Entity<Customer>().ToTable("Customers");
-        modelBuilder.Entity<Document>().ToTable("Documents");
-        modelBuilder.Entity<DocumentLine>().ToTable("DocumentLines");
-        modelBuilder.Entity<DocumentLineAllocation>().ToTable("DocumentLineAllocations");
-        modelBuilder.Entity<DocumentStatus>().ToTable("DocumentStatuses");
-        modelBuilder.Entity<DocumentType>().ToTable("DocumentTypes");
-        modelBuilder.Entity<DocumentTypeDocumentStatusMapping>().ToTable("DocumentTypeDocumentStatusMappings");
-        modelBuilder.Entity<Driver>().ToTable("Drivers");
-        modelBuilder.Entity<EggGrader>().ToTable("EggGraders");
-        modelBuilder.Entity<EggGraderProductionSystemMapping>().ToTable("EggGraderProductionSystemMappings");
-        modelBuilder.Entity<EggGraderProductMapping>().ToTable("EggGraderProductMappings");
-        modelBuilder.Entity<EggGraderType>().ToTable("EggGraderType");
-        modelBuilder.Entity<EggGrade>().ToTable("EggGrades");
-        modelBuilder.Entity<EggProductionSystem>().ToTable("EggProductionSystems");
-        modelBuilder.Entity<EggSize>().ToTable("EggSizes");
-        modelBuilder.Entity<Employee>().ToTable("Employees");
-        modelBuilder.Entity<HandlingUnit>().ToTable("HandlingUnits");
-        modelBuilder.Entity<HandlingUnitProduct>().ToTable("HandlingUnitProducts");
-        modelBuilder.Entity<HandlingUnitType>().ToTable("HandlingUnitTypes");
-        modelBuilder.Entity<Location>().ToTable("Locations");
-        modelBuilder.Entity<LocationType>().ToTable("LocationTypes");
-        modelBuilder.Entity<Lot>().ToTable("Lots");
-        modelBuilder.Entity<LotType>().ToTable("LotTypes");
-        modelBuilder.Entity<PackagingMaterialAllocation>().ToTable("PackagingMaterialAllocations");
-        modelBuilder.Entity<PackSpec>().ToTable("PackSpecs");
-        modelBuilder.Entity<PackSpecLevel>().ToTable("PackSpecLevels");
-        modelBuilder.Entity<PackSpecMaterial>().ToTable("PackSpecMaterials");
-        modelBuilder.Entity<PackSpecOperationType>().ToTable("PackSpecOperationTypes");
-        modelBuilder.Entity<PackSpecProduct>().ToTable("PackSpecProducts");
-        modelBuilder.Entity<Product>().ToTable("Products");
-        modelBuilder.Entity<ProductCategory>().ToTable("ProductCategories");
-        modelBuilder.Entity<ProductEggSizeMapping>().ToTable("ProductEggSizeMappings");
-        modelBuilder.Entity<ProductHandlingUnitTypeMapping>().ToTable("ProductHandlingUnitTypeMapping");
-        modelBuilder.Entity<ProductionRun>().ToTable("ProductionRuns");
-        modelBuilder.Entity<ProductionRunProduction>().ToTable("ProductionRunProductions");
-        modelBuilder.Entity<ProductionState>().ToTable("ProductionStates");
-        modelBuilder.Entity<ProductPackaging>().ToTable("ProductPackagings");
-        modelBuilder.Entity<ProductPackagingLine>().ToTable("ProductPackagingLines");
-        modelBuilder.Entity<ProductSupplier>().ToTable("ProductSuppliers");
-        modelBuilder.Entity<ProductType>().ToTable("ProductTypes");
         modelBuilder.Entity<Series>().ToTable("Series");
-        modelBuilder.Entity<StockTrackingType>().ToTable("StockTrackingTypes");
-        modelBuilder.Entity<Supplier>().ToTable("Suppliers");
-        modelBuilder.Entity<SupplierProductType>().ToTable("SupplierProductTypes");
-        modelBuilder.Entity<Terminal>().ToTable("Terminals");
-        modelBuilder.Entity<TerminalScreen>().ToTable("TerminalScreens");
-        modelBuilder.Entity<TerminalState>().ToTable("TerminalStates");
-        modelBuilder.Entity<TerminalTemplate>().ToTable("TerminalTemplates");
-        modelBuilder.Entity<TerminalTemplateScreen>().ToTable("TerminalTemplateScreens");
-        modelBuilder.Entity<TerminalType>().ToTable("TerminalTypes");
-        modelBuilder.Entity<UOM>().ToTable("UOM");
-        modelBuilder.Entity<UOMCategory>().ToTable("UOMCategory");
-        modelBuilder.Entity<User>().ToTable("Users");
-        modelBuilder.Entity<Vehicle>().ToTable("Vehicles");
-        modelBuilder.Entity<VersionInfo>().ToTable("VersionInfos");
 
         modelBuilder.Entity<DocumentType>().Property(dt => dt.OperationType)
             .HasColumnName("OperationTypeCode")
