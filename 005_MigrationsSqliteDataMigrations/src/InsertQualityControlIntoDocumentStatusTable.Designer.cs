@@ -12,8 +12,8 @@ namespace Migrations.Sqlite.Data.Migrations
     partial class InsertQualityControlIntoDocumentStatusTable
     {
         /// <summary>
-        /// The tables this migration rebuilds, as they stand after it (SQLite rebuilds a table
-        /// to change its keys or columns); the tables they reference appear by their key only.
+        /// The tables whose rows this migration writes, as they stand after it (its data operations
+        /// take their column types from this model); the tables they reference appear by their key only.
         /// </summary>
         protected override void BuildTargetModel(ModelBuilder modelBuilder)
         {

@@ -40,7 +40,6 @@ public partial class App : Application
 
             MainWindow = provider.GetRequiredService<MainWindow>();
             MainWindow.Show();
-            // Until now (App.xaml) only Shutdown ends the program, so a message window closing at start does not.
             ShutdownMode = ShutdownMode.OnMainWindowClose;
         }
         catch (Exception ex)

@@ -1,6 +1,5 @@
 namespace Shared.Interfaces;
 
-/// <summary>Registered only; no code calls it.</summary>
 public interface IAuthService
 {
 }

@@ -1,6 +1,5 @@
 namespace Reporting.Services;
 
-/// <summary>Registered only; no code calls it.</summary>
 public class ReportTypeService
 {
 }

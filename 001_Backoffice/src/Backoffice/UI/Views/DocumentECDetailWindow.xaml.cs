@@ -19,10 +19,6 @@ public partial class DocumentECDetailWindow : Window
         DataContext = _vm;
     }
 
-    /// <summary>
-    /// The view model keeps the order's customer but has no command to choose one: the window picks
-    /// it, as the RM screen picks its supplier, so that EX can attach the order by customer.
-    /// </summary>
     private void CustomerSearch_Click(object sender, RoutedEventArgs e)
     {
         var customerSearchWindow = new CustomerSearchWindow { Owner = this };

@@ -19,10 +19,6 @@ public partial class DocumentEXDetailWindow : Window
         DataContext = _vm;
     }
 
-    /// <summary>
-    /// The view model attaches EC documents of the shipment's customer but has no command to choose
-    /// one: the window picks it, as the RM screen picks its supplier.
-    /// </summary>
     private void CustomerSearch_Click(object sender, RoutedEventArgs e)
     {
         var customerSearchWindow = new CustomerSearchWindow { Owner = this };

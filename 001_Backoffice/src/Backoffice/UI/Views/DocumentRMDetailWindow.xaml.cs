@@ -20,10 +20,6 @@ public partial class DocumentRMDetailWindow : Window
         DataContext = _vm;
     }
 
-    /// <summary>
-    /// The view model attaches RF documents of the document's supplier but has no command to choose
-    /// one: the window picks it as the RF screen does.
-    /// </summary>
     private void SupplierSearch_Click(object sender, RoutedEventArgs e)
     {
         var supplierSearchWindow = new SupplierSearchWindow(null, ["SupplierProductTypes"]) { Owner = this };
