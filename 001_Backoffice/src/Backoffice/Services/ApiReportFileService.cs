@@ -7,12 +7,19 @@ namespace Backoffice.Services;
 /// <summary>
 /// The report files the API server keeps.
 /// </summary>
-public class ApiReportFileService(IApiClient apiClient) : IReportFileService
+public class ApiReportFileService : IReportFileService
 {
+    private readonly IApiClient _apiClient;
+
+    public ApiReportFileService(IApiClient apiClient)
+    {
+        _apiClient = apiClient;
+    }
+
     public async Task<DateTime?> GetLastUpdatedAt() =>
-        (await apiClient.Hub.ReportFile_GetAllAsync(true)).Max(r => (DateTime?)r.UpdatedAt);
+        (await _apiClient.Hub.ReportFile_GetAllAsync(true)).Max(r => (DateTime?)r.UpdatedAt);
 
-    public Task SyncManyAsync(List<ReportFile> reportFiles) => apiClient.Hub.ReportFile_SyncManyAsync(reportFiles);
+    public Task SyncManyAsync(List<ReportFile> reportFiles) => _apiClient.Hub.ReportFile_SyncManyAsync(reportFiles);
 
-    public Task<List<ReportFile>> GetByTypeIdAsync(Guid typeId) => apiClient.Hub.ReportFile_GetByTypeIdAsync(typeId);
+    public Task<List<ReportFile>> GetByTypeIdAsync(Guid typeId) => _apiClient.Hub.ReportFile_GetByTypeIdAsync(typeId);
 }

@@ -7,9 +7,16 @@ namespace Backoffice.Services;
 /// <summary>
 /// Answers through the API server's hub.
 /// </summary>
-public class BOMService(IApiClient apiClient) : IBOMService
+public class BOMService : IBOMService
 {
-    private IApiHub Hub => apiClient.Hub;
+    private readonly IApiClient _apiClient;
+
+    public BOMService(IApiClient apiClient)
+    {
+        _apiClient = apiClient;
+    }
+
+    private IApiHub Hub => _apiClient.Hub;
 
     public Task<List<BOM>> GetByProductIdAsync(Guid productId, params string[]? includes) => Hub.BOM_GetByProductIdAsync(productId, includes);
 }

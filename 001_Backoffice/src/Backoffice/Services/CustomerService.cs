@@ -7,8 +7,15 @@ namespace Backoffice.Services;
 /// <summary>
 /// Answers through the API server's hub.
 /// </summary>
-public class CustomerService(IApiClient apiClient) : ICustomerService
+public class CustomerService : ICustomerService
 {
+    private readonly IApiClient _apiClient;
+
+    public CustomerService(IApiClient apiClient)
+    {
+        _apiClient = apiClient;
+    }
+
     public async Task<List<Customer>> GetAllAsync() =>
-        (await apiClient.Hub.Customer_GetAllAsync()).Where(c => !c.IsDeleted).ToList();
+        (await _apiClient.Hub.Customer_GetAllAsync()).Where(c => !c.IsDeleted).ToList();
 }

@@ -7,9 +7,16 @@ namespace Backoffice.Services;
 /// <summary>
 /// Answers through the API server's hub.
 /// </summary>
-public class DocumentService(IApiClient apiClient) : IDocumentService
+public class DocumentService : IDocumentService
 {
-    private IApiHub Hub => apiClient.Hub;
+    private readonly IApiClient _apiClient;
+
+    public DocumentService(IApiClient apiClient)
+    {
+        _apiClient = apiClient;
+    }
+
+    private IApiHub Hub => _apiClient.Hub;
 
     public Task<Document?> FindByIdAsync(Guid id, params string[]? includes) => Hub.Document_FindByIdAsync(id, includes);
 

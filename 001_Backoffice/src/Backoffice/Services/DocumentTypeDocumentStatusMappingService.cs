@@ -7,9 +7,16 @@ namespace Backoffice.Services;
 /// <summary>
 /// Answers through the API server's hub.
 /// </summary>
-public class DocumentTypeDocumentStatusMappingService(IApiClient apiClient) : IDocumentTypeDocumentStatusMappingService
+public class DocumentTypeDocumentStatusMappingService : IDocumentTypeDocumentStatusMappingService
 {
-    private IApiHub Hub => apiClient.Hub;
+    private readonly IApiClient _apiClient;
+
+    public DocumentTypeDocumentStatusMappingService(IApiClient apiClient)
+    {
+        _apiClient = apiClient;
+    }
+
+    private IApiHub Hub => _apiClient.Hub;
 
     public Task<List<DocumentTypeDocumentStatusMapping>> GetAllAsync(string[]? includes = null, bool includeDeleted = false) => Hub.DocumentTypeDocumentStatusMapping_GetAllAsync(includes, includeDeleted);
 

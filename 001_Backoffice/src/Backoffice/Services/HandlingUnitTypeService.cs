@@ -7,9 +7,16 @@ namespace Backoffice.Services;
 /// <summary>
 /// Answers through the API server's hub.
 /// </summary>
-public class HandlingUnitTypeService(IApiClient apiClient) : IHandlingUnitTypeService
+public class HandlingUnitTypeService : IHandlingUnitTypeService
 {
-    private IApiHub Hub => apiClient.Hub;
+    private readonly IApiClient _apiClient;
+
+    public HandlingUnitTypeService(IApiClient apiClient)
+    {
+        _apiClient = apiClient;
+    }
+
+    private IApiHub Hub => _apiClient.Hub;
 
     public async Task<List<HandlingUnitType>> GetAllAsync(string[]? includes = null, bool includeDeleted = false) =>
         (await Hub.HandlingUnitType_GetAllAsync()).Where(e => includeDeleted || !e.IsDeleted).ToList();

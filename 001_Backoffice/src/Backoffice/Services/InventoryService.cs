@@ -9,9 +9,16 @@ namespace Backoffice.Services;
 /// <summary>
 /// Answers through the API server's hub.
 /// </summary>
-public class InventoryService(IApiClient apiClient) : IInventoryService
+public class InventoryService : IInventoryService
 {
-    private IApiHub Hub => apiClient.Hub;
+    private readonly IApiClient _apiClient;
+
+    public InventoryService(IApiClient apiClient)
+    {
+        _apiClient = apiClient;
+    }
+
+    private IApiHub Hub => _apiClient.Hub;
 
     public Task<List<StockLevel>> GetStockLevelsAsync(InventoryFilter filter) => Hub.Inventory_GetStockLevelsAsync(filter);
 

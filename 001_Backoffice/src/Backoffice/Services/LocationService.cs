@@ -8,9 +8,16 @@ namespace Backoffice.Services;
 /// <summary>
 /// Answers through the API server's hub.
 /// </summary>
-public class LocationService(IApiClient apiClient) : ILocationService
+public class LocationService : ILocationService
 {
-    private IApiHub Hub => apiClient.Hub;
+    private readonly IApiClient _apiClient;
+
+    public LocationService(IApiClient apiClient)
+    {
+        _apiClient = apiClient;
+    }
+
+    private IApiHub Hub => _apiClient.Hub;
 
     public Task<List<Location>> GetAllAsync(LocationFilter filter) => Hub.Location_GetAllByFilterAsync(filter);
 

@@ -7,9 +7,16 @@ namespace Backoffice.Services;
 /// <summary>
 /// Answers through the API server's hub.
 /// </summary>
-public class LotTypeService(IApiClient apiClient) : ILotTypeService
+public class LotTypeService : ILotTypeService
 {
-    private IApiHub Hub => apiClient.Hub;
+    private readonly IApiClient _apiClient;
+
+    public LotTypeService(IApiClient apiClient)
+    {
+        _apiClient = apiClient;
+    }
+
+    private IApiHub Hub => _apiClient.Hub;
 
     public async Task<List<LotType>> GetAllAsync(string[]? includes = null, bool includeDeleted = false) =>
         (await Hub.LotType_GetAllAsync()).Where(e => includeDeleted || !e.IsDeleted).ToList();

@@ -8,9 +8,16 @@ namespace Backoffice.Services;
 /// <summary>
 /// Answers through the API server's hub.
 /// </summary>
-public class ProductService(IApiClient apiClient) : IProductService
+public class ProductService : IProductService
 {
-    private IApiHub Hub => apiClient.Hub;
+    private readonly IApiClient _apiClient;
+
+    public ProductService(IApiClient apiClient)
+    {
+        _apiClient = apiClient;
+    }
+
+    private IApiHub Hub => _apiClient.Hub;
 
     public Task<Product?> FindByIdAsync(Guid id, params string[]? includes) => Hub.Product_FindByIdAsync(id, includes);
 

@@ -7,9 +7,16 @@ namespace Backoffice.Services;
 /// <summary>
 /// Answers through the API server's hub.
 /// </summary>
-public class SeriesService(IApiClient apiClient) : ISeriesService
+public class SeriesService : ISeriesService
 {
-    private IApiHub Hub => apiClient.Hub;
+    private readonly IApiClient _apiClient;
+
+    public SeriesService(IApiClient apiClient)
+    {
+        _apiClient = apiClient;
+    }
+
+    private IApiHub Hub => _apiClient.Hub;
 
     public Task<Series?> FindByIdAsync(Guid id, params string[]? includes) => Hub.Series_FindByIdAsync(id, includes);
 

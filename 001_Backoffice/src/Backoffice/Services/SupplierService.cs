@@ -7,9 +7,16 @@ namespace Backoffice.Services;
 /// <summary>
 /// Answers through the API server's hub.
 /// </summary>
-public class SupplierService(IApiClient apiClient) : ISupplierService
+public class SupplierService : ISupplierService
 {
-    private IApiHub Hub => apiClient.Hub;
+    private readonly IApiClient _apiClient;
+
+    public SupplierService(IApiClient apiClient)
+    {
+        _apiClient = apiClient;
+    }
+
+    private IApiHub Hub => _apiClient.Hub;
 
     public Task<List<Supplier>> GetAllAsync(string[]? includes = null) => Hub.Supplier_GetAllWithIncludesAsync(includes);
 }

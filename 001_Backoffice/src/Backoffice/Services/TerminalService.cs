@@ -7,9 +7,16 @@ namespace Backoffice.Services;
 /// <summary>
 /// Answers through the API server's hub.
 /// </summary>
-public class TerminalService(IApiClient apiClient) : ITerminalService
+public class TerminalService : ITerminalService
 {
-    private IApiHub Hub => apiClient.Hub;
+    private readonly IApiClient _apiClient;
+
+    public TerminalService(IApiClient apiClient)
+    {
+        _apiClient = apiClient;
+    }
+
+    private IApiHub Hub => _apiClient.Hub;
 
     public Task<Terminal?> FindByIdAsync(Guid id, params string[]? includes) => Hub.Terminal_FindByIdAsync(id, includes);
 

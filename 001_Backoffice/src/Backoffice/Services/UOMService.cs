@@ -7,9 +7,16 @@ namespace Backoffice.Services;
 /// <summary>
 /// Answers through the API server's hub.
 /// </summary>
-public class UOMService(IApiClient apiClient) : IUOMService
+public class UOMService : IUOMService
 {
-    private IApiHub Hub => apiClient.Hub;
+    private readonly IApiClient _apiClient;
+
+    public UOMService(IApiClient apiClient)
+    {
+        _apiClient = apiClient;
+    }
+
+    private IApiHub Hub => _apiClient.Hub;
 
     public async Task<List<UOM>> GetAllAsync(string[]? includes = null, bool includeDeleted = false) =>
         (await Hub.UOM_GetAllAsync()).Where(e => includeDeleted || !e.IsDeleted).ToList();

@@ -7,9 +7,16 @@ namespace Backoffice.Services;
 /// <summary>
 /// Answers through the API server's hub.
 /// </summary>
-public class VehicleService(IApiClient apiClient) : IVehicleService
+public class VehicleService : IVehicleService
 {
-    private IApiHub Hub => apiClient.Hub;
+    private readonly IApiClient _apiClient;
+
+    public VehicleService(IApiClient apiClient)
+    {
+        _apiClient = apiClient;
+    }
+
+    private IApiHub Hub => _apiClient.Hub;
 
     public async Task<List<Vehicle>> GetAllAsync(string[]? includes = null, bool includeDeleted = false) =>
         (await Hub.Vehicle_GetAllAsync()).Where(e => includeDeleted || !e.IsDeleted).ToList();

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBBOMLineRepository(IServiceScopeFactory scopeFactory) : DBRepository<BOMLine>(scopeFactory), IBOMLineRepository
+public class DBBOMLineRepository : DBRepository<BOMLine>, IBOMLineRepository
 {
+    public DBBOMLineRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBBOMRepository(IServiceScopeFactory scopeFactory) : DBRepository<BOM>(scopeFactory), IBOMRepository
+public class DBBOMRepository : DBRepository<BOM>, IBOMRepository
 {
+    public DBBOMRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

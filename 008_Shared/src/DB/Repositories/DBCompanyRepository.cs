@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBCompanyRepository(IServiceScopeFactory scopeFactory) : DBRepository<Company>(scopeFactory), ICompanyRepository
+public class DBCompanyRepository : DBRepository<Company>, ICompanyRepository
 {
+    public DBCompanyRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

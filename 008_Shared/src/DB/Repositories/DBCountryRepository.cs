@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBCountryRepository(IServiceScopeFactory scopeFactory) : DBRepository<Country>(scopeFactory), ICountryRepository
+public class DBCountryRepository : DBRepository<Country>, ICountryRepository
 {
+    public DBCountryRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBCustomerRepository(IServiceScopeFactory scopeFactory) : DBRepository<Customer>(scopeFactory), ICustomerRepository
+public class DBCustomerRepository : DBRepository<Customer>, ICustomerRepository
 {
+    public DBCustomerRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

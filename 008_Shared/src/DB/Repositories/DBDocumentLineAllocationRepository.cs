@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBDocumentLineAllocationRepository(IServiceScopeFactory scopeFactory) : DBRepository<DocumentLineAllocation>(scopeFactory), IDocumentLineAllocationRepository
+public class DBDocumentLineAllocationRepository : DBRepository<DocumentLineAllocation>, IDocumentLineAllocationRepository
 {
+    public DBDocumentLineAllocationRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBDocumentLineRepository(IServiceScopeFactory scopeFactory) : DBRepository<DocumentLine>(scopeFactory), IDocumentLineRepository
+public class DBDocumentLineRepository : DBRepository<DocumentLine>, IDocumentLineRepository
 {
+    public DBDocumentLineRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

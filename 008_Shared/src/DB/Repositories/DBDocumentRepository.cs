@@ -6,8 +6,12 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBDocumentRepository(IServiceScopeFactory scopeFactory) : DBRepository<Document>(scopeFactory), IDocumentRepository
+public class DBDocumentRepository : DBRepository<Document>, IDocumentRepository
 {
+    public DBDocumentRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
+
     public Task<DateTime?> GetLastUpdatedAtAsync(Guid? seriesId, Guid? locationId = null) =>
         LastUpdatedAtAsync(d => (seriesId == null || d.SeriesId == seriesId)
             && (locationId == null

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBDocumentStatusRepository(IServiceScopeFactory scopeFactory) : DBRepository<DocumentStatus>(scopeFactory), IDocumentStatusRepository
+public class DBDocumentStatusRepository : DBRepository<DocumentStatus>, IDocumentStatusRepository
 {
+    public DBDocumentStatusRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBDocumentTypeDocumentStatusMappingRepository(IServiceScopeFactory scopeFactory) : DBRepository<DocumentTypeDocumentStatusMapping>(scopeFactory), IDocumentTypeDocumentStatusMappingRepository
+public class DBDocumentTypeDocumentStatusMappingRepository : DBRepository<DocumentTypeDocumentStatusMapping>, IDocumentTypeDocumentStatusMappingRepository
 {
+    public DBDocumentTypeDocumentStatusMappingRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

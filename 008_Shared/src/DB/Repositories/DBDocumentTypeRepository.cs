@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBDocumentTypeRepository(IServiceScopeFactory scopeFactory) : DBRepository<DocumentType>(scopeFactory), IDocumentTypeRepository
+public class DBDocumentTypeRepository : DBRepository<DocumentType>, IDocumentTypeRepository
 {
+    public DBDocumentTypeRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

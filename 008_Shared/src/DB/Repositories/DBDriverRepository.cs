@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBDriverRepository(IServiceScopeFactory scopeFactory) : DBRepository<Driver>(scopeFactory), IDriverRepository
+public class DBDriverRepository : DBRepository<Driver>, IDriverRepository
 {
+    public DBDriverRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBEggGradeRepository(IServiceScopeFactory scopeFactory) : DBRepository<EggGrade>(scopeFactory), IEggGradeRepository
+public class DBEggGradeRepository : DBRepository<EggGrade>, IEggGradeRepository
 {
+    public DBEggGradeRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

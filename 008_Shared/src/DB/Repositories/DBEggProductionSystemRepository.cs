@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBEggProductionSystemRepository(IServiceScopeFactory scopeFactory) : DBRepository<EggProductionSystem>(scopeFactory), IEggProductionSystemRepository
+public class DBEggProductionSystemRepository : DBRepository<EggProductionSystem>, IEggProductionSystemRepository
 {
+    public DBEggProductionSystemRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBEggSizeRepository(IServiceScopeFactory scopeFactory) : DBRepository<EggSize>(scopeFactory), IEggSizeRepository
+public class DBEggSizeRepository : DBRepository<EggSize>, IEggSizeRepository
 {
+    public DBEggSizeRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBEmployeeRepository(IServiceScopeFactory scopeFactory) : DBRepository<Employee>(scopeFactory), IEmployeeRepository
+public class DBEmployeeRepository : DBRepository<Employee>, IEmployeeRepository
 {
+    public DBEmployeeRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

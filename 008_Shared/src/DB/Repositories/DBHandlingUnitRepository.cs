@@ -6,8 +6,12 @@ using Shared.DB.Interfaces;
 namespace Shared.DB.Repositories;
 
 /// <summary>The filter selects one series (all series when SeriesId is null).</summary>
-public class DBHandlingUnitRepository(IServiceScopeFactory scopeFactory) : DBRepository<HandlingUnit>(scopeFactory), IHandlingUnitRepository
+public class DBHandlingUnitRepository : DBRepository<HandlingUnit>, IHandlingUnitRepository
 {
+    public DBHandlingUnitRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
+
     public Task<DateTime?> GetLastUpdatedAtAsync(HandlingUnitFilter filter) =>
         LastUpdatedAtAsync(hu => filter.SeriesId == null || hu.SeriesId == filter.SeriesId);
 

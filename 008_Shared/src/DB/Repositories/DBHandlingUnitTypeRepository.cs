@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBHandlingUnitTypeRepository(IServiceScopeFactory scopeFactory) : DBRepository<HandlingUnitType>(scopeFactory), IHandlingUnitTypeRepository
+public class DBHandlingUnitTypeRepository : DBRepository<HandlingUnitType>, IHandlingUnitTypeRepository
 {
+    public DBHandlingUnitTypeRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

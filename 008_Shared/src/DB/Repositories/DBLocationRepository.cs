@@ -5,8 +5,12 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBLocationRepository(IServiceScopeFactory scopeFactory) : DBRepository<Location>(scopeFactory), ILocationRepository
+public class DBLocationRepository : DBRepository<Location>, ILocationRepository
 {
+    public DBLocationRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
+
     /// <summary>Locations not deleted that match every filter value given; ParentId selects direct children.</summary>
     public Task<List<Location>> GetAllAsync(LocationFilter filter) =>
         QueryAsync(l => !l.IsDeleted

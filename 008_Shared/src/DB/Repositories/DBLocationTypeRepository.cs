@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBLocationTypeRepository(IServiceScopeFactory scopeFactory) : DBRepository<LocationType>(scopeFactory), ILocationTypeRepository
+public class DBLocationTypeRepository : DBRepository<LocationType>, ILocationTypeRepository
 {
+    public DBLocationTypeRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

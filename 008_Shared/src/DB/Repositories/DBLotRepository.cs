@@ -6,8 +6,12 @@ using Shared.DB.Interfaces;
 namespace Shared.DB.Repositories;
 
 /// <summary>The filter selects one series (all series when SeriesId is null).</summary>
-public class DBLotRepository(IServiceScopeFactory scopeFactory) : DBRepository<Lot>(scopeFactory), ILotRepository
+public class DBLotRepository : DBRepository<Lot>, ILotRepository
 {
+    public DBLotRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
+
     public Task<DateTime?> GetLastUpdatedAtAsync(LotFilter filter) =>
         LastUpdatedAtAsync(lot => filter.SeriesId == null || lot.SeriesId == filter.SeriesId);
 

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBLotTypeRepository(IServiceScopeFactory scopeFactory) : DBRepository<LotType>(scopeFactory), ILotTypeRepository
+public class DBLotTypeRepository : DBRepository<LotType>, ILotTypeRepository
 {
+    public DBLotTypeRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

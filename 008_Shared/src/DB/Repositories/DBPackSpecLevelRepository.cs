@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBPackSpecLevelRepository(IServiceScopeFactory scopeFactory) : DBRepository<PackSpecLevel>(scopeFactory), IPackSpecLevelRepository
+public class DBPackSpecLevelRepository : DBRepository<PackSpecLevel>, IPackSpecLevelRepository
 {
+    public DBPackSpecLevelRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

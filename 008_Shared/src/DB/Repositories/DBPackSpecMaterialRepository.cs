@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBPackSpecMaterialRepository(IServiceScopeFactory scopeFactory) : DBRepository<PackSpecMaterial>(scopeFactory), IPackSpecMaterialRepository
+public class DBPackSpecMaterialRepository : DBRepository<PackSpecMaterial>, IPackSpecMaterialRepository
 {
+    public DBPackSpecMaterialRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBPackSpecProductRepository(IServiceScopeFactory scopeFactory) : DBRepository<PackSpecProduct>(scopeFactory), IPackSpecProductRepository
+public class DBPackSpecProductRepository : DBRepository<PackSpecProduct>, IPackSpecProductRepository
 {
+    public DBPackSpecProductRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBPackSpecRepository(IServiceScopeFactory scopeFactory) : DBRepository<PackSpec>(scopeFactory), IPackSpecRepository
+public class DBPackSpecRepository : DBRepository<PackSpec>, IPackSpecRepository
 {
+    public DBPackSpecRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBPackagingMaterialAllocationRepository(IServiceScopeFactory scopeFactory) : DBRepository<PackagingMaterialAllocation>(scopeFactory), IPackagingMaterialAllocationRepository
+public class DBPackagingMaterialAllocationRepository : DBRepository<PackagingMaterialAllocation>, IPackagingMaterialAllocationRepository
 {
+    public DBPackagingMaterialAllocationRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBProductEggSizeMappingRepository(IServiceScopeFactory scopeFactory) : DBRepository<ProductEggSizeMapping>(scopeFactory), IProductEggSizeMappingRepository
+public class DBProductEggSizeMappingRepository : DBRepository<ProductEggSizeMapping>, IProductEggSizeMappingRepository
 {
+    public DBProductEggSizeMappingRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

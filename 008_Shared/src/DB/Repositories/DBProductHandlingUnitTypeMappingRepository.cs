@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBProductHandlingUnitTypeMappingRepository(IServiceScopeFactory scopeFactory) : DBRepository<ProductHandlingUnitTypeMapping>(scopeFactory), IProductHandlingUnitTypeMappingRepository
+public class DBProductHandlingUnitTypeMappingRepository : DBRepository<ProductHandlingUnitTypeMapping>, IProductHandlingUnitTypeMappingRepository
 {
+    public DBProductHandlingUnitTypeMappingRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

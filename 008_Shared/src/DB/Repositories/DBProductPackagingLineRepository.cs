@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBProductPackagingLineRepository(IServiceScopeFactory scopeFactory) : DBRepository<ProductPackagingLine>(scopeFactory), IProductPackagingLineRepository
+public class DBProductPackagingLineRepository : DBRepository<ProductPackagingLine>, IProductPackagingLineRepository
 {
+    public DBProductPackagingLineRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

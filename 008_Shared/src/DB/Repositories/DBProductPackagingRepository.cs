@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBProductPackagingRepository(IServiceScopeFactory scopeFactory) : DBRepository<ProductPackaging>(scopeFactory), IProductPackagingRepository
+public class DBProductPackagingRepository : DBRepository<ProductPackaging>, IProductPackagingRepository
 {
+    public DBProductPackagingRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

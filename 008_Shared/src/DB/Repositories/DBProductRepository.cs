@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBProductRepository(IServiceScopeFactory scopeFactory) : DBRepository<Product>(scopeFactory), IProductRepository
+public class DBProductRepository : DBRepository<Product>, IProductRepository
 {
+    public DBProductRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

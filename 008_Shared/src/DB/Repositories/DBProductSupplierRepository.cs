@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBProductSupplierRepository(IServiceScopeFactory scopeFactory) : DBRepository<ProductSupplier>(scopeFactory), IProductSupplierRepository
+public class DBProductSupplierRepository : DBRepository<ProductSupplier>, IProductSupplierRepository
 {
+    public DBProductSupplierRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

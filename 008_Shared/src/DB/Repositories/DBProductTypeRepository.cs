@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBProductTypeRepository(IServiceScopeFactory scopeFactory) : DBRepository<ProductType>(scopeFactory), IProductTypeRepository
+public class DBProductTypeRepository : DBRepository<ProductType>, IProductTypeRepository
 {
+    public DBProductTypeRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

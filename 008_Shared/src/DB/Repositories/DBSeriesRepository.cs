@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBSeriesRepository(IServiceScopeFactory scopeFactory) : DBRepository<Series>(scopeFactory), ISeriesRepository
+public class DBSeriesRepository : DBRepository<Series>, ISeriesRepository
 {
+    public DBSeriesRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBStockTrackingTypeRepository(IServiceScopeFactory scopeFactory) : DBRepository<StockTrackingType>(scopeFactory), IStockTrackingTypeRepository
+public class DBStockTrackingTypeRepository : DBRepository<StockTrackingType>, IStockTrackingTypeRepository
 {
+    public DBStockTrackingTypeRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBSupplierRepository(IServiceScopeFactory scopeFactory) : DBRepository<Supplier>(scopeFactory), ISupplierRepository
+public class DBSupplierRepository : DBRepository<Supplier>, ISupplierRepository
 {
+    public DBSupplierRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBTerminalRepository(IServiceScopeFactory scopeFactory) : DBRepository<Terminal>(scopeFactory), ITerminalRepository
+public class DBTerminalRepository : DBRepository<Terminal>, ITerminalRepository
 {
+    public DBTerminalRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBTerminalScreenRepository(IServiceScopeFactory scopeFactory) : DBRepository<TerminalScreen>(scopeFactory), ITerminalScreenRepository
+public class DBTerminalScreenRepository : DBRepository<TerminalScreen>, ITerminalScreenRepository
 {
+    public DBTerminalScreenRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBTerminalStateRepository(IServiceScopeFactory scopeFactory) : DBRepository<TerminalState>(scopeFactory), ITerminalStateRepository
+public class DBTerminalStateRepository : DBRepository<TerminalState>, ITerminalStateRepository
 {
+    public DBTerminalStateRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

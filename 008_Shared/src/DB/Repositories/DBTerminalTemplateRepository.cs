@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBTerminalTemplateRepository(IServiceScopeFactory scopeFactory) : DBRepository<TerminalTemplate>(scopeFactory), ITerminalTemplateRepository
+public class DBTerminalTemplateRepository : DBRepository<TerminalTemplate>, ITerminalTemplateRepository
 {
+    public DBTerminalTemplateRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBTerminalTemplateScreenRepository(IServiceScopeFactory scopeFactory) : DBRepository<TerminalTemplateScreen>(scopeFactory), ITerminalTemplateScreenRepository
+public class DBTerminalTemplateScreenRepository : DBRepository<TerminalTemplateScreen>, ITerminalTemplateScreenRepository
 {
+    public DBTerminalTemplateScreenRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBUOMCategoryRepository(IServiceScopeFactory scopeFactory) : DBRepository<UOMCategory>(scopeFactory), IUOMCategoryRepository
+public class DBUOMCategoryRepository : DBRepository<UOMCategory>, IUOMCategoryRepository
 {
+    public DBUOMCategoryRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBUOMRepository(IServiceScopeFactory scopeFactory) : DBRepository<UOM>(scopeFactory), IUOMRepository
+public class DBUOMRepository : DBRepository<UOM>, IUOMRepository
 {
+    public DBUOMRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

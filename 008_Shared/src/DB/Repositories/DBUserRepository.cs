@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBUserRepository(IServiceScopeFactory scopeFactory) : DBRepository<User>(scopeFactory), IUserRepository
+public class DBUserRepository : DBRepository<User>, IUserRepository
 {
+    public DBUserRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

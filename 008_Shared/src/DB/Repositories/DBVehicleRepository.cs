@@ -4,6 +4,9 @@ using Shared.DB.Interfaces;
 
 namespace Shared.DB.Repositories;
 
-public class DBVehicleRepository(IServiceScopeFactory scopeFactory) : DBRepository<Vehicle>(scopeFactory), IVehicleRepository
+public class DBVehicleRepository : DBRepository<Vehicle>, IVehicleRepository
 {
+    public DBVehicleRepository(IServiceScopeFactory scopeFactory) : base(scopeFactory)
+    {
+    }
 }

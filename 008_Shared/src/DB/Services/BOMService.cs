@@ -4,8 +4,15 @@ using Shared.Interfaces;
 
 namespace Shared.DB.Services;
 
-public class BOMService(IBOMRepository repository) : IBOMService
+public class BOMService : IBOMService
 {
+    private readonly IBOMRepository _repository;
+
+    public BOMService(IBOMRepository repository)
+    {
+        _repository = repository;
+    }
+
     public Task<List<BOM>> GetByProductIdAsync(Guid productId, params string[]? includes) =>
-        repository.FindAllAsync(b => b.ProductId == productId && !b.IsDeleted, includes);
+        _repository.FindAllAsync(b => b.ProductId == productId && !b.IsDeleted, includes);
 }

@@ -8,15 +8,24 @@ using Shared.Interfaces;
 
 namespace Shared.DB.Services;
 
-public class DocumentService(IServiceScopeFactory scopeFactory, IDocumentRepository repository) : IDocumentService
+public class DocumentService : IDocumentService
 {
-    public Task<Document?> FindByIdAsync(Guid id, params string[]? includes) => repository.FindByIdAsync(id, includes);
+    private readonly IServiceScopeFactory _scopeFactory;
+    private readonly IDocumentRepository _repository;
 
-    public Task<List<Document>> GetByIdsAsync(IEnumerable<Guid> ids) => repository.GetByIdsAsync(ids);
+    public DocumentService(IServiceScopeFactory scopeFactory, IDocumentRepository repository)
+    {
+        _scopeFactory = scopeFactory;
+        _repository = repository;
+    }
 
-    public Task<List<Document>> GetAllAsync(Guid seriesId, params string[]? includes) => repository.GetAllAsync(seriesId, includes);
+    public Task<Document?> FindByIdAsync(Guid id, params string[]? includes) => _repository.FindByIdAsync(id, includes);
 
-    public Task<Document> SaveDocumentAsync(Document document) => scopeFactory.UseContextAsync(async context =>
+    public Task<List<Document>> GetByIdsAsync(IEnumerable<Guid> ids) => _repository.GetByIdsAsync(ids);
+
+    public Task<List<Document>> GetAllAsync(Guid seriesId, params string[]? includes) => _repository.GetAllAsync(seriesId, includes);
+
+    public Task<Document> SaveDocumentAsync(Document document) => _scopeFactory.UseContextAsync(async context =>
     {
         await using var transaction = await context.Database.BeginTransactionAsync();
         var now = DateTime.UtcNow;
@@ -80,7 +89,7 @@ public class DocumentService(IServiceScopeFactory scopeFactory, IDocumentReposit
         return document;
     });
 
-    public Task SetDocumentStatusAsync(Guid documentId, string statusCode) => scopeFactory.UseContextAsync(async context =>
+    public Task SetDocumentStatusAsync(Guid documentId, string statusCode) => _scopeFactory.UseContextAsync(async context =>
     {
         var document = await context.Documents.FindAsync(documentId)
             ?? throw new InvalidOperationException("Documento não encontrado");
@@ -119,21 +128,21 @@ public class DocumentService(IServiceScopeFactory scopeFactory, IDocumentReposit
 
     public async Task<List<Document>> GetDocumentWithRelatedList(Guid documentId, string[]? includes = null)
     {
-        var document = await repository.FindByIdAsync(documentId, includes);
+        var document = await _repository.FindByIdAsync(documentId, includes);
         if (document == null)
         {
             return [];
         }
-        var originIds = await scopeFactory.UseContextAsync(context => context.DocumentLines
+        var originIds = await _scopeFactory.UseContextAsync(context => context.DocumentLines
             .Where(l => l.DocumentId == documentId && l.OriginDocumentId != null && l.OriginDocumentId != documentId)
             .Select(l => l.OriginDocumentId).Distinct().ToListAsync());
-        var related = await repository.FindAllAsync(d => originIds.Contains(d.Id), includes);
+        var related = await _repository.FindAllAsync(d => originIds.Contains(d.Id), includes);
         return [document, .. related];
     }
 
     private Task<Document?> FindInSeriesAsync(Guid documentTypeId, Guid seriesId, string[]? includes,
         Func<AppDbContext, IQueryable<Document>, IQueryable<Document>> order) =>
-        scopeFactory.UseContextAsync(context => order(context, context.Documents.AsNoTracking().IncludePaths(includes)
+        _scopeFactory.UseContextAsync(context => order(context, context.Documents.AsNoTracking().IncludePaths(includes)
             .Where(d => d.DocumentTypeId == documentTypeId && d.SeriesId == seriesId && !d.IsDeleted)).FirstOrDefaultAsync());
 
     private static void Stamp(BaseEntity entity, DateTime now)

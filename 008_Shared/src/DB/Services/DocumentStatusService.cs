@@ -4,8 +4,15 @@ using Shared.Interfaces;
 
 namespace Shared.DB.Services;
 
-public class DocumentStatusService(IDocumentStatusRepository repository) : IDocumentStatusService
+public class DocumentStatusService : IDocumentStatusService
 {
+    private readonly IDocumentStatusRepository _repository;
+
+    public DocumentStatusService(IDocumentStatusRepository repository)
+    {
+        _repository = repository;
+    }
+
     public Task<List<DocumentStatus>> GetAllAsync(string[]? includes = null, bool includeDeleted = false) =>
-        repository.GetAllAsync(includes, includeDeleted);
+        _repository.GetAllAsync(includes, includeDeleted);
 }

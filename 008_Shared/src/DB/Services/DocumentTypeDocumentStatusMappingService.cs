@@ -4,11 +4,18 @@ using Shared.Interfaces;
 
 namespace Shared.DB.Services;
 
-public class DocumentTypeDocumentStatusMappingService(IDocumentTypeDocumentStatusMappingRepository repository) : IDocumentTypeDocumentStatusMappingService
+public class DocumentTypeDocumentStatusMappingService : IDocumentTypeDocumentStatusMappingService
 {
+    private readonly IDocumentTypeDocumentStatusMappingRepository _repository;
+
+    public DocumentTypeDocumentStatusMappingService(IDocumentTypeDocumentStatusMappingRepository repository)
+    {
+        _repository = repository;
+    }
+
     public Task<List<DocumentTypeDocumentStatusMapping>> GetAllAsync(string[]? includes = null, bool includeDeleted = false) =>
-        repository.GetAllAsync(includes, includeDeleted);
+        _repository.GetAllAsync(includes, includeDeleted);
 
     public Task<List<DocumentTypeDocumentStatusMapping>> GetByDocumentTypeIdAsync(Guid documentTypeId, params string[]? includes) =>
-        repository.FindAllAsync(m => m.DocumentTypeId == documentTypeId && !m.IsDeleted, includes);
+        _repository.FindAllAsync(m => m.DocumentTypeId == documentTypeId && !m.IsDeleted, includes);
 }

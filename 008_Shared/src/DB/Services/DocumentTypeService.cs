@@ -4,8 +4,15 @@ using Shared.Interfaces;
 
 namespace Shared.DB.Services;
 
-public class DocumentTypeService(IDocumentTypeRepository repository) : IDocumentTypeService
+public class DocumentTypeService : IDocumentTypeService
 {
+    private readonly IDocumentTypeRepository _repository;
+
+    public DocumentTypeService(IDocumentTypeRepository repository)
+    {
+        _repository = repository;
+    }
+
     public Task<List<DocumentType>> GetAllAsync(string[]? includes = null, bool includeDeleted = false) =>
-        repository.GetAllAsync(includes, includeDeleted);
+        _repository.GetAllAsync(includes, includeDeleted);
 }

@@ -4,8 +4,15 @@ using Shared.Interfaces;
 
 namespace Shared.DB.Services;
 
-public class DriverService(IDriverRepository repository) : IDriverService
+public class DriverService : IDriverService
 {
+    private readonly IDriverRepository _repository;
+
+    public DriverService(IDriverRepository repository)
+    {
+        _repository = repository;
+    }
+
     public Task<List<Driver>> GetAllAsync(string[]? includes = null, bool includeDeleted = false) =>
-        repository.GetAllAsync(includes, includeDeleted);
+        _repository.GetAllAsync(includes, includeDeleted);
 }

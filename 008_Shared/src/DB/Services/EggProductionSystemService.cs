@@ -4,8 +4,15 @@ using Shared.Interfaces;
 
 namespace Shared.DB.Services;
 
-public class EggProductionSystemService(IEggProductionSystemRepository repository) : IEggProductionSystemService
+public class EggProductionSystemService : IEggProductionSystemService
 {
+    private readonly IEggProductionSystemRepository _repository;
+
+    public EggProductionSystemService(IEggProductionSystemRepository repository)
+    {
+        _repository = repository;
+    }
+
     public Task<List<EggProductionSystem>> GetAllAsync(string[]? includes = null, bool includeDeleted = false) =>
-        repository.GetAllAsync(includes, includeDeleted);
+        _repository.GetAllAsync(includes, includeDeleted);
 }

@@ -4,7 +4,14 @@ using Shared.Interfaces;
 
 namespace Shared.DB.Services;
 
-public class HandlingUnitService(IHandlingUnitRepository repository) : IHandlingUnitService
+public class HandlingUnitService : IHandlingUnitService
 {
-    public Task<List<HandlingUnit>> GetByIdsAsync(IEnumerable<Guid> ids) => repository.GetByIdsAsync(ids);
+    private readonly IHandlingUnitRepository _repository;
+
+    public HandlingUnitService(IHandlingUnitRepository repository)
+    {
+        _repository = repository;
+    }
+
+    public Task<List<HandlingUnit>> GetByIdsAsync(IEnumerable<Guid> ids) => _repository.GetByIdsAsync(ids);
 }

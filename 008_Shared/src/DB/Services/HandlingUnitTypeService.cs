@@ -4,8 +4,15 @@ using Shared.Interfaces;
 
 namespace Shared.DB.Services;
 
-public class HandlingUnitTypeService(IHandlingUnitTypeRepository repository) : IHandlingUnitTypeService
+public class HandlingUnitTypeService : IHandlingUnitTypeService
 {
+    private readonly IHandlingUnitTypeRepository _repository;
+
+    public HandlingUnitTypeService(IHandlingUnitTypeRepository repository)
+    {
+        _repository = repository;
+    }
+
     public Task<List<HandlingUnitType>> GetAllAsync(string[]? includes = null, bool includeDeleted = false) =>
-        repository.GetAllAsync(includes, includeDeleted);
+        _repository.GetAllAsync(includes, includeDeleted);
 }

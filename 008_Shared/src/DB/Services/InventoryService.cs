@@ -12,8 +12,15 @@ namespace Shared.DB.Services;
 /// adds at the destination location and handling unit, MovesStockOut takes away at the origin.
 /// MovesIncoming and MovesOutgoing mark quantities still to come in or go out.
 /// </summary>
-public class InventoryService(IServiceScopeFactory scopeFactory) : IInventoryService
+public class InventoryService : IInventoryService
 {
+    private readonly IServiceScopeFactory _scopeFactory;
+
+    public InventoryService(IServiceScopeFactory scopeFactory)
+    {
+        _scopeFactory = scopeFactory;
+    }
+
     public async Task<List<StockLevel>> GetStockLevelsAsync(InventoryFilter filter)
     {
         var moves = await GetMovesAsync(filter.ProductId);
@@ -58,7 +65,7 @@ public class InventoryService(IServiceScopeFactory scopeFactory) : IInventorySer
 
     public async Task<StockBalance> GetStockBalanceAsync(Guid productId)
     {
-        var productFactor = await scopeFactory.UseContextAsync(context => context.Products
+        var productFactor = await _scopeFactory.UseContextAsync(context => context.Products
             .Where(p => p.Id == productId).Select(p => p.UOM == null ? 1 : p.UOM.Factor).FirstOrDefaultAsync());
         var balance = new StockBalance();
         foreach (var (a, mapping) in await GetMovesAsync(productId))
@@ -74,7 +81,7 @@ public class InventoryService(IServiceScopeFactory scopeFactory) : IInventorySer
 
     /// <summary>The allocations (of one product, if given) of documents whose status mapping moves anything, with that mapping.</summary>
     private Task<List<(DocumentLineAllocation, DocumentTypeDocumentStatusMapping)>> GetMovesAsync(Guid? productId) =>
-        scopeFactory.UseContextAsync(async context =>
+        _scopeFactory.UseContextAsync(async context =>
         {
             var mappings = await context.DocumentTypeDocumentStatusMappings.AsNoTracking()
                 .Where(m => !m.IsDeleted && (m.MovesStockIn || m.MovesStockOut || m.MovesIncoming || m.MovesOutgoing))

@@ -5,9 +5,16 @@ using Shared.Interfaces;
 
 namespace Shared.DB.Services;
 
-public class LocationService(ILocationRepository repository) : ILocationService
+public class LocationService : ILocationService
 {
-    public Task<List<Location>> GetAllAsync(LocationFilter filter) => repository.GetAllAsync(filter);
+    private readonly ILocationRepository _repository;
 
-    public Task<Location?> FindByIdAsync(Guid id, params string[]? includes) => repository.FindByIdAsync(id, includes);
+    public LocationService(ILocationRepository repository)
+    {
+        _repository = repository;
+    }
+
+    public Task<List<Location>> GetAllAsync(LocationFilter filter) => _repository.GetAllAsync(filter);
+
+    public Task<Location?> FindByIdAsync(Guid id, params string[]? includes) => _repository.FindByIdAsync(id, includes);
 }

@@ -4,8 +4,15 @@ using Shared.Interfaces;
 
 namespace Shared.DB.Services;
 
-public class LotTypeService(ILotTypeRepository repository) : ILotTypeService
+public class LotTypeService : ILotTypeService
 {
+    private readonly ILotTypeRepository _repository;
+
+    public LotTypeService(ILotTypeRepository repository)
+    {
+        _repository = repository;
+    }
+
     public Task<List<LotType>> GetAllAsync(string[]? includes = null, bool includeDeleted = false) =>
-        repository.GetAllAsync(includes, includeDeleted);
+        _repository.GetAllAsync(includes, includeDeleted);
 }

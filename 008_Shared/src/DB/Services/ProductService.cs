@@ -5,12 +5,19 @@ using Shared.Interfaces;
 
 namespace Shared.DB.Services;
 
-public class ProductService(IProductRepository repository) : IProductService
+public class ProductService : IProductService
 {
-    public Task<Product?> FindByIdAsync(Guid id, params string[]? includes) => repository.FindByIdAsync(id, includes);
+    private readonly IProductRepository _repository;
+
+    public ProductService(IProductRepository repository)
+    {
+        _repository = repository;
+    }
+
+    public Task<Product?> FindByIdAsync(Guid id, params string[]? includes) => _repository.FindByIdAsync(id, includes);
 
     public async Task<Product?> FindByReferenceAsync(string reference, params string[]? includes) =>
-        (await repository.FindAllAsync(p => p.Reference == reference && !p.IsDeleted, includes)).FirstOrDefault();
+        (await _repository.FindAllAsync(p => p.Reference == reference && !p.IsDeleted, includes)).FirstOrDefault();
 
     public Task<List<Product>> GetAllAsync(ProductFilter? filter = null, string[]? includes = null)
     {
@@ -18,7 +25,7 @@ public class ProductService(IProductRepository repository) : IProductService
         var anyType = filter.ProductTypeIds == null;
         var typeIds = filter.ProductTypeIds?.Select(id => (Guid?)id).ToList() ?? [];
         var excludedIds = filter.ExcludedProductIds?.Select(id => (Guid?)id).ToList() ?? [];
-        return repository.FindAllAsync(p => !p.IsDeleted
+        return _repository.FindAllAsync(p => !p.IsDeleted
             && (filter.EggProductionSystemId == null || p.EggProductionSystemId == filter.EggProductionSystemId)
             && (anyType || typeIds.Contains(p.ProductTypeId))
             && !excludedIds.Contains(p.Id)

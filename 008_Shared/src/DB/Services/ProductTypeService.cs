@@ -4,8 +4,15 @@ using Shared.Interfaces;
 
 namespace Shared.DB.Services;
 
-public class ProductTypeService(IProductTypeRepository repository) : IProductTypeService
+public class ProductTypeService : IProductTypeService
 {
+    private readonly IProductTypeRepository _repository;
+
+    public ProductTypeService(IProductTypeRepository repository)
+    {
+        _repository = repository;
+    }
+
     public Task<List<ProductType>> GetAllAsync(string[]? includes = null, bool includeDeleted = false) =>
-        repository.GetAllAsync(includes, includeDeleted);
+        _repository.GetAllAsync(includes, includeDeleted);
 }

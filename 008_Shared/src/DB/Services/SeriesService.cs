@@ -4,10 +4,17 @@ using Shared.Interfaces;
 
 namespace Shared.DB.Services;
 
-public class SeriesService(ISeriesRepository repository) : ISeriesService
+public class SeriesService : ISeriesService
 {
-    public Task<Series?> FindByIdAsync(Guid id, params string[]? includes) => repository.FindByIdAsync(id, includes);
+    private readonly ISeriesRepository _repository;
+
+    public SeriesService(ISeriesRepository repository)
+    {
+        _repository = repository;
+    }
+
+    public Task<Series?> FindByIdAsync(Guid id, params string[]? includes) => _repository.FindByIdAsync(id, includes);
 
     public Task<List<Series>> GetAllAsync(string[]? includes = null, bool includeDeleted = false) =>
-        repository.GetAllAsync(includes, includeDeleted);
+        _repository.GetAllAsync(includes, includeDeleted);
 }

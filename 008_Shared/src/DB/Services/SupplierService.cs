@@ -4,7 +4,14 @@ using Shared.Interfaces;
 
 namespace Shared.DB.Services;
 
-public class SupplierService(ISupplierRepository repository) : ISupplierService
+public class SupplierService : ISupplierService
 {
-    public Task<List<Supplier>> GetAllAsync(string[]? includes = null) => repository.GetAllAsync(includes);
+    private readonly ISupplierRepository _repository;
+
+    public SupplierService(ISupplierRepository repository)
+    {
+        _repository = repository;
+    }
+
+    public Task<List<Supplier>> GetAllAsync(string[]? includes = null) => _repository.GetAllAsync(includes);
 }

@@ -4,9 +4,16 @@ using Shared.Interfaces;
 
 namespace Shared.DB.Services;
 
-public class TerminalService(ITerminalRepository repository) : ITerminalService
+public class TerminalService : ITerminalService
 {
-    public Task<Terminal?> FindByIdAsync(Guid id, params string[]? includes) => repository.FindByIdAsync(id, includes);
+    private readonly ITerminalRepository _repository;
+
+    public TerminalService(ITerminalRepository repository)
+    {
+        _repository = repository;
+    }
+
+    public Task<Terminal?> FindByIdAsync(Guid id, params string[]? includes) => _repository.FindByIdAsync(id, includes);
 
     public async Task<Terminal> SaveAsync(Terminal terminal)
     {
@@ -16,7 +23,7 @@ public class TerminalService(ITerminalRepository repository) : ITerminalService
             terminal.CreatedAt = now;
         }
         terminal.UpdatedAt = now;
-        await repository.SyncAsync(terminal);
-        return (await repository.FindByIdAsync(terminal.Id!.Value))!;
+        await _repository.SyncAsync(terminal);
+        return (await _repository.FindByIdAsync(terminal.Id!.Value))!;
     }
 }

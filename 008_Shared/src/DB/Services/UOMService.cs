@@ -4,8 +4,15 @@ using Shared.Interfaces;
 
 namespace Shared.DB.Services;
 
-public class UOMService(IUOMRepository repository) : IUOMService
+public class UOMService : IUOMService
 {
+    private readonly IUOMRepository _repository;
+
+    public UOMService(IUOMRepository repository)
+    {
+        _repository = repository;
+    }
+
     public Task<List<UOM>> GetAllAsync(string[]? includes = null, bool includeDeleted = false) =>
-        repository.GetAllAsync(includes, includeDeleted);
+        _repository.GetAllAsync(includes, includeDeleted);
 }

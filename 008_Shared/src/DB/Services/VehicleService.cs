@@ -4,8 +4,15 @@ using Shared.Interfaces;
 
 namespace Shared.DB.Services;
 
-public class VehicleService(IVehicleRepository repository) : IVehicleService
+public class VehicleService : IVehicleService
 {
+    private readonly IVehicleRepository _repository;
+
+    public VehicleService(IVehicleRepository repository)
+    {
+        _repository = repository;
+    }
+
     public Task<List<Vehicle>> GetAllAsync(string[]? includes = null, bool includeDeleted = false) =>
-        repository.GetAllAsync(includes, includeDeleted);
+        _repository.GetAllAsync(includes, includeDeleted);
 }
