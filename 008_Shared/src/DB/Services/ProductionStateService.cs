@@ -1,13 +1,17 @@
-using Microsoft.Extensions.DependencyInjection;
 using Shared.Data.Entities;
-using Shared.DB.Repositories;
+using Shared.DB.Interfaces;
 using Shared.Interfaces;
 
 namespace Shared.DB.Services;
 
-public class ProductionStateService(IServiceScopeFactory scopeFactory) : IProductionStateService
+public class ProductionStateService : IProductionStateService
 {
-    private readonly DBRepository<ProductionState> _repository = new(scopeFactory);
+    private readonly IProductionStateRepository _repository;
+
+    public ProductionStateService(IProductionStateRepository repository)
+    {
+        _repository = repository;
+    }
 
     public Task<List<ProductionState>> GetAllAsync(string[]? includes = null, bool includeDeleted = false) =>
         _repository.GetAllAsync(includes, includeDeleted);
