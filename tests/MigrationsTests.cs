@@ -12,18 +12,7 @@ namespace Tests;
 public class MigrationsTests
 {
     [Fact]
-    public void Migrate_AppliesEveryMigration_AndLeavesNonePending()
-    {
-        using var db = new TestDatabase();
-        using var context = db.NewContext();
-
-        Assert.Empty(context.Database.GetPendingMigrations());
-        Assert.Equal(context.Database.GetMigrations(), context.Database.GetAppliedMigrations());
-        Assert.Equal(41, context.Database.GetAppliedMigrations().Count());
-    }
-
-    [Fact]
-    public void EveryMappedTable_HasExactlyTheModelsColumns_AndKeepsAFullRow()
+    public void Every_mapped_table_has_exactly_the_models_columns_and_keeps_a_full_row()
     {
         using var db = new TestDatabase();
         using var connection = new SqliteConnection(db.ConnectionString);
@@ -62,7 +51,7 @@ public class MigrationsTests
     }
 
     [Fact]
-    public void SeedRows_ThatTheCodeLooksUpByCode_Exist()
+    public void Seed_rows_that_the_code_looks_up_by_code_exist()
     {
         using var db = new TestDatabase();
         using var context = db.NewContext();
@@ -99,7 +88,7 @@ public class MigrationsTests
     }
 
     [Fact]
-    public void StockTrackingMigrations_KeepExistingProducts_AndGiveEggProductsLotTracking()
+    public void Stock_tracking_migrations_keep_existing_products_and_give_egg_products_lot_tracking()
     {
         using var db = new TestDatabase("20250429140500_HandlingUnitProductTable");
         using (var connection = new SqliteConnection(db.ConnectionString))

@@ -5,7 +5,7 @@ namespace Tests;
 public class TelvorixModelsTests
 {
     [Fact]
-    public void DeepCopy_GivesTheCopyItsOwnZones_AndZonesStrJoinsThemWithCommas()
+    public void DeepCopy_gives_the_copy_its_own_zones_and_ZonesStr_joins_them_with_commas()
     {
         var supply = new Supply
         {

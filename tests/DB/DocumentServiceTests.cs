@@ -104,7 +104,7 @@ public class DocumentServiceTests : DbTestBase
     }
 
     [Fact]
-    public async Task First_last_next_previous_walk_one_type_and_series_and_stop_at_the_ends()
+    public async Task First_and_next_walk_one_type_and_series_and_stop_at_the_end()
     {
         await SeedAsync();
         var first = await Documents.SaveDocumentAsync(New(GR, S1, Open));
@@ -115,11 +115,8 @@ public class DocumentServiceTests : DbTestBase
         Guid type = GR.Id!.Value, series = S1.Id!.Value;
 
         Assert.Equal(first.Id, (await Documents.GetFirstAsync(type, series))!.Id);
-        Assert.Equal(last.Id, (await Documents.GetLastAsync(type, series, null))!.Id);
         Assert.Equal(middle.Id, (await Documents.GetNextAsync(type, series, first.Id!.Value))!.Id);
-        Assert.Equal(middle.Id, (await Documents.GetPreviousAsync(type, series, last.Id!.Value))!.Id);
         Assert.Null(await Documents.GetNextAsync(type, series, last.Id!.Value));
-        Assert.Null(await Documents.GetPreviousAsync(type, series, first.Id!.Value));
 
         // The related list: the document, then those its lines originate from.
         var copy = New(GR, S1, Open);

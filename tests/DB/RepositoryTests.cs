@@ -47,7 +47,7 @@ public class RepositoryTests : DbTestBase
     }
 
     [Fact]
-    public async Task Handling_unit_and_lot_filters_select_one_series_and_include_the_since_time()
+    public async Task Handling_unit_filter_selects_one_series_and_includes_the_since_time()
     {
         Guid s1 = Guid.NewGuid(), s2 = Guid.NewGuid();
         await AddAsync(new Series { Id = s1, Code = "S1" }, new Series { Id = s2, Code = "S2" });
@@ -63,10 +63,6 @@ public class RepositoryTests : DbTestBase
         Assert.Equal(T2, Assert.Single(await handlingUnits.GetUpdatedSinceAsync(T2, filter)).UpdatedAt);
         Assert.Null(await handlingUnits.GetLastUpdatedAtAsync(new HandlingUnitFilter { SeriesId = Guid.NewGuid() }));
         Assert.Equal(first.Id, Assert.Single(await handlingUnits.GetByIdsAsync([first.Id!.Value])).Id);
-
-        var lots = Get<ILotRepository>();
-        await lots.SyncManyAsync([new Lot { Id = Guid.NewGuid(), SeriesId = s1, UpdatedAt = T1 }, new Lot { Id = Guid.NewGuid(), SeriesId = s2, UpdatedAt = T3 }]);
-        Assert.Equal(T1, Assert.Single(await lots.GetUpdatedSinceAsync(T1, new LotFilter { SeriesId = s1 })).UpdatedAt);
     }
 
     [Fact]

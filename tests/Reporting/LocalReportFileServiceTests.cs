@@ -1,6 +1,6 @@
+using ApiServer;
 using Reporting.Services;
 using Shared.Data.Entities;
-using Tests.Support;
 
 namespace Tests.Reporting;
 
@@ -9,7 +9,7 @@ public class LocalReportFileServiceTests
     [Fact]
     public async Task Report_files_are_kept_one_file_each_and_read_back_by_type()
     {
-        var appHelper = new TestAppHelperService();
+        var appHelper = new ServerDataFolder(Directory.CreateTempSubdirectory("eggpacking-app-").FullName);
         var folder = Path.Join(appHelper.PermanentDataDirectory, "Reports");
         var service = new LocalReportFileService(appHelper);
         var id = Guid.NewGuid();

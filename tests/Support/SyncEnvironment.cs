@@ -64,7 +64,7 @@ public sealed class SyncEnvironment : IAsyncDisposable
 
     public ServiceProvider Client(string terminalId = TerminalId)
     {
-        var appHelper = new TestAppHelperService();
+        var appHelper = new ServerDataFolder(Directory.CreateTempSubdirectory("eggpacking-app-").FullName);
         File.WriteAllText(Path.Join(appHelper.PermanentDataDirectory, "settings.json"),
             JsonSerializer.Serialize(new { ServerUrl = $"http://127.0.0.1:{_port}/hub", TerminalId = terminalId }));
         var collection = new ServiceCollection();

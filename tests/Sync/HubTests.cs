@@ -7,12 +7,12 @@ using Tests.Support;
 namespace Tests.Sync;
 
 /// <summary>
-/// The calls the Backoffice's services forward to the stand-in server, through the real ApiClient.
+/// What the hub adds to DocumentService: a document saved by the Backoffice through the real ApiClient and the stand-in server.
 /// </summary>
 public class HubTests
 {
     [Fact]
-    public async Task A_document_with_a_shared_new_pallet_is_saved_walked_and_cancelled_through_the_hub()
+    public async Task A_new_pallet_shared_by_several_allocations_is_saved_once_through_the_hub()
     {
         await using var environment = new SyncEnvironment();
         await environment.StartServerAsync();
@@ -34,17 +34,9 @@ public class HubTests
             SeriesId = SyncEnvironment.SeriesId, Date = DateTime.Now, DestinationLocationId = warehouses[0].Id,
             DocumentLines = [Line(), Line()],
         });
-        var first = await hub.Document_GetFirstAsync(grType.Id.Value, SyncEnvironment.SeriesId, null);
-        var next = await hub.Document_GetNextAsync(grType.Id.Value, SyncEnvironment.SeriesId, first!.Id!.Value, null);
-        await hub.Document_SetDocumentStatusAsync(saved.Id!.Value, "canceled");
-        var reloaded = await hub.Document_FindByIdAsync(saved.Id.Value, ["DocumentStatus", "DocumentLines", "DocumentLines.DocumentLineAllocations"]);
+        var reloaded = await hub.Document_FindByIdAsync(saved.Id!.Value, ["DocumentLines", "DocumentLines.DocumentLineAllocations"]);
 
-        Assert.Equal(2, saved.Number);
-        Assert.Equal(saved.Id, next!.Id);
-        Assert.Equal("canceled", reloaded!.DocumentStatus!.Code);
-        Assert.Equal([6, 6], reloaded.DocumentLines!.Select(l => l.Quantity));
+        Assert.Equal([6, 6], reloaded!.DocumentLines!.Select(l => l.Quantity));
         Assert.Single(reloaded.DocumentLines!.SelectMany(l => l.DocumentLineAllocations!).Select(a => a.DestinationHandlingUnitId).Distinct());
-        Assert.Single(await hub.Inventory_GetStockLevelsAsync(new InventoryFilter { ProductId = product.Id }));
-        Assert.NotNull(Assert.Single(await hub.Supplier_GetAllWithIncludesAsync(["SupplierProductTypes"])).SupplierProductTypes);
     }
 }

@@ -42,7 +42,7 @@ public class SyncTests
     };
 
     [Fact]
-    public async Task SyncAll_PullsTheServersData_SettlesTheTerminal_AndPushesWhatTheTerminalMade()
+    public async Task SyncAll_pulls_the_servers_data_settles_the_terminal_and_pushes_what_the_terminal_made()
     {
         await using var environment = new SyncEnvironment();
         await environment.StartServerAsync();
@@ -75,7 +75,7 @@ public class SyncTests
     }
 
     [Fact]
-    public async Task Reconnect_ResyncsDocuments_OnlyAfterASuccessfulSyncAll()
+    public async Task Reconnect_resyncs_documents_only_after_a_successful_SyncAll()
     {
         await using var environment = new SyncEnvironment();
         await environment.StartServerAsync();
@@ -107,7 +107,7 @@ public class SyncTests
     }
 
     [Fact]
-    public async Task TrySyncDocument_IsFalseOffline_AndTrueOnceTheServerHoldsTheDocumentWithItsPalletAndLot()
+    public async Task TrySyncDocument_is_false_offline_and_true_once_the_server_holds_the_document_with_its_pallet_and_lot()
     {
         await using var environment = new SyncEnvironment();
         await environment.StartServerAsync();
