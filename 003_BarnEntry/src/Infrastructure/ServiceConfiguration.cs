@@ -175,7 +175,6 @@ namespace BarnEntry.Infrastructure
             collection.AddTransient<IProductPackagingLineRepository, DBProductPackagingLineRepository>();
             collection.AddTransient<IProductSupplierRepository, DBProductSupplierRepository>();
             collection.AddTransient<IProductTypeRepository, DBProductTypeRepository>();
-            collection.AddTransient<IProductionStateRepository, DBProductionStateRepository>();
             collection.AddTransient<ISeriesRepository, DBSeriesRepository>();
             collection.AddTransient<IStockTrackingTypeRepository, DBStockTrackingTypeRepository>();
             collection.AddTransient<ITerminalRepository, DBTerminalRepository>();

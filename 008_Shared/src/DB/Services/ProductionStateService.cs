@@ -6,9 +6,9 @@ namespace Shared.DB.Services;
 
 public class ProductionStateService : IProductionStateService
 {
-    private readonly IProductionStateRepository _repository;
+    private readonly IRepository<ProductionState> _repository;
 
-    public ProductionStateService(IProductionStateRepository repository)
+    public ProductionStateService(IRepository<ProductionState> repository)
     {
         _repository = repository;
     }

@@ -1,7 +1,0 @@
-using Shared.Data.Entities;
-
-namespace Shared.DB.Interfaces;
-
-public interface IProductionStateRepository : IRepository<ProductionState>
-{
-}
