@@ -1,3 +1,4 @@
+using Microsoft.AspNetCore.SignalR;
 using Microsoft.Extensions.DependencyInjection;
 using Shared.Client.Interfaces;
 using Shared.Data.Entities;
@@ -12,7 +13,7 @@ namespace Tests.Sync;
 public class HubTests
 {
     [Fact]
-    public async Task A_new_pallet_shared_by_several_allocations_is_saved_once_through_the_hub()
+    public async Task A_new_pallet_shared_by_several_allocations_is_saved_once_and_a_refused_call_gives_the_servers_reason()
     {
         await using var environment = new SyncEnvironment();
         await environment.StartServerAsync();
@@ -37,6 +38,10 @@ public class HubTests
         var reloaded = await hub.Document_FindByIdAsync(saved.Id!.Value, ["DocumentLines", "DocumentLines.DocumentLineAllocations"]);
 
         Assert.Equal([6, 6], reloaded!.DocumentLines!.Select(l => l.Quantity));
-        Assert.Single(reloaded.DocumentLines!.SelectMany(l => l.DocumentLineAllocations!).Select(a => a.DestinationHandlingUnitId).Distinct());
+        Assert.NotNull(Assert.Single(reloaded.DocumentLines!.SelectMany(l => l.DocumentLineAllocations!).Select(a => a.DestinationHandlingUnitId).Distinct()));
+
+        await hub.Document_SetDocumentStatusAsync(saved.Id.Value, "finished");
+        var refused = await Assert.ThrowsAsync<HubException>(() => hub.Document_SetDocumentStatusAsync(saved.Id.Value, "canceled"));
+        Assert.Contains("O documento não pode passar ao estado 'canceled' a partir do estado atual", refused.Message);
     }
 }
