@@ -89,6 +89,20 @@ public class DocumentServiceTests : DbTestBase
     }
 
     [Fact]
+    public async Task Lines_are_numbered_in_the_order_saved_and_loaded_in_that_order()
+    {
+        await SeedAsync();
+        var document = New(GR, S1, Open);
+        document.DocumentLines = [new() { Quantity = 1 }, new() { Quantity = 2 }, new() { Quantity = 3 }];
+        var saved = await Documents.SaveDocumentAsync(document);
+        saved.DocumentLines!.Reverse();
+        await Documents.SaveDocumentAsync(saved);
+
+        var loaded = await Documents.FindByIdAsync(saved.Id!.Value, "DocumentLines");
+        Assert.Equal([(1, 3d), (2, 2d), (3, 1d)], loaded!.DocumentLines!.Select(l => (l.LineNumber, l.Quantity)));
+    }
+
+    [Fact]
     public async Task Cancel_by_code_only_where_the_current_status_mapping_allows_it()
     {
         await SeedAsync();
@@ -135,17 +149,19 @@ public class DocumentServiceTests : DbTestBase
         await Documents.SaveDocumentAsync(New(EX, S1, Open, Move(12, Unit, from: W1)));
         await Documents.SaveDocumentAsync(New(RF, S1, Open, Move(5, Unit, to: W1)));
         await Documents.SaveDocumentAsync(New(GR, S1, Canceled, Move(100, Unit, to: W1)));
+        // As an OP consumes a component: out of W1, into no location, so no stock anywhere else.
+        await Documents.SaveDocumentAsync(New(MS, S1, Finished, Move(6, Unit, from: W1)));
         var inventory = Get<IInventoryService>();
 
         var levels = await inventory.GetStockLevelsAsync(new InventoryFilter { ProductId = Egg.Id });
         Assert.Equal(3, levels.Count);
         var loose = levels.Single(l => l.HandlingUnit == null);
-        Assert.Equal((W1.Id, 24d, 12d), (loose.Location!.Id, loose.Quantity, loose.Available));
+        Assert.Equal((W1.Id, 18d, 6d), (loose.Location!.Id, loose.Quantity, loose.Available));
         var moved = Assert.Single(await inventory.GetStockLevelsAsync(new InventoryFilter { LocationId = W2.Id, ProductId = Egg.Id }));
         Assert.Equal((1d, 12d, "EGG"), (moved.Quantity, moved.UOMFactor, moved.Product!.Reference));
         Assert.Equal(2, (await inventory.GetStockLevelsAsync(new InventoryFilter { HandlingUnitId = pallet.Id })).Count);
 
         var balance = await inventory.GetStockBalanceAsync(Egg.Id!.Value);
-        Assert.Equal((48d, 5d, 12d, 36d), (balance.Stock, balance.Incoming, balance.Outgoing, balance.Available));
+        Assert.Equal((42d, 5d, 12d, 30d), (balance.Stock, balance.Incoming, balance.Outgoing, balance.Available));
     }
 }

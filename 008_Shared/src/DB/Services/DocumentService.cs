@@ -19,7 +19,7 @@ public class DocumentService : IDocumentService
         _repository = repository;
     }
 
-    public Task<Document?> FindByIdAsync(Guid id, params string[]? includes) => _repository.FindByIdAsync(id, includes);
+    public async Task<Document?> FindByIdAsync(Guid id, params string[]? includes) => OrderLines(await _repository.FindByIdAsync(id, includes));
 
     public Task<List<Document>> GetByIdsAsync(IEnumerable<Guid> ids) => _repository.GetByIdsAsync(ids);
 
@@ -60,8 +60,10 @@ public class DocumentService : IDocumentService
         }
         document.UpdatedAt = now;
 
+        var lineNumber = 0;
         foreach (var line in document.DocumentLines ?? [])
         {
+            line.LineNumber = ++lineNumber;
             Stamp(line, now);
             foreach (var allocation in line.DocumentLineAllocations ?? [])
             {
@@ -137,13 +139,24 @@ public class DocumentService : IDocumentService
             .Where(l => l.DocumentId == documentId && l.OriginDocumentId != null && l.OriginDocumentId != documentId)
             .Select(l => l.OriginDocumentId).Distinct().ToListAsync());
         var related = await _repository.FindAllAsync(d => originIds.Contains(d.Id), includes);
-        return [document, .. related];
+        related.ForEach(d => OrderLines(d));
+        return [OrderLines(document)!, .. related];
     }
 
-    private Task<Document?> FindInSeriesAsync(Guid documentTypeId, Guid seriesId, string[]? includes,
+    private async Task<Document?> FindInSeriesAsync(Guid documentTypeId, Guid seriesId, string[]? includes,
         Func<AppDbContext, IQueryable<Document>, IQueryable<Document>> order) =>
-        _scopeFactory.UseContextAsync(context => order(context, context.Documents.AsNoTracking().IncludePaths(includes)
-            .Where(d => d.DocumentTypeId == documentTypeId && d.SeriesId == seriesId && !d.IsDeleted)).FirstOrDefaultAsync());
+        OrderLines(await _scopeFactory.UseContextAsync(context => order(context, context.Documents.AsNoTracking().IncludePaths(includes)
+            .Where(d => d.DocumentTypeId == documentTypeId && d.SeriesId == seriesId && !d.IsDeleted)).FirstOrDefaultAsync()));
+
+    /// <summary>The document with its lines, where they are loaded, in the order of their line numbers.</summary>
+    private static Document? OrderLines(Document? document)
+    {
+        if (document?.DocumentLines != null)
+        {
+            document.DocumentLines = document.DocumentLines.OrderBy(l => l.LineNumber).ToList();
+        }
+        return document;
+    }
 
     private static void Stamp(BaseEntity entity, DateTime now)
     {

@@ -9,8 +9,9 @@ namespace Shared.DB.Services;
 
 /// <summary>
 /// Stock from the allocations of documents whose current status mapping moves it: MovesStockIn
-/// adds at the destination location and handling unit, MovesStockOut takes away at the origin.
-/// MovesIncoming and MovesOutgoing mark quantities still to come in or go out.
+/// adds at the destination location and handling unit, MovesStockOut takes away at the origin; a side
+/// without a location moves no stock. MovesIncoming and MovesOutgoing mark quantities still to come
+/// in or go out.
 /// </summary>
 public class InventoryService : IInventoryService
 {
@@ -44,11 +45,11 @@ public class InventoryService : IInventoryService
 
         foreach (var (a, mapping) in moves)
         {
-            if (mapping.MovesStockIn)
+            if (mapping.MovesStockIn && a.DestinationLocationId != null)
             {
                 Add(a, a.DestinationLocation, a.DestinationLocationId, a.DestinationHandlingUnit, a.DestinationHandlingUnitId, a.Quantity, 0);
             }
-            if (mapping.MovesStockOut || mapping.MovesOutgoing)
+            if ((mapping.MovesStockOut || mapping.MovesOutgoing) && a.OriginLocationId != null)
             {
                 Add(a, a.OriginLocation, a.OriginLocationId, a.OriginHandlingUnit, a.OriginHandlingUnitId,
                     mapping.MovesStockOut ? -a.Quantity : 0, mapping.MovesOutgoing ? a.Quantity : 0);
@@ -71,7 +72,8 @@ public class InventoryService : IInventoryService
         foreach (var (a, mapping) in await GetMovesAsync(productId))
         {
             var quantity = a.Quantity * (a.UOM?.Factor ?? 1) / (productFactor == 0 ? 1 : productFactor);
-            balance.Stock += (mapping.MovesStockIn ? quantity : 0) - (mapping.MovesStockOut ? quantity : 0);
+            balance.Stock += (mapping.MovesStockIn && a.DestinationLocationId != null ? quantity : 0)
+                - (mapping.MovesStockOut && a.OriginLocationId != null ? quantity : 0);
             balance.Incoming += mapping.MovesIncoming ? quantity : 0;
             balance.Outgoing += mapping.MovesOutgoing ? quantity : 0;
         }
