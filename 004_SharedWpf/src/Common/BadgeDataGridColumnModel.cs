@@ -62,7 +62,7 @@ public class BadgeDataGridColumnModel : DataGridColumnModel
             StringFormat = StringFormat
         };
 
-        DataTemplate cellTemplate = CreateCellTemplate();
+        DataTemplate cellTemplate = CreateCellTemplate(columnTextBinding);
 
         DataGridTemplateColumn dataGridColumn = new ()
         {
@@ -76,7 +76,7 @@ public class BadgeDataGridColumnModel : DataGridColumnModel
         return dataGridColumn;
     }
 
-    private DataTemplate CreateCellTemplate()
+    private DataTemplate CreateCellTemplate(Binding textBinding)
     {
         FrameworkElementFactory borderFactory = new (typeof(Border));
         borderFactory.SetValue(Border.PaddingProperty, Padding);
@@ -96,7 +96,7 @@ public class BadgeDataGridColumnModel : DataGridColumnModel
         }
 
         FrameworkElementFactory textFactory = new (typeof(TextBlock));
-        textFactory.SetBinding(TextBlock.TextProperty, new Binding(Binding));
+        textFactory.SetBinding(TextBlock.TextProperty, textBinding);
         textFactory.SetValue(TextBlock.TextAlignmentProperty, TextAlignment.Center);
         textFactory.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Center);
         textFactory.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Center);
