@@ -112,6 +112,7 @@ public partial class DocumentEXDetailVM : ObservableObject
         nameof(Document.DocumentLines),
         $"{nameof(Document.DocumentLines)}.{nameof(DocumentLine.Product)}",
         $"{nameof(Document.DocumentLines)}.{nameof(DocumentLine.Product)}.{nameof(Product.ProductType)}",
+        $"{nameof(Document.DocumentLines)}.{nameof(DocumentLine.Product)}.{nameof(Product.StockTrackingType)}",
         $"{nameof(Document.DocumentLines)}.{nameof(DocumentLine.UOM)}",
         $"{nameof(Document.DocumentLines)}.{nameof(DocumentLine.DocumentLineAllocations)}",
         $"{nameof(Document.DocumentLines)}.{nameof(DocumentLine.DocumentLineAllocations)}.{nameof(DocumentLineAllocation.DestinationHandlingUnit)}",
@@ -298,6 +299,7 @@ public partial class DocumentEXDetailVM : ObservableObject
             nameof(Product.EggProductionSystem),
             nameof(Product.UOM),
             nameof(Product.ProductType),
+            nameof(Product.StockTrackingType),
         ];
 
         var product = await _productService.FindByIdAsync(productId, productIncludes);
@@ -493,6 +495,7 @@ public partial class DocumentEXDetailVM : ObservableObject
             nameof(Document.Customer),
             $"{nameof(Document.DocumentLines)}.{nameof(DocumentLine.Product)}",
             $"{nameof(Document.DocumentLines)}.{nameof(DocumentLine.Product)}.{nameof(Product.ProductType)}",
+            $"{nameof(Document.DocumentLines)}.{nameof(DocumentLine.Product)}.{nameof(Product.StockTrackingType)}",
             $"{nameof(Document.DocumentLines)}.{nameof(DocumentLine.UOM)}",
             $"{nameof(Document.DocumentLines)}.{nameof(DocumentLine.DocumentLineAllocations)}",
             $"{nameof(Document.DocumentLines)}.{nameof(DocumentLine.DocumentLineAllocations)}.{nameof(DocumentLineAllocation.Lot)}",

@@ -441,10 +441,19 @@ namespace Backoffice.UI.ViewModels
             DocumentModel = new DocumentModel(document);
 
             DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
-            DocumentModel.DocumentStatus = DocumentStatuses.FirstOrDefault(ds => ds.Id == DocumentModel.DocumentStatusId);
+            var documentStatus = DocumentStatuses.FirstOrDefault(ds => ds.Id == DocumentModel.DocumentStatusId);
+            if (documentStatus == null)
+            {
+                DocumentStatuses.Add(DocumentModel.DocumentStatus);
+            }
+            else
+            {
+                DocumentModel.DocumentStatus = documentStatus;
+            }
 
             DocumentModel.Series = Series.FirstOrDefault(s => s.Id == DocumentModel.SeriesId);
             DocumentModel.OriginLocation = Pavilions.FirstOrDefault(l => l.Id == DocumentModel.OriginLocationId);
+            await RefreshWarehouses();
             DocumentModel.DestinationLocation = Warehouses.FirstOrDefault(l => l.Id == DocumentModel.DestinationLocationId);
 
             var handlingUnitIds = document.DocumentLines.SelectMany(dl => dl.DocumentLineAllocations ?? new List<DocumentLineAllocation>()).Where(dla => dla.DestinationHandlingUnitId != null).Select(dla => dla.DestinationHandlingUnitId.Value).ToList();
@@ -521,7 +530,7 @@ namespace Backoffice.UI.ViewModels
 
         public async Task LoadProductAsync(DocumentLineModel documentLine, Guid productId)
         {
-            var product = await _productService.FindByIdAsync(productId, [nameof(EggProductionSystem), nameof(UOM), nameof(ProductType)]);
+            var product = await _productService.FindByIdAsync(productId, [nameof(EggProductionSystem), nameof(UOM), nameof(ProductType), nameof(Product.StockTrackingType)]);
 
             documentLine.Product = product;
 

@@ -735,6 +735,7 @@ public partial class DocumentMSDetailVM : ObservableObject
 		this.DocumentModel.LayDate = this.DocumentModel.LayDate ?? this.DocumentModel.Date;
 		this.DocumentModel.Series = this.Series.FirstOrDefault(s => s.Id == this.DocumentModel.SeriesId);
 		this.DocumentModel.OriginLocation = this.OriginLocations.FirstOrDefault(l => l.Id == this.DocumentModel.OriginLocationId);
+		await this.RefreshDestinationLocations();
 		this.DocumentModel.DestinationLocation = this.DestinationLocations.FirstOrDefault(l => l.Id == this.DocumentModel.DestinationLocationId);
 		if (this.DocumentModel.DocumentStatus != null)
 		{

@@ -233,6 +233,7 @@ namespace Backoffice.UI.ViewModels
                 nameof(Document.DocumentLines),
                 nameof(Document.DocumentLines)+"."+nameof(DocumentLine.Product),
                 nameof(Document.DocumentLines)+"."+nameof(DocumentLine.Product)+"."+nameof(Product.ProductType),
+                nameof(Document.DocumentLines)+"."+nameof(DocumentLine.Product)+"."+nameof(Product.StockTrackingType),
                 nameof(Document.DocumentLines)+"."+nameof(DocumentLine.UOM),
                 nameof(Document.DocumentLines)+"."+nameof(DocumentLine.DocumentLineAllocations),
                 nameof(Document.DocumentLines)+"."+nameof(DocumentLine.DocumentLineAllocations)+"."+nameof(DocumentLineAllocation.DestinationHandlingUnit),
@@ -363,7 +364,13 @@ namespace Backoffice.UI.ViewModels
 
             if (!string.IsNullOrWhiteSpace(SelectedByproductLine.ProductReference))
             {
-                return true;
+                if (SelectedByproductLine.ProductReference == (SelectedByproductLine.Product?.Reference ?? ""))
+                {
+                    return true;
+                }
+                Product? product = await _productService.FindByReferenceAsync(SelectedByproductLine.ProductReference, ["UOM"]);
+                if (product != null) await LoadProduct(SelectedByproductLine, product.Id!.Value);
+                return product != null;
             }
 
             ProductSearchWindow productSearchWindow = new ProductSearchWindow();
@@ -383,7 +390,8 @@ namespace Backoffice.UI.ViewModels
             {
                 nameof(Product.EggProductionSystem),
                 nameof(Product.UOM),
-                nameof(Product.ProductType)
+                nameof(Product.ProductType),
+                nameof(Product.StockTrackingType)
             };
 
             var product = await _productService.FindByIdAsync(productId, includes);

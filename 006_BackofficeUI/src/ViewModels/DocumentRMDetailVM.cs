@@ -759,7 +759,21 @@ namespace Backoffice.UI.ViewModels
         [RelayCommand]
         public async Task SaveAndQualityControl()
         {
-            await Task.CompletedTask;
+            if (!await Save())
+            {
+                return;
+            }
+            try
+            {
+                await _documentService.SetDocumentStatusAsync(DocumentModel.Id!.Value, "quality_control");
+                await LoadDocumentAsync(DocumentModel.Id.Value);
+            }
+            catch (Exception ex)
+            {
+                _messageDialogManager.Show($"Erro ao passar o documento a controlo de qualidade: {ex.Message}",
+                                         "Controlo de Qualidade",
+                                         MessageDialogButton.Ok, MessageDialogIcon.Warning);
+            }
         }
 
         [RelayCommand]
