@@ -125,9 +125,9 @@ public class ApiHub : Hub<IApiHubClient>, IApiHub
         return await Documents.GetByIdsAsync(documents.Where(d => d?.Id != null).Select(d => d.Id!.Value));
     }
 
-    public Task<List<Document>> Document_GetAllAsync(Guid? seriesId, string[] includes) => Documents.GetAllAsync(seriesId!.Value, includes);
+    public Task<List<Document>> Document_GetAllAsync(Guid? seriesId, string[] includes, Guid? locationId = null) => Documents.GetAllAsync(seriesId!.Value, includes, locationId);
 
-    public Task<List<Document>> Document_GetUpdatedSinceAsync(DateTime since, Guid? seriesId, string[] includes) => Documents.GetUpdatedSinceAsync(since, seriesId!.Value, includes);
+    public Task<List<Document>> Document_GetUpdatedSinceAsync(DateTime since, Guid? seriesId, string[] includes, Guid? locationId = null) => Documents.GetUpdatedSinceAsync(since, seriesId!.Value, includes, locationId);
 
     public Task<List<ReportFile>> ReportFile_GetAllAsync(bool includeDeleted) => ReportFiles.GetUpdatedSinceAsync(null, includeDeleted);
 

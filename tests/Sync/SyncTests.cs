@@ -19,7 +19,7 @@ public class SyncTests
     private static readonly Guid Product = new("b2000000-0000-4000-8000-000000000001");
     private static readonly Guid Unit = new("4f36f3fe-f2b6-4e92-8e3f-cce7c21c05d1");
 
-    private static Document NewDocumentWithPalletAndLot() => new()
+    private static Document NewDocumentWithPalletAndLot(int counter = 1) => new()
     {
         DocumentTypeId = GR, DocumentStatusId = Open, SeriesId = SyncEnvironment.SeriesId, Date = DateTime.Now,
         DestinationLocationId = SyncEnvironment.WarehouseId,
@@ -33,8 +33,8 @@ public class SyncTests
                     new DocumentLineAllocation
                     {
                         ProductId = Product, UOMId = Unit, Quantity = 30, DestinationLocationId = SyncEnvironment.WarehouseId,
-                        DestinationHandlingUnit = new HandlingUnit { HandlingUnitTypeId = new("cd01acda-e418-4196-b80b-f2e429863cf4"), Counter = 1, LabelCode = "PAL0001" },
-                        Lot = new Lot { Code = "2PT0001250501", LotTypeId = new("eb034807-ad4d-4570-b5ef-7e4b115c785f"), ProductId = Product },
+                        DestinationHandlingUnit = new HandlingUnit { HandlingUnitTypeId = new("cd01acda-e418-4196-b80b-f2e429863cf4"), Counter = counter, LabelCode = $"PAL000{counter}" },
+                        Lot = new Lot { Code = $"2PT000{counter}250501", LotTypeId = new("eb034807-ad4d-4570-b5ef-7e4b115c785f"), ProductId = Product },
                     },
                 ],
             },
@@ -64,14 +64,16 @@ public class SyncTests
         terminal.UpdatedAt = DateTime.UtcNow;
         await terminals.SyncAsync(terminal);
         var saved = await client.GetRequiredService<IDocumentService>().SaveDocumentAsync(NewDocumentWithPalletAndLot());
+        // A second offline document, saved later: both pallets and both lots must reach the server.
+        await client.GetRequiredService<IDocumentService>().SaveDocumentAsync(NewDocumentWithPalletAndLot(2));
 
         await client.GetRequiredService<DBSyncManager>().SyncAll();
 
         await using var server = environment.ServerContext();
         Assert.Equal("Terminal da entrada", (await server.Terminals.SingleAsync()).Name);
         Assert.True(await server.Documents.AnyAsync(d => d.Id == saved.Id));
-        Assert.True(await server.HandlingUnits.AnyAsync(h => h.LabelCode == "PAL0001"));
-        Assert.True(await server.Lots.AnyAsync(l => l.Code == "2PT0001250501"));
+        Assert.Equal(["PAL0001", "PAL0002"], await server.HandlingUnits.Select(h => h.LabelCode).OrderBy(c => c).ToListAsync());
+        Assert.Equal(["2PT0001250501", "2PT0002250501"], await server.Lots.Select(l => l.Code).OrderBy(c => c).ToListAsync());
     }
 
     [Fact]
@@ -88,9 +90,15 @@ public class SyncTests
         later.Id = Guid.NewGuid();
         later.DocumentLines = [];
         later.UpdatedAt = DateTime.UtcNow;
+        // Same series, but it moves nothing at a warehouse of the terminal's building: it stays on the server.
+        var atPavilion = NewDocumentWithPalletAndLot();
+        atPavilion.Id = Guid.NewGuid();
+        atPavilion.DocumentLines = [];
+        atPavilion.DestinationLocationId = new("10ca7100-0000-4000-8000-000000000003");
+        atPavilion.UpdatedAt = later.UpdatedAt;
         await using (var server = environment.ServerContext())
         {
-            server.Documents.Add(later);
+            server.Documents.AddRange(later, atPavilion);
             await server.SaveChangesAsync();
         }
 
@@ -102,6 +110,8 @@ public class SyncTests
             await using var local = SyncEnvironment.LocalContext(terminal);
             return await local.Documents.AnyAsync(d => d.Id == later.Id);
         }));
+        await using (var local = SyncEnvironment.LocalContext(terminal))
+            Assert.False(await local.Documents.AnyAsync(d => d.Id == atPavilion.Id));
         await using var strangerDb = SyncEnvironment.LocalContext(stranger);
         Assert.False(await strangerDb.Documents.AnyAsync());
     }

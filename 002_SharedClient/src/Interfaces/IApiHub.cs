@@ -64,8 +64,8 @@ public interface IApiHub
     Task<List<Lot>> Lot_GetUpdatedSinceAsync(DateTime since, LotFilter filter);
     Task<DateTime?> Document_GetLastUpdatedAtAsync(Guid? seriesId, Guid? locationId = null);
     Task<List<Document>> Document_SyncManyAsync(List<Document> documents);
-    Task<List<Document>> Document_GetAllAsync(Guid? seriesId, string[] includes);
-    Task<List<Document>> Document_GetUpdatedSinceAsync(DateTime since, Guid? seriesId, string[] includes);
+    Task<List<Document>> Document_GetAllAsync(Guid? seriesId, string[] includes, Guid? locationId = null);
+    Task<List<Document>> Document_GetUpdatedSinceAsync(DateTime since, Guid? seriesId, string[] includes, Guid? locationId = null);
     Task<List<ReportFile>> ReportFile_GetAllAsync(bool includeDeleted);
     Task<List<ReportFile>> ReportFile_GetUpdatedSinceAsync(DateTime since, bool includeDeleted);
     Task<List<ReportFile>> ReportFile_GetByTypeIdAsync(Guid typeId);

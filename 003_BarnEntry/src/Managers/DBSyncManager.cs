@@ -313,9 +313,9 @@ public class DBSyncManager
 	}
 
 	/// <summary>
-	/// Pushes local handling units of this terminal's series that changed since the newest local
-	/// timestamp. This uses the same local timestamp it compares against, so the result is normally
-	/// only the most recent rows. With no local rows, everything in the series is sent.
+	/// Pushes local handling units of this terminal's series that changed since the server's newest
+	/// timestamp for the series, as SyncLocalDocuments does. When the server has none, everything in
+	/// the series is sent.
 	/// </summary>
 	public async Task SyncLocalHandlingUnits()
 	{
@@ -324,7 +324,7 @@ public class DBSyncManager
 			SeriesId = _seriesId
 		};
 
-		var lastUpdatedAt = await _handlingUnitRepository.GetLastUpdatedAtAsync(handlingUnitFilter);
+		var lastUpdatedAt = await _apiHub.HandlingUnit_GetLastUpdatedAtAsync(handlingUnitFilter);
 
 		var updatedItems = lastUpdatedAt == null ?
 			await _handlingUnitRepository.GetAllAsync(handlingUnitFilter) :
@@ -646,7 +646,7 @@ public class DBSyncManager
 		{
 			SeriesId = _seriesId
 		};
-		var lastUpdatedAt = await _lotRepository.GetLastUpdatedAtAsync(lotFilter);
+		var lastUpdatedAt = await _apiHub.Lot_GetLastUpdatedAtAsync(lotFilter);
 
 		var updatedItems = lastUpdatedAt == null ?
 			await _lotRepository.GetAllAsync(lotFilter) :
@@ -733,16 +733,15 @@ public class DBSyncManager
 		{
 			foreach (var warehouse in warehouses)
 			{
-				// The warehouse id limits the timestamp checks, but the fetch calls pass only the
-				// series. One warehouse that has documents can therefore pull the series'
-				// documents from every warehouse, and this can repeat for each warehouse.
+				// The warehouse id limits the timestamp checks and the fetch calls, so only the
+				// series' documents that move stock from or to this warehouse are pulled.
 				if (await _apiHub.Document_GetLastUpdatedAtAsync(seriesItem.Id, warehouse.Id) != null)
 				{
 					var localLastUpdatedAt = await _documentRepository.GetLastUpdatedAtAsync(seriesItem.Id, warehouse.Id);
 
 					var updatedDocuments = localLastUpdatedAt == null
-						? await _apiHub.Document_GetAllAsync(seriesItem.Id, includes)
-						: await _apiHub.Document_GetUpdatedSinceAsync(localLastUpdatedAt.Value, seriesItem.Id, includes);
+						? await _apiHub.Document_GetAllAsync(seriesItem.Id, includes, warehouse.Id)
+						: await _apiHub.Document_GetUpdatedSinceAsync(localLastUpdatedAt.Value, seriesItem.Id, includes, warehouse.Id);
 
 					if (updatedDocuments.Count > 0)
 						await _documentRepository.SyncManyAsync(updatedDocuments);

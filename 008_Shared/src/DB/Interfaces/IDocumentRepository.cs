@@ -9,7 +9,7 @@ public interface IDocumentRepository : IRepository<Document>
 {
     /// <summary>Newest UpdatedAt of a series; with a location, only of documents that move stock from or to it.</summary>
     Task<DateTime?> GetLastUpdatedAtAsync(Guid? seriesId, Guid? locationId = null);
-    Task<List<Document>> GetAllAsync(Guid seriesId, string[]? includes = null);
-    Task<List<Document>> GetUpdatedSinceAsync(DateTime since, Guid seriesId, string[]? includes = null);
+    Task<List<Document>> GetAllAsync(Guid seriesId, string[]? includes = null, Guid? locationId = null);
+    Task<List<Document>> GetUpdatedSinceAsync(DateTime since, Guid seriesId, string[]? includes = null, Guid? locationId = null);
     Task<List<Document>> GetAllOfType(Guid documentTypeId, string[]? includes = null);
 }

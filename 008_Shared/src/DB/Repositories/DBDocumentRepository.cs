@@ -1,3 +1,4 @@
+using System.Linq.Expressions;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Shared.Data.DbContexts;
@@ -13,18 +14,23 @@ public class DBDocumentRepository : DBRepository<Document>, IDocumentRepository
     }
 
     public Task<DateTime?> GetLastUpdatedAtAsync(Guid? seriesId, Guid? locationId = null) =>
-        LastUpdatedAtAsync(d => (seriesId == null || d.SeriesId == seriesId)
+        LastUpdatedAtAsync(InSeriesAt(seriesId, locationId));
+
+    public Task<List<Document>> GetAllAsync(Guid seriesId, string[]? includes = null, Guid? locationId = null) =>
+        QueryAsync(InSeriesAt(seriesId, locationId), includes);
+
+    public Task<List<Document>> GetUpdatedSinceAsync(DateTime since, Guid seriesId, string[]? includes = null, Guid? locationId = null) =>
+        QueryAsync(InSeriesAt(seriesId, locationId, since), includes);
+
+    /// <summary>Documents of a series (updated since a time); with a location, only those that move stock from or to it.</summary>
+    private static Expression<Func<Document, bool>> InSeriesAt(Guid? seriesId, Guid? locationId, DateTime? since = null) =>
+        d => (seriesId == null || d.SeriesId == seriesId)
+            && (since == null || d.UpdatedAt >= since)
             && (locationId == null
                 || d.OriginLocationId == locationId
                 || d.DestinationLocationId == locationId
                 || d.DocumentLines!.Any(l => l.DocumentLineAllocations!.Any(a =>
-                    a.OriginLocationId == locationId || a.DestinationLocationId == locationId))));
-
-    public Task<List<Document>> GetAllAsync(Guid seriesId, string[]? includes = null) =>
-        QueryAsync(d => d.SeriesId == seriesId, includes);
-
-    public Task<List<Document>> GetUpdatedSinceAsync(DateTime since, Guid seriesId, string[]? includes = null) =>
-        QueryAsync(d => d.SeriesId == seriesId && d.UpdatedAt >= since, includes);
+                    a.OriginLocationId == locationId || a.DestinationLocationId == locationId)));
 
     public Task<List<Document>> GetAllOfType(Guid documentTypeId, string[]? includes = null) =>
         QueryAsync(d => d.DocumentTypeId == documentTypeId, includes);
