@@ -18,6 +18,10 @@ public static class TabControlHelper
             )
         );
 
+    // The StatusChanged handler that HookGenerator added, kept so that Unloaded removes that same handler.
+    private static readonly DependencyProperty StatusChangedHandlerProperty =
+        DependencyProperty.RegisterAttached( "StatusChangedHandler", typeof(EventHandler), typeof(TabControlHelper) );
+
     public static bool GetAutoSelectFirstVisible(DependencyObject obj)
     {
         return (bool)obj.GetValue( AutoSelectFirstVisibleProperty );
@@ -59,19 +63,21 @@ public static class TabControlHelper
     {
         TabControl tabControl = (TabControl)sender;
 
-        tabControl.ItemContainerGenerator.StatusChanged -= (s, ev) => HookContainers( tabControl );
+        tabControl.ItemContainerGenerator.StatusChanged -= (EventHandler?)tabControl.GetValue( StatusChangedHandlerProperty );
         UnhookContainers( tabControl );
     }
 
     private static void HookGenerator(TabControl tabControl)
     {
-        tabControl.ItemContainerGenerator.StatusChanged += (s, ev) =>
+        EventHandler handler = (s, ev) =>
                                                            {
                                                                if ( tabControl.ItemContainerGenerator.Status == System.Windows.Controls.Primitives.GeneratorStatus.ContainersGenerated )
                                                                {
                                                                    HookContainers( tabControl );
                                                                }
                                                            };
+        tabControl.SetValue( StatusChangedHandlerProperty, handler );
+        tabControl.ItemContainerGenerator.StatusChanged += handler;
     }
 
     private static void HookContainers(TabControl tabControl)
@@ -126,7 +132,7 @@ public static class TabControlHelper
             if ( tabControl.ItemContainerGenerator.ContainerFromItem( item ) is TabItem tab &&
                  tab.Visibility == Visibility.Visible )
             {
-                tabControl.SelectedItem = tab;
+                tabControl.SelectedItem = item;
 
                 return;
             }

@@ -84,6 +84,11 @@ public partial class ImageViewer : UserControl
             this.imageControl.Visibility = Visibility.Visible;
             this.imageControl.Source = img;
         }
+        else if (Source == null)
+        {
+            this.imageControl.Visibility = Visibility.Collapsed;
+            this.SkElement.Visibility = Visibility.Collapsed;
+        }
     }
 
     private void OnPaintSurface(object? sender, SKPaintSurfaceEventArgs e)
@@ -106,12 +111,13 @@ public partial class ImageViewer : UserControl
             return;
         }
 
-        if (Fill == null)
+        // The svg is drawn in a single color, so only a solid brush can fill it.
+        if (Fill is not SolidColorBrush solidFill)
         {
             return;
         }
 
-        var svg = new SKSvg();
+        using var svg = new SKSvg();
         var packUri = new Uri($"pack://application:,,,/;component{svgPath}");
 
         try
@@ -137,11 +143,12 @@ public partial class ImageViewer : UserControl
             return;
         }
 
-        var wpfColor = ((SolidColorBrush)Fill).Color;
+        var wpfColor = solidFill.Color;
         // Create paint and set color filter to draw the svg with a single solid color.
-        var paint = new SKPaint
+        using var colorFilter = SKColorFilter.CreateBlendMode(wpfColor.ToSKColor(), SKBlendMode.SrcIn);
+        using var paint = new SKPaint
         {
-            ColorFilter = SKColorFilter.CreateBlendMode(wpfColor.ToSKColor(), SKBlendMode.SrcIn),
+            ColorFilter = colorFilter,
             IsAntialias = true
         };
 
