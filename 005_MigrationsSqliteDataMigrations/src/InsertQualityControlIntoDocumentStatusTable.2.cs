@@ -21,8 +21,8 @@ namespace Migrations.Sqlite.Data.Migrations
                 );
             }
 
-            // Remove registros existentes (caso a tabela já existia)
-            migrationBuilder.Sql("DELETE FROM DocumentsStatus;");
+            // Remove os registros que vão ser inseridos (caso a tabela já existia)
+            migrationBuilder.Sql("DELETE FROM DocumentsStatus WHERE Id IN (1, 2, 3);");
 
             // Insere os registros existentes de volta
             migrationBuilder.Sql(
@@ -34,8 +34,8 @@ namespace Migrations.Sqlite.Data.Migrations
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
-            // Remove os registros ao reverter this migration
-            migrationBuilder.Sql("DELETE FROM DocumentsStatus;");
+            // Remove o registro QC ao reverter this migration
+            migrationBuilder.Sql("DELETE FROM DocumentsStatus WHERE Id = 3;");
         }
     }
 }

@@ -25,6 +25,8 @@ namespace Migrations.Sqlite.Data.Migrations
             migrationBuilder.Sql(@"
 BEGIN TRANSACTION;
 
+PRAGMA defer_foreign_keys = ON;
+
 DELETE FROM ""Terminal_Screens""
 WHERE ""TerminalId"" IN (
     SELECT ""Id""
@@ -41,10 +43,8 @@ AND ""ScreenId"" IN (
     )
 );
 
-PRAGMA defer_foreign_keys = ON;
-
 COMMIT;
-            ");
+            ", suppressTransaction: true);
         }
 
         /// <inheritdoc />
