@@ -257,6 +257,7 @@ namespace Backoffice.UI.ViewModels
             SelectedProduct = document.Product;
             SelectedBOM = document.BOM;
             SelectedOriginLocation = OriginLocations.FirstOrDefault(l => l.Id == document.OriginLocation.Id);
+            await RefreshDestinationLocations();
             SelectedDestinationLocation = DestinationLocations.FirstOrDefault(l => l.Id == document.DestinationLocation.Id);
 
             var componentLines = document.DocumentLines.Where(dl => string.IsNullOrWhiteSpace(dl.LineType));
