@@ -92,13 +92,13 @@ public partial class DocumentLineDetailVM : ObservableObject
                 }
             }
             
+            LayDateVisibility = Visibility.Collapsed;
             if (_documentLine.Product.ProductType.Code == "rawegg")
             {
                 LayDateVisibility = Visibility.Visible;
             }
 
             LotVisibility = Visibility.Collapsed;
-            LayDateVisibility = Visibility.Collapsed;
             switch (_operationType)
             {
                 case OperationType.Reception:
