@@ -234,13 +234,13 @@ public partial class DocumentLineDetailVM : ObservableObject
 
             if (DocumentLine.Product.ProductType.Code == "rawegg")
             {
-                if (string.IsNullOrWhiteSpace(dla.Lot.EggProducerCode))
+                if (string.IsNullOrWhiteSpace(dla.Lot?.EggProducerCode))
                 {
                     _messageDialogManager.Show("Linhas com Código de Produtor inválido ou vazio", "Erro Validação", MessageDialogButton.OK, MessageDialogIcon.Warning);
                     return false;
                 }
 
-                if (dla.Lot.LayDate == null)
+                if (dla.Lot?.LayDate == null)
                 {
                     _messageDialogManager.Show("Linhas com Data de Postura inválida ou vazia", "Erro Validação", MessageDialogButton.OK, MessageDialogIcon.Warning);
                     return false;
