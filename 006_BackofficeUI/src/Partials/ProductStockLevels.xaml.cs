@@ -15,6 +15,7 @@ public partial class ProductStockLevels : UserControl
 {
     private readonly IInventoryService _inventoryService;
     private readonly IProductService _productService;
+    private int _refreshVersion;
 
     public static readonly DependencyProperty ProductIdProperty =
         DependencyProperty.Register(
@@ -66,13 +67,15 @@ public partial class ProductStockLevels : UserControl
 
     private async Task RefreshData()
     {
+        // a newer refresh (product id changed meanwhile) makes this one's results stale
+        var version = ++_refreshVersion;
         await Task.WhenAll(
-            RefreshBalance(),
-            RefreshList()
+            RefreshBalance(version),
+            RefreshList(version)
         );
     }
 
-    private async Task RefreshBalance()
+    private async Task RefreshBalance(int version)
     {
         if (ProductId == null)
         {
@@ -81,10 +84,14 @@ public partial class ProductStockLevels : UserControl
         }
 
         var res = await _inventoryService.GetStockBalanceAsync(ProductId.Value);
+        if (version != _refreshVersion)
+        {
+            return;
+        }
         StockBalance = res;
     }
 
-    private async Task RefreshList()
+    private async Task RefreshList(int version)
     {
         StockLevels.Clear();
 
@@ -95,7 +102,7 @@ public partial class ProductStockLevels : UserControl
 
         var product = await _productService.FindByIdAsync(ProductId.Value, "UOM");
 
-        if (product == null || product.UOM == null)
+        if (version != _refreshVersion || product == null || product.UOM == null)
         {
             return;
         }
@@ -106,6 +113,10 @@ public partial class ProductStockLevels : UserControl
         };
 
         var list = await _inventoryService.GetStockLevelsAsync(filter);
+        if (version != _refreshVersion)
+        {
+            return;
+        }
         var groupedList = list.GroupBy(sl => (sl.Product!.Id, sl.Location!.Id)).Select(g => new GroupedStockLevel
         {
             Product = g.First().Product,
