@@ -375,12 +375,12 @@ public partial class DocumentEXDetailVM : ObservableObject
 
     protected async Task RefreshLines()
     {
-        foreach (var line in Lines)
+        foreach (var line in Lines.ToList())
         {
             // Refresh the product
             if (line.Product != null)
             {
-                line.Product = await _productService.FindByIdAsync(line.Product.Id!.Value);
+                line.Product = await _productService.FindByIdAsync(line.Product.Id!.Value, nameof(Product.EggProductionSystem), nameof(Product.UOM), nameof(Product.ProductType), nameof(Product.StockTrackingType));
             }
         }
     }

@@ -452,10 +452,10 @@ namespace Backoffice.UI.ViewModels
 
         protected async Task RefreshLines()
         {
-            foreach (var line in ComponentLines)
+            foreach (var line in ComponentLines.ToList())
             {
                 if (line.Product != null)
-                    line.Product = await _productService.FindByIdAsync(line.Product.Id!.Value);
+                    line.Product = await _productService.FindByIdAsync(line.Product.Id!.Value, nameof(Product.EggProductionSystem), nameof(Product.UOM), nameof(Product.ProductType), nameof(Product.StockTrackingType));
             }
         }
 
