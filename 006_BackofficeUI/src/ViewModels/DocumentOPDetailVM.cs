@@ -257,6 +257,7 @@ namespace Backoffice.UI.ViewModels
             SelectedProduct = document.Product;
             SelectedBOM = document.BOM;
             SelectedOriginLocation = OriginLocations.FirstOrDefault(l => l.Id == document.OriginLocation.Id);
+            await RefreshDestinationLocations();
             SelectedDestinationLocation = DestinationLocations.FirstOrDefault(l => l.Id == document.DestinationLocation.Id);
 
             var componentLines = document.DocumentLines.Where(dl => string.IsNullOrWhiteSpace(dl.LineType));
@@ -451,10 +452,10 @@ namespace Backoffice.UI.ViewModels
 
         protected async Task RefreshLines()
         {
-            foreach (var line in ComponentLines)
+            foreach (var line in ComponentLines.ToList())
             {
                 if (line.Product != null)
-                    line.Product = await _productService.FindByIdAsync(line.Product.Id!.Value);
+                    line.Product = await _productService.FindByIdAsync(line.Product.Id!.Value, nameof(Product.EggProductionSystem), nameof(Product.UOM), nameof(Product.ProductType), nameof(Product.StockTrackingType));
             }
         }
 
