@@ -580,7 +580,7 @@ namespace Backoffice.UI.ViewModels
             var clone = selectedLineModel.GetDocumentLine().GetClone();
             var clonedHandlingUnits = HandlingUnits.ToList();
 
-            var documentDetailWindow = new DocumentLineDetailDialog(_grDocumentType.OperationType, IsClosed, DocumentModel.Series, clone, clonedHandlingUnits, DocumentModel.LayDate, DocumentModel.OriginLocation.EggProducerCode, DocumentModel.OriginLocation, false);
+            var documentDetailWindow = new DocumentLineDetailDialog(_grDocumentType.OperationType, IsClosed, DocumentModel.Series, clone, clonedHandlingUnits, DocumentModel.LayDate, DocumentModel.OriginLocation?.EggProducerCode, DocumentModel.OriginLocation, false);
             var result = documentDetailWindow.ShowDialog();
             if (result == null || result == false || documentDetailWindow.Result == null)
             {

@@ -601,7 +601,7 @@ public partial class DocumentGTDetailVM : ObservableObject
 
         var existingHandlingUnits = HandlingUnits.ToList()!;
 
-        var dialog = new DocumentLineDetailDialog(_gtDocumentType!.OperationType, IsClosed, DocumentModel.Series, selectedLine, existingHandlingUnits, null, DocumentModel.OriginLocation!.EggProducerCode, DocumentModel.OriginLocation, true);
+        var dialog = new DocumentLineDetailDialog(_gtDocumentType!.OperationType, IsClosed, DocumentModel.Series, selectedLine, existingHandlingUnits, null, DocumentModel.OriginLocation?.EggProducerCode, DocumentModel.OriginLocation, true);
         if (dialog.ShowDialog() != true || dialog.Result is null)
             return;
         var selectedIndex = DocumentModel.DocumentLines.IndexOf(selectedLineModel);

@@ -151,7 +151,7 @@ public partial class DocumentMSDetailVM : ObservableObject
 		var documentLineClone = selectedLineModel.GetDocumentLine().GetClone();
 
 		var hUs = this.HandlingUnits.ToList();
-		var documentLineDetailDialog = new DocumentLineDetailDialog(this._msDocumentType.OperationType, this.IsClosed, this.DocumentModel.Series, documentLineClone, hUs, this.DocumentModel.LayDate, this.DocumentModel.OriginLocation.EggProducerCode, this.DocumentModel.OriginLocation, true);
+		var documentLineDetailDialog = new DocumentLineDetailDialog(this._msDocumentType.OperationType, this.IsClosed, this.DocumentModel.Series, documentLineClone, hUs, this.DocumentModel.LayDate, this.DocumentModel.OriginLocation?.EggProducerCode, this.DocumentModel.OriginLocation, true);
 		if (documentLineDetailDialog.ShowDialog() != true)
 			return;
 		if (documentLineDetailDialog.Result == null)
