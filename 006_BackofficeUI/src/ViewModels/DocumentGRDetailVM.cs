@@ -384,6 +384,7 @@ namespace Backoffice.UI.ViewModels
             };
 
             DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
+            HandlingUnits.Clear();
             IsClosed = false;
         }
 

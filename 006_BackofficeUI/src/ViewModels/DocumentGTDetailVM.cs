@@ -412,6 +412,7 @@ public partial class DocumentGTDetailVM : ObservableObject
             Vehicle = Vehicles.FirstOrDefault(),
 
         };
+        HandlingUnits.Clear();
         IsClosed = false;
         DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
     }

@@ -675,6 +675,7 @@ public partial class DocumentMSDetailVM : ObservableObject
 			DocumentStatus = this.GetInitialDocumentStatus(),
 			Series = this.Series.FirstOrDefault(s => s.Id == this._terminalSeries.Id)
 		};
+		this.HandlingUnits.Clear();
 		this.IsClosed = false;
 		this.DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
 		
