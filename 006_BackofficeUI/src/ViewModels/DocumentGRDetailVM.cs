@@ -236,11 +236,11 @@ namespace Backoffice.UI.ViewModels
         {
             await UIThreadHelper.RunOnUIThreadAsync(async () =>
             {
-                foreach (var line in DocumentModel.DocumentLines)
+                foreach (var line in DocumentModel.DocumentLines.ToList())
                 {
                     if (line.Product != null)
                     {
-                        line.Product = await _productService.FindByIdAsync(line.Product.Id.Value);
+                        line.Product = await _productService.FindByIdAsync(line.Product.Id.Value, [nameof(EggProductionSystem), nameof(UOM), nameof(ProductType), nameof(Product.StockTrackingType)]);
                     }
                 }
             });

@@ -228,9 +228,9 @@ public partial class DocumentGTDetailVM : ObservableObject
     {
         await UIThreadHelper.RunOnUIThreadAsync(async () =>
         {
-            foreach (var line in DocumentModel.DocumentLines)
+            foreach (var line in DocumentModel.DocumentLines.ToList())
                 if (line.Product is not null)
-                    line.Product = await _productService.FindByIdAsync(line.Product.Id!.Value);
+                    line.Product = await _productService.FindByIdAsync(line.Product.Id!.Value, ["EggProductionSystem", "UOM", "ProductType", "StockTrackingType"]);
 
         });
     }

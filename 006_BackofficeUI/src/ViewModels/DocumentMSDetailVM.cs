@@ -557,11 +557,11 @@ public partial class DocumentMSDetailVM : ObservableObject
 	{
 		await UIThreadHelper.RunOnUIThreadAsync(async () =>
 		{
-			foreach(var dl in this.DocumentModel.DocumentLines)
+			foreach(var dl in this.DocumentModel.DocumentLines.ToList())
 			{
 				if(dl.Product != null)
 				{
-					dl.Product = await this._productService.FindByIdAsync(dl.Product.Id.Value);
+					dl.Product = await this._productService.FindByIdAsync(dl.Product.Id.Value, new [] {"EggProductionSystem", "UOM", "ProductType", "StockTrackingType"});
 				}
 			}			
 		});
