@@ -236,11 +236,11 @@ namespace Backoffice.UI.ViewModels
         {
             await UIThreadHelper.RunOnUIThreadAsync(async () =>
             {
-                foreach (var line in DocumentModel.DocumentLines)
+                foreach (var line in DocumentModel.DocumentLines.ToList())
                 {
                     if (line.Product != null)
                     {
-                        line.Product = await _productService.FindByIdAsync(line.Product.Id.Value);
+                        line.Product = await _productService.FindByIdAsync(line.Product.Id.Value, [nameof(EggProductionSystem), nameof(UOM), nameof(ProductType), nameof(Product.StockTrackingType)]);
                     }
                 }
             });
@@ -384,6 +384,7 @@ namespace Backoffice.UI.ViewModels
             };
 
             DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
+            HandlingUnits.Clear();
             IsClosed = false;
         }
 
@@ -580,7 +581,7 @@ namespace Backoffice.UI.ViewModels
             var clone = selectedLineModel.GetDocumentLine().GetClone();
             var clonedHandlingUnits = HandlingUnits.ToList();
 
-            var documentDetailWindow = new DocumentLineDetailDialog(_grDocumentType.OperationType, IsClosed, DocumentModel.Series, clone, clonedHandlingUnits, DocumentModel.LayDate, DocumentModel.OriginLocation.EggProducerCode, DocumentModel.OriginLocation, false);
+            var documentDetailWindow = new DocumentLineDetailDialog(_grDocumentType.OperationType, IsClosed, DocumentModel.Series, clone, clonedHandlingUnits, DocumentModel.LayDate, DocumentModel.OriginLocation?.EggProducerCode, DocumentModel.OriginLocation, false);
             var result = documentDetailWindow.ShowDialog();
             if (result == null || result == false || documentDetailWindow.Result == null)
             {

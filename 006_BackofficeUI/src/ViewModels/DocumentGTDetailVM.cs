@@ -228,9 +228,9 @@ public partial class DocumentGTDetailVM : ObservableObject
     {
         await UIThreadHelper.RunOnUIThreadAsync(async () =>
         {
-            foreach (var line in DocumentModel.DocumentLines)
+            foreach (var line in DocumentModel.DocumentLines.ToList())
                 if (line.Product is not null)
-                    line.Product = await _productService.FindByIdAsync(line.Product.Id!.Value);
+                    line.Product = await _productService.FindByIdAsync(line.Product.Id!.Value, ["EggProductionSystem", "UOM", "ProductType", "StockTrackingType"]);
 
         });
     }
@@ -412,6 +412,7 @@ public partial class DocumentGTDetailVM : ObservableObject
             Vehicle = Vehicles.FirstOrDefault(),
 
         };
+        HandlingUnits.Clear();
         IsClosed = false;
         DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
     }
@@ -601,7 +602,7 @@ public partial class DocumentGTDetailVM : ObservableObject
 
         var existingHandlingUnits = HandlingUnits.ToList()!;
 
-        var dialog = new DocumentLineDetailDialog(_gtDocumentType!.OperationType, IsClosed, DocumentModel.Series, selectedLine, existingHandlingUnits, null, DocumentModel.OriginLocation!.EggProducerCode, DocumentModel.OriginLocation, true);
+        var dialog = new DocumentLineDetailDialog(_gtDocumentType!.OperationType, IsClosed, DocumentModel.Series, selectedLine, existingHandlingUnits, null, DocumentModel.OriginLocation?.EggProducerCode, DocumentModel.OriginLocation, true);
         if (dialog.ShowDialog() != true || dialog.Result is null)
             return;
         var selectedIndex = DocumentModel.DocumentLines.IndexOf(selectedLineModel);

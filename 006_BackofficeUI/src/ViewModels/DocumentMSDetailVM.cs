@@ -151,7 +151,7 @@ public partial class DocumentMSDetailVM : ObservableObject
 		var documentLineClone = selectedLineModel.GetDocumentLine().GetClone();
 
 		var hUs = this.HandlingUnits.ToList();
-		var documentLineDetailDialog = new DocumentLineDetailDialog(this._msDocumentType.OperationType, this.IsClosed, this.DocumentModel.Series, documentLineClone, hUs, this.DocumentModel.LayDate, this.DocumentModel.OriginLocation.EggProducerCode, this.DocumentModel.OriginLocation, true);
+		var documentLineDetailDialog = new DocumentLineDetailDialog(this._msDocumentType.OperationType, this.IsClosed, this.DocumentModel.Series, documentLineClone, hUs, this.DocumentModel.LayDate, this.DocumentModel.OriginLocation?.EggProducerCode, this.DocumentModel.OriginLocation, true);
 		if (documentLineDetailDialog.ShowDialog() != true)
 			return;
 		if (documentLineDetailDialog.Result == null)
@@ -557,11 +557,11 @@ public partial class DocumentMSDetailVM : ObservableObject
 	{
 		await UIThreadHelper.RunOnUIThreadAsync(async () =>
 		{
-			foreach(var dl in this.DocumentModel.DocumentLines)
+			foreach(var dl in this.DocumentModel.DocumentLines.ToList())
 			{
 				if(dl.Product != null)
 				{
-					dl.Product = await this._productService.FindByIdAsync(dl.Product.Id.Value);
+					dl.Product = await this._productService.FindByIdAsync(dl.Product.Id.Value, new [] {"EggProductionSystem", "UOM", "ProductType", "StockTrackingType"});
 				}
 			}			
 		});
@@ -675,6 +675,7 @@ public partial class DocumentMSDetailVM : ObservableObject
 			DocumentStatus = this.GetInitialDocumentStatus(),
 			Series = this.Series.FirstOrDefault(s => s.Id == this._terminalSeries.Id)
 		};
+		this.HandlingUnits.Clear();
 		this.IsClosed = false;
 		this.DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
 		
