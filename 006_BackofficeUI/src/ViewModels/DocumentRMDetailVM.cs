@@ -308,6 +308,7 @@ namespace Backoffice.UI.ViewModels
             document.Id = null;
             foreach (var documentLine in document.DocumentLines ?? new List<DocumentLine>())
             {
+                documentLine.Id = null;
                 documentLine.DocumentLineAllocations = new List<DocumentLineAllocation>();
             }
             DocumentModel = new DocumentModel(document);
