@@ -297,6 +297,8 @@ namespace Backoffice.UI.ViewModels
                 DocumentStatus = GetInitialDocumentStatus(),
                 Series = Series.FirstOrDefault(s => s.Id == _terminalSeries.Id)
             };
+            HandlingUnits.Clear();
+            SourceDocuments.Clear();
             IsClosed = false;
             DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
             RefreshVisibilities();
