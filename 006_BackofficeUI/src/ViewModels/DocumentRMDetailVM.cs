@@ -210,11 +210,11 @@ namespace Backoffice.UI.ViewModels
         {
             await UIThreadHelper.RunOnUIThreadAsync(async () =>
             {
-                foreach (var documentLine in DocumentModel.DocumentLines)
+                foreach (var documentLine in DocumentModel.DocumentLines.ToList())
                 {
                     if (documentLine.Product != null)
                     {
-                        documentLine.Product = await _productService.FindByIdAsync(documentLine.Product.Id!.Value);
+                        documentLine.Product = await _productService.FindByIdAsync(documentLine.Product.Id!.Value, ["UOM", "ProductType", "StockTrackingType"]);
                     }
                 }
             });
