@@ -100,13 +100,13 @@ namespace Backoffice.UI.ViewModels
         private ObservableCollection<DocumentStatus> documentStatuses = new ObservableCollection<DocumentStatus>();
 
         [ObservableProperty]
-        public List<Location> locations = new List<Location>();
+        public ObservableCollection<Location> locations = new ObservableCollection<Location>();
 
         [ObservableProperty]
-        public List<UOM> uoms = new List<UOM>();
+        public ObservableCollection<UOM> uoms = new ObservableCollection<UOM>();
 
         [ObservableProperty]
-        public List<Series> series = new List<Series>();
+        public ObservableCollection<Series> series = new ObservableCollection<Series>();
 
         [ObservableProperty]
         private string sourceDocumentString = string.Empty;
