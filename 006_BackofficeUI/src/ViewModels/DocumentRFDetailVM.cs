@@ -46,10 +46,10 @@ public partial class DocumentRFDetailVM : ObservableValidator
     public List<Location> locations = [];
 
     [ObservableProperty]
-    public List<UOM> uoms = [];
+    public ObservableCollection<UOM> uoms = [];
 
     [ObservableProperty]
-    public List<Series> series = [];
+    public ObservableCollection<Series> series = [];
 
     private readonly IEntityEventStore _entityEventStore;
     private readonly SessionManager _sessionManager;
