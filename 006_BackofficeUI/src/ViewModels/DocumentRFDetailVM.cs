@@ -273,6 +273,7 @@ public partial class DocumentRFDetailVM : ObservableValidator
         // The handler is attached only after the model is filled, so the initial values do not set
         // HasChanges.
         DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
+        HasChanges = false;
     }
     
     private void DuplicateDocument()
@@ -293,6 +294,8 @@ public partial class DocumentRFDetailVM : ObservableValidator
         
         IsClosed = false;
         DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
+        // The copy is not stored yet, so it can be saved without a further edit.
+        HasChanges = true;
     }
 
     public async Task LoadDocumentAsync(Guid documentId)
@@ -338,6 +341,7 @@ public partial class DocumentRFDetailVM : ObservableValidator
         // Attached last for the same reason: the status and series assignments above must not mark
         // the document as changed.
         DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
+        HasChanges = false;
     }
 
     #endregion
