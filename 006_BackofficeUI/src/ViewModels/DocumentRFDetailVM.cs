@@ -493,7 +493,11 @@ public partial class DocumentRFDetailVM : ObservableValidator
 
         DocumentModel.DocumentLines.Remove(SelectedLine);
 
-        if (DocumentModel.DocumentLines.Count == 0) return;
+        if (DocumentModel.DocumentLines.Count == 0)
+        {
+            SelectedLine = null;
+            return;
+        }
         
         var newIndex = int.Min(index, DocumentModel.DocumentLines.Count - 1);
         SelectedLine = DocumentModel.DocumentLines[newIndex];
