@@ -485,9 +485,10 @@ namespace Backoffice.UI.ViewModels
 
             DocumentModel.DocumentLines.Remove(SelectedLine);
 
-            // With no lines left, nothing is selected afresh.
+            // With no lines left, the selection is cleared.
             if (DocumentModel.DocumentLines.Count == 0)
             {
+                SelectedLine = null;
                 return;
             }
 

@@ -627,6 +627,7 @@ namespace Backoffice.UI.ViewModels
             DocumentModel.DocumentLines.Remove(SelectedLine);
             if (DocumentModel.DocumentLines.Count == 0)
             {
+                SelectedLine = null;
                 return;
             }
             if (originDocumentId != null)
@@ -661,6 +662,7 @@ namespace Backoffice.UI.ViewModels
             }
             if (DocumentModel.DocumentLines.Count == 0)
             {
+                SelectedLine = null;
                 return;
             }
             int lineIndex = int.Min(selectedLineIndex, DocumentModel.DocumentLines.Count - 1);
