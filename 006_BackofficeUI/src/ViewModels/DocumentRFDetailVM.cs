@@ -195,13 +195,13 @@ public partial class DocumentRFDetailVM : ObservableValidator
     {
         await UIThreadHelper.RunOnUIThreadAsync(async () =>
         {
-            foreach (var line in DocumentModel.DocumentLines)
+            foreach (var line in DocumentModel.DocumentLines.ToList())
             {
                 if (line.Product != null)
                 {
                     // Each line's product is replaced with a fresh copy, and lines without a
                     // product are skipped.
-                    line.Product = await _productService.FindByIdAsync(line.Product.Id!.Value);
+                    line.Product = await _productService.FindByIdAsync(line.Product.Id!.Value, ["UOM", "ProductType"]);
                 }
             }
         });
