@@ -227,12 +227,12 @@ namespace Backoffice.UI.ViewModels
         {
             await UIThreadHelper.RunOnUIThreadAsync(async () =>
             {
-                foreach (DocumentLineModel documentLine in DocumentModel.DocumentLines)
+                foreach (DocumentLineModel documentLine in DocumentModel.DocumentLines.ToList())
                 {
                     if (documentLine.Product == null)
                         continue;
 
-                    documentLine.Product = await _productService.FindByIdAsync(documentLine.Product.Id!.Value, null);
+                    documentLine.Product = await _productService.FindByIdAsync(documentLine.Product.Id!.Value, new string[] { nameof(Product.UOM), nameof(Product.ProductType) });
                 }
             });
         }
