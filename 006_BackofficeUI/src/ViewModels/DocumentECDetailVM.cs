@@ -54,10 +54,10 @@ namespace Backoffice.UI.ViewModels
         public partial ObservableCollection<DocumentStatus> DocumentStatuses { get; set; } = new();
 
         [ObservableProperty]
-        public partial List<UOM> Uoms { get; set; } = new();
+        public partial ObservableCollection<UOM> Uoms { get; set; } = new();
 
         [ObservableProperty]
-        public partial List<Series> Series { get; set; } = new();
+        public partial ObservableCollection<Series> Series { get; set; } = new();
 
         [ObservableProperty]
         [NotifyCanExecuteChangedFor(nameof(RemoveLineCommand))]
