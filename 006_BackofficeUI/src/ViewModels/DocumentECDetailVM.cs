@@ -304,6 +304,7 @@ namespace Backoffice.UI.ViewModels
             IsClosed = false;
             RefreshDocumentTitleColor();
             DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
+            HasChanges = false;
         }
 
 
@@ -329,6 +330,8 @@ namespace Backoffice.UI.ViewModels
 
             IsClosed = false;
             DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
+            // The copy is not stored yet, so it can be saved without a further edit.
+            HasChanges = true;
         }
 
 
@@ -380,6 +383,7 @@ namespace Backoffice.UI.ViewModels
             // Subscribing after the model is built keeps the initial assignments from setting
             // `HasChanges`.
             DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
+            HasChanges = false;
         }
 
         /// <summary>
