@@ -317,7 +317,9 @@ namespace Backoffice.UI.ViewModels
 
             foreach (DocumentLine documentLine in document.DocumentLines ?? [])
             {
-                // Allocations belong to the source document's lines, so the copy starts with none.
+                // Lines and allocations belong to the source document, so the copy's lines are
+                // saved as new ones and start with no allocations.
+                documentLine.Id = null;
                 documentLine.DocumentLineAllocations = [];
             }
 

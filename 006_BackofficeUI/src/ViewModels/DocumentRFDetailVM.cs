@@ -280,10 +280,12 @@ public partial class DocumentRFDetailVM : ObservableValidator
     {
         Document document = DocumentModel.GetDocument();
         // With no Id, the copy is treated as new: the title shows "Criar" and Save reports a
-        // creation. Line allocations are cleared so the copy takes none from the source.
+        // creation. Line ids and allocations are cleared so the copy saves new lines and takes no
+        // allocations from the source.
         document.Id = null;
         foreach (DocumentLine dl in document.DocumentLines ?? [])
         {
+            dl.Id = null;
             dl.DocumentLineAllocations = [];
         }
         DocumentModel = new DocumentModel(document);
