@@ -54,10 +54,10 @@ namespace Backoffice.UI.ViewModels
         public partial ObservableCollection<DocumentStatus> DocumentStatuses { get; set; } = new();
 
         [ObservableProperty]
-        public partial List<UOM> Uoms { get; set; } = new();
+        public partial ObservableCollection<UOM> Uoms { get; set; } = new();
 
         [ObservableProperty]
-        public partial List<Series> Series { get; set; } = new();
+        public partial ObservableCollection<Series> Series { get; set; } = new();
 
         [ObservableProperty]
         [NotifyCanExecuteChangedFor(nameof(RemoveLineCommand))]
@@ -227,12 +227,12 @@ namespace Backoffice.UI.ViewModels
         {
             await UIThreadHelper.RunOnUIThreadAsync(async () =>
             {
-                foreach (DocumentLineModel documentLine in DocumentModel.DocumentLines)
+                foreach (DocumentLineModel documentLine in DocumentModel.DocumentLines.ToList())
                 {
                     if (documentLine.Product == null)
                         continue;
 
-                    documentLine.Product = await _productService.FindByIdAsync(documentLine.Product.Id!.Value, null);
+                    documentLine.Product = await _productService.FindByIdAsync(documentLine.Product.Id!.Value, new string[] { nameof(Product.UOM), nameof(Product.ProductType) });
                 }
             });
         }
@@ -304,6 +304,7 @@ namespace Backoffice.UI.ViewModels
             IsClosed = false;
             RefreshDocumentTitleColor();
             DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
+            HasChanges = false;
         }
 
 
@@ -316,7 +317,9 @@ namespace Backoffice.UI.ViewModels
 
             foreach (DocumentLine documentLine in document.DocumentLines ?? [])
             {
-                // Allocations belong to the source document's lines, so the copy starts with none.
+                // Lines and allocations belong to the source document, so the copy's lines are
+                // saved as new ones and start with no allocations.
+                documentLine.Id = null;
                 documentLine.DocumentLineAllocations = [];
             }
 
@@ -329,6 +332,8 @@ namespace Backoffice.UI.ViewModels
 
             IsClosed = false;
             DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
+            // The copy is not stored yet, so it can be saved without a further edit.
+            HasChanges = true;
         }
 
 
@@ -380,6 +385,7 @@ namespace Backoffice.UI.ViewModels
             // Subscribing after the model is built keeps the initial assignments from setting
             // `HasChanges`.
             DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
+            HasChanges = false;
         }
 
         /// <summary>
@@ -485,9 +491,10 @@ namespace Backoffice.UI.ViewModels
 
             DocumentModel.DocumentLines.Remove(SelectedLine);
 
-            // With no lines left, nothing is selected afresh.
+            // With no lines left, the selection is cleared.
             if (DocumentModel.DocumentLines.Count == 0)
             {
+                SelectedLine = null;
                 return;
             }
 

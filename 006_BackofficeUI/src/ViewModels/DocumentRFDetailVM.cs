@@ -46,10 +46,10 @@ public partial class DocumentRFDetailVM : ObservableValidator
     public List<Location> locations = [];
 
     [ObservableProperty]
-    public List<UOM> uoms = [];
+    public ObservableCollection<UOM> uoms = [];
 
     [ObservableProperty]
-    public List<Series> series = [];
+    public ObservableCollection<Series> series = [];
 
     private readonly IEntityEventStore _entityEventStore;
     private readonly SessionManager _sessionManager;
@@ -195,13 +195,13 @@ public partial class DocumentRFDetailVM : ObservableValidator
     {
         await UIThreadHelper.RunOnUIThreadAsync(async () =>
         {
-            foreach (var line in DocumentModel.DocumentLines)
+            foreach (var line in DocumentModel.DocumentLines.ToList())
             {
                 if (line.Product != null)
                 {
                     // Each line's product is replaced with a fresh copy, and lines without a
                     // product are skipped.
-                    line.Product = await _productService.FindByIdAsync(line.Product.Id!.Value);
+                    line.Product = await _productService.FindByIdAsync(line.Product.Id!.Value, ["UOM", "ProductType"]);
                 }
             }
         });
@@ -273,16 +273,19 @@ public partial class DocumentRFDetailVM : ObservableValidator
         // The handler is attached only after the model is filled, so the initial values do not set
         // HasChanges.
         DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
+        HasChanges = false;
     }
     
     private void DuplicateDocument()
     {
         Document document = DocumentModel.GetDocument();
         // With no Id, the copy is treated as new: the title shows "Criar" and Save reports a
-        // creation. Line allocations are cleared so the copy takes none from the source.
+        // creation. Line ids and allocations are cleared so the copy saves new lines and takes no
+        // allocations from the source.
         document.Id = null;
         foreach (DocumentLine dl in document.DocumentLines ?? [])
         {
+            dl.Id = null;
             dl.DocumentLineAllocations = [];
         }
         DocumentModel = new DocumentModel(document);
@@ -293,6 +296,8 @@ public partial class DocumentRFDetailVM : ObservableValidator
         
         IsClosed = false;
         DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
+        // The copy is not stored yet, so it can be saved without a further edit.
+        HasChanges = true;
     }
 
     public async Task LoadDocumentAsync(Guid documentId)
@@ -338,6 +343,7 @@ public partial class DocumentRFDetailVM : ObservableValidator
         // Attached last for the same reason: the status and series assignments above must not mark
         // the document as changed.
         DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
+        HasChanges = false;
     }
 
     #endregion
@@ -489,7 +495,11 @@ public partial class DocumentRFDetailVM : ObservableValidator
 
         DocumentModel.DocumentLines.Remove(SelectedLine);
 
-        if (DocumentModel.DocumentLines.Count == 0) return;
+        if (DocumentModel.DocumentLines.Count == 0)
+        {
+            SelectedLine = null;
+            return;
+        }
         
         var newIndex = int.Min(index, DocumentModel.DocumentLines.Count - 1);
         SelectedLine = DocumentModel.DocumentLines[newIndex];

@@ -100,13 +100,13 @@ namespace Backoffice.UI.ViewModels
         private ObservableCollection<DocumentStatus> documentStatuses = new ObservableCollection<DocumentStatus>();
 
         [ObservableProperty]
-        public List<Location> locations = new List<Location>();
+        public ObservableCollection<Location> locations = new ObservableCollection<Location>();
 
         [ObservableProperty]
-        public List<UOM> uoms = new List<UOM>();
+        public ObservableCollection<UOM> uoms = new ObservableCollection<UOM>();
 
         [ObservableProperty]
-        public List<Series> series = new List<Series>();
+        public ObservableCollection<Series> series = new ObservableCollection<Series>();
 
         [ObservableProperty]
         private string sourceDocumentString = string.Empty;
@@ -210,11 +210,11 @@ namespace Backoffice.UI.ViewModels
         {
             await UIThreadHelper.RunOnUIThreadAsync(async () =>
             {
-                foreach (var documentLine in DocumentModel.DocumentLines)
+                foreach (var documentLine in DocumentModel.DocumentLines.ToList())
                 {
                     if (documentLine.Product != null)
                     {
-                        documentLine.Product = await _productService.FindByIdAsync(documentLine.Product.Id!.Value);
+                        documentLine.Product = await _productService.FindByIdAsync(documentLine.Product.Id!.Value, ["UOM", "ProductType", "StockTrackingType"]);
                     }
                 }
             });
@@ -297,6 +297,8 @@ namespace Backoffice.UI.ViewModels
                 DocumentStatus = GetInitialDocumentStatus(),
                 Series = Series.FirstOrDefault(s => s.Id == _terminalSeries.Id)
             };
+            HandlingUnits.Clear();
+            SourceDocuments.Clear();
             IsClosed = false;
             DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
             RefreshVisibilities();
@@ -308,6 +310,7 @@ namespace Backoffice.UI.ViewModels
             document.Id = null;
             foreach (var documentLine in document.DocumentLines ?? new List<DocumentLine>())
             {
+                documentLine.Id = null;
                 documentLine.DocumentLineAllocations = new List<DocumentLineAllocation>();
             }
             DocumentModel = new DocumentModel(document);
@@ -624,6 +627,7 @@ namespace Backoffice.UI.ViewModels
             DocumentModel.DocumentLines.Remove(SelectedLine);
             if (DocumentModel.DocumentLines.Count == 0)
             {
+                SelectedLine = null;
                 return;
             }
             if (originDocumentId != null)
@@ -658,6 +662,7 @@ namespace Backoffice.UI.ViewModels
             }
             if (DocumentModel.DocumentLines.Count == 0)
             {
+                SelectedLine = null;
                 return;
             }
             int lineIndex = int.Min(selectedLineIndex, DocumentModel.DocumentLines.Count - 1);
