@@ -25,7 +25,7 @@ public class InventoryService : IInventoryService
     public async Task<List<StockLevel>> GetStockLevelsAsync(InventoryFilter filter)
     {
         var moves = await GetMovesAsync(filter.ProductId);
-        var levels = new Dictionary<(Guid?, Guid?, Guid?, Guid?, Guid?), StockLevel>();
+        var levels = new Dictionary<(Guid? ProductId, Guid? LocationId, Guid? LotId, Guid? HandlingUnitId, Guid? UOMId), StockLevel>();
 
         void Add(DocumentLineAllocation a, Location? location, Guid? locationId, HandlingUnit? handlingUnit, Guid? handlingUnitId,
             double quantity, double outgoing)
@@ -58,8 +58,8 @@ public class InventoryService : IInventoryService
 
         return levels
             .Where(l => Math.Abs(l.Value.Quantity) > 1e-9
-                && (filter.LocationId == null || l.Key.Item2 == filter.LocationId)
-                && (filter.HandlingUnitId == null || l.Key.Item4 == filter.HandlingUnitId))
+                && (filter.LocationId == null || l.Key.LocationId == filter.LocationId)
+                && (filter.HandlingUnitId == null || l.Key.HandlingUnitId == filter.HandlingUnitId))
             .Select(l => l.Value)
             .ToList();
     }
