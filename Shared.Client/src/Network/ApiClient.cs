@@ -55,7 +55,7 @@ public class ApiClient : IApiClient
         public static IApiHub Create(HubConnection connection)
         {
             var proxy = DispatchProxy.Create<IApiHub, HubProxy>();
-            ((HubProxy)(object)proxy)._connection = connection;
+            ((HubProxy)proxy)._connection = connection;
             return proxy;
         }
 
