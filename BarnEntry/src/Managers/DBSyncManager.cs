@@ -242,8 +242,8 @@ public class DBSyncManager
 	/// </summary>
 	public async Task SyncCompany()
 	{
-		var companies = await _apiHub.Company_GetAsync();
-		await _companyRepository.SyncManyAsync(new() { companies! });
+		var company = await _apiHub.Company_GetAsync();
+		await _companyRepository.SyncManyAsync(new() { company! });
 	}
 
 	/// <summary>
