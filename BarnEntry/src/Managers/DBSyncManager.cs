@@ -793,8 +793,7 @@ public class DBSyncManager
 			await _apiHub.Lot_SyncManyAsync(lots);
 		}
 
-		var result = await _apiHub.Document_SyncManyAsync(documents);
-		return result;
+		return await _apiHub.Document_SyncManyAsync(documents);
 	}
 
 	/// <summary>
@@ -806,9 +805,7 @@ public class DBSyncManager
 		string[] includes = ["DocumentLines", "DocumentLines.DocumentLineAllocations"];
 
 		var doc = await _documentRepository.FindByIdAsync(documentId, includes);
-		var result = await _apiHub.Document_SyncManyAsync(new() { doc! });
-
-		return result;
+		return await _apiHub.Document_SyncManyAsync(new() { doc! });
 	}
 
 	/// <summary>
