@@ -65,8 +65,8 @@ namespace BarnEntry.Infrastructure
                 // install, for example when launched from build output. The second constructor
                 // argument is derived from that null check, so installed and non-installed runs
                 // report differently.
-                var updateManager = VelopackLocator.CreateDefaultForPlatform();
-                var currentVersion = updateManager.CurrentlyInstalledVersion;
+                var locator = VelopackLocator.CreateDefaultForPlatform();
+                var currentVersion = locator.CurrentlyInstalledVersion;
 
                 return new AppHelperService(ApplicationType.Client, currentVersion != null, currentVersion);
             });
