@@ -242,8 +242,8 @@ public class DBSyncManager
 	/// </summary>
 	public async Task SyncCompany()
 	{
-		var companies = await _apiHub.Company_GetAsync();
-		await _companyRepository.SyncManyAsync(new() { companies! });
+		var company = await _apiHub.Company_GetAsync();
+		await _companyRepository.SyncManyAsync(new() { company! });
 	}
 
 	/// <summary>
@@ -793,8 +793,7 @@ public class DBSyncManager
 			await _apiHub.Lot_SyncManyAsync(lots);
 		}
 
-		var result = await _apiHub.Document_SyncManyAsync(documents);
-		return result;
+		return await _apiHub.Document_SyncManyAsync(documents);
 	}
 
 	/// <summary>
@@ -806,9 +805,7 @@ public class DBSyncManager
 		string[] includes = ["DocumentLines", "DocumentLines.DocumentLineAllocations"];
 
 		var doc = await _documentRepository.FindByIdAsync(documentId, includes);
-		var result = await _apiHub.Document_SyncManyAsync(new() { doc! });
-
-		return result;
+		return await _apiHub.Document_SyncManyAsync(new() { doc! });
 	}
 
 	/// <summary>
