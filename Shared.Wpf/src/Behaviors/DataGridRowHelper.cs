@@ -46,9 +46,9 @@ public static class DataGridRowHelper
 
     private static void UpdateRowDataContext(DataGridRow row)
     {
-        if ( row.DataContext is TreeGridElement x )
+        if ( row.DataContext is TreeGridElement element )
         {
-            row.DataContext = x.DataItem;
+            row.DataContext = element.DataItem;
         }
     }
 }
