@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using System.IO;
 
 using SkiaSharp;
 using Svg.Skia;
@@ -93,7 +92,7 @@ public partial class ImageViewer : UserControl
 
     private void OnPaintSurface(object? sender, SKPaintSurfaceEventArgs e)
     {
-        if (sender == null || sender is not SKElement skElement)
+        if (sender is not SKElement)
         {
             return;
         }
@@ -152,11 +151,8 @@ public partial class ImageViewer : UserControl
             IsAntialias = true
         };
 
-        var availableWidth = e.Info.Width;
-        var availableHeight = e.Info.Height;
-
-        var canvasWidth = availableWidth;
-        var canvasHeight = availableHeight;
+        var canvasWidth = e.Info.Width;
+        var canvasHeight = e.Info.Height;
         var scaleX = canvasWidth / svg.Picture.CullRect.Width;
         var scaleY = canvasHeight / svg.Picture.CullRect.Height;
         var scale = Math.Min(scaleX, scaleY);
