@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-
-
 namespace Shared.Wpf.Behaviors;
 
 public static class TabControlHelper
