@@ -10,8 +10,5 @@ namespace Migrations.Sqlite.Data.Migrations
     /// <inheritdoc />
     public partial class AddOperationTypeToDocumentType : Migration
     {
-        public AddOperationTypeToDocumentType()
-        {
-        }
     }
 }

@@ -9,8 +9,5 @@ namespace Migrations.Sqlite.Data.Migrations
     [Migration("20250416094400_AddSuppliesEggsToSupplier")]
     public partial class AddSuppliesEggsToSupplier : Migration
     {
-        public AddSuppliesEggsToSupplier()
-        {
-        }
     }
 }

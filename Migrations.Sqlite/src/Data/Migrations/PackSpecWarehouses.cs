@@ -6,8 +6,5 @@ namespace Migrations.Sqlite.Data.Migrations
 {
     public partial class PackSpecWarehouses : Migration
     {
-        public PackSpecWarehouses()
-        {
-        }
     }
 }
