@@ -2,7 +2,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Shared.Data.DbContexts;
 using Microsoft.EntityFrameworkCore;
-using Migrations.Sqlite.Data.Migrations;
 
 #nullable disable
 
