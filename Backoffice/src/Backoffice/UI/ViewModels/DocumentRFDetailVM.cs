@@ -222,7 +222,7 @@ public partial class DocumentRFDetailVM : ObservableValidator
     {
         await UIThreadHelper.RunOnUIThreadAsync(async () =>
         {
-            var uoms = await _seriesService.GetAllAsync();
+            var allSeries = await _seriesService.GetAllAsync();
             var selectedSeriesId = DocumentModel.Series?.Id;
             // The selection is cleared before the list is emptied, then restored by Id from the
             // new list. If that Id is no longer present, Series stays null.
@@ -230,8 +230,8 @@ public partial class DocumentRFDetailVM : ObservableValidator
             
             Series.Clear();
             
-            foreach (var uom in uoms) 
-                Series.Add(uom);
+            foreach (var s in allSeries) 
+                Series.Add(s);
 
             if (selectedSeriesId != null)
             {
