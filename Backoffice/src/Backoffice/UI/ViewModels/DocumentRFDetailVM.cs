@@ -336,9 +336,9 @@ public partial class DocumentRFDetailVM : ObservableValidator
         DocumentModel.Series = Series.FirstOrDefault(s => s.Id == DocumentModel.SeriesId);
 
         // Determine if document is still editable.
-        var documentStatusMappping = _documentTypeDocumentStatusMappings.First(m => m.DocumentTypeId == _rfDocumentType?.Id && m.DocumentStatusId == DocumentModel.DocumentStatusId);
+        var documentStatusMapping = _documentTypeDocumentStatusMappings.First(m => m.DocumentTypeId == _rfDocumentType?.Id && m.DocumentStatusId == DocumentModel.DocumentStatusId);
         // A final status makes the document closed.
-        IsClosed = documentStatusMappping.IsFinal;
+        IsClosed = documentStatusMapping.IsFinal;
         
         // Attached last for the same reason: the status and series assignments above must not mark
         // the document as changed.
