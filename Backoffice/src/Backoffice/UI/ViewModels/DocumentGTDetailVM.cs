@@ -198,9 +198,9 @@ public partial class DocumentGTDetailVM : ObservableObject
     {
         await UIThreadHelper.RunOnUIThreadAsync(async () =>
         {
-            var docuemntStatuses = await _documentTypeDocumentStatusMappingService.GetByDocumentTypeIdAsync(_gtDocumentType.Id!.Value, ["DocumentStatus"]);
+            var mappings = await _documentTypeDocumentStatusMappingService.GetByDocumentTypeIdAsync(_gtDocumentType.Id!.Value, ["DocumentStatus"]);
 
-            var sortedStatuses = docuemntStatuses.OrderBy(dsm => dsm.SortOrder)
+            var sortedStatuses = mappings.OrderBy(dsm => dsm.SortOrder)
                 .Where(dsm => dsm.DocumentStatus != null && dsm.CanBeSelected)
                 .Select(dsm => dsm.DocumentStatus)
                 .ToList();
@@ -512,8 +512,8 @@ public partial class DocumentGTDetailVM : ObservableObject
 
 
 
-        var finalDocumentStatusMapping = _documentTypeDocumentStatusMappings.First(m => m.DocumentTypeId == _gtDocumentType?.Id && m.DocumentStatusId == DocumentModel.DocumentStatusId);
-        IsClosed = finalDocumentStatusMapping.IsFinal;
+        var documentStatusMapping = _documentTypeDocumentStatusMappings.First(m => m.DocumentTypeId == _gtDocumentType?.Id && m.DocumentStatusId == DocumentModel.DocumentStatusId);
+        IsClosed = documentStatusMapping.IsFinal;
 
         DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
     }
@@ -584,11 +584,11 @@ public partial class DocumentGTDetailVM : ObservableObject
             return;
         if (SelectedLine.Quantity == 0 || SelectedLine.DocumentLineAllocations.Count != 1)
             return;
-        var line = SelectedLine.DocumentLineAllocations[0];
-        if (line.Quantity > 0)
+        var allocation = SelectedLine.DocumentLineAllocations[0];
+        if (allocation.Quantity > 0)
             return;
 
-        line.Quantity = SelectedLine.Quantity;
+        allocation.Quantity = SelectedLine.Quantity;
     }
 
     [RelayCommand]
