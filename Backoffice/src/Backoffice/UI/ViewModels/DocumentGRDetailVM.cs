@@ -208,13 +208,13 @@ namespace Backoffice.UI.ViewModels
             await UIThreadHelper.RunOnUIThreadAsync(async () =>
             {
                 string[] documentStatusIncludes = [nameof(DocumentStatus)];
-                var externalDocumentStatuses = (await _documentTypeDocumentStatusMappingService.GetByDocumentTypeIdAsync(_grDocumentType.Id.Value, documentStatusIncludes))
+                var selectableDocumentStatuses = (await _documentTypeDocumentStatusMappingService.GetByDocumentTypeIdAsync(_grDocumentType.Id.Value, documentStatusIncludes))
                 .OrderBy(dsm => dsm.SortOrder)
                 .Where(dsm => dsm.DocumentStatus != null && dsm.CanBeSelected)
                 .Select(dsm => dsm.DocumentStatus)
                 .ToList();
                 DocumentStatuses.Clear();
-                foreach (var documentStatus in externalDocumentStatuses)
+                foreach (var documentStatus in selectableDocumentStatuses)
                 {
                     DocumentStatuses.Add(documentStatus);
                 }
