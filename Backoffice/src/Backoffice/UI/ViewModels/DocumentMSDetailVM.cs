@@ -187,8 +187,8 @@ public partial class DocumentMSDetailVM : ObservableObject
 	public void PackLines()
 	{
 		// get all allocations without pallets
-		var allocationsWithoutPavillion = this.DocumentModel.DocumentLines.SelectMany(dl => dl.DocumentLineAllocations).Where(dla => dla.DestinationHandlingUnit == null).ToList();
-		if (allocationsWithoutPavillion.Count() == 0)
+		var allocationsWithoutPallet = this.DocumentModel.DocumentLines.SelectMany(dl => dl.DocumentLineAllocations).Where(dla => dla.DestinationHandlingUnit == null).ToList();
+		if (allocationsWithoutPallet.Count() == 0)
 		{
 			this._messageDialogManager.Show("Não existem items para paletizar", "Erro Validação", MessageDialogButton.OK, MessageDialogIcon.Error);
 			return;
@@ -200,7 +200,7 @@ public partial class DocumentMSDetailVM : ObservableObject
 			HandlingUnitTypeId = this._palletHandlingUnitType.Id, Counter = counter, LabelCode = $"PAL{counter:D4}"
 		};
 		this.HandlingUnits.Add(newHandlingUnit);
-		foreach (var allocation in allocationsWithoutPavillion)
+		foreach (var allocation in allocationsWithoutPallet)
 			allocation.DestinationHandlingUnit = newHandlingUnit;
 	}
 	public bool CanPackLines()
@@ -597,12 +597,12 @@ public partial class DocumentMSDetailVM : ObservableObject
 	{
 		await UIThreadHelper.RunOnUIThreadAsync(async () =>
 		{
-			var origins2 = await this._locationService.GetAllAsync(new LocationFilter() {HasStock = true, ParentId = this._terminalBuilding.Id.Value});
+			var origins = await this._locationService.GetAllAsync(new LocationFilter() {HasStock = true, ParentId = this._terminalBuilding.Id.Value});
 			var selectedOriginLocationId = (Guid?)null;
 			if(this.DocumentModel.OriginLocation != null)
 				selectedOriginLocationId = this.DocumentModel.OriginLocation.Id;
 			this.OriginLocations.Clear();
-			foreach(var origin in origins2)
+			foreach(var origin in origins)
 			{
 				this.OriginLocations.Add(origin);
 			}
@@ -754,8 +754,8 @@ public partial class DocumentMSDetailVM : ObservableObject
 		foreach (var hu in handlingUnits)
 			this.HandlingUnits.Add(hu);
 
-		var m = this._documentTypeDocumentStatusMappings.First(m => m.DocumentStatusId == this.DocumentModel.DocumentStatusId && m.DocumentTypeId == this._msDocumentType?.Id);
-		this.IsClosed = m.IsFinal;
+		var documentStatusMapping = this._documentTypeDocumentStatusMappings.First(m => m.DocumentStatusId == this.DocumentModel.DocumentStatusId && m.DocumentTypeId == this._msDocumentType?.Id);
+		this.IsClosed = documentStatusMapping.IsFinal;
 		this.DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
 		
 		this.RefreshVisibilities();
