@@ -476,11 +476,11 @@ namespace Backoffice.UI.ViewModels
             }
             var selectedDocumentLines = selectedDocument.DocumentLines.Where(dl => documentLineIds.Contains(dl.Id));
 
-            DocumentLineModel? documentLineDocument = DocumentModel.DocumentLines
+            DocumentLineModel? sectionDocumentLine = DocumentModel.DocumentLines
                                                         .FirstOrDefault(l => l.OriginDocumentId == selectedDocument.Id
                                                                              && l.LineType == "section");
             int index = DocumentModel.DocumentLines.Count;
-            if (documentLineDocument == null)
+            if (sectionDocumentLine == null)
             {
                 DocumentModel.DocumentLines.Add(new DocumentLineModel
                 {
@@ -689,10 +689,10 @@ namespace Backoffice.UI.ViewModels
 
         protected bool Validate(Document document)
         {
-            var v = _documentValidator.Validate(document);
-            if (!v.IsValid)
+            var validationResult = _documentValidator.Validate(document);
+            if (!validationResult.IsValid)
             {
-                _messageDialogManager.Show(v.Reason,
+                _messageDialogManager.Show(validationResult.Reason,
                                          "Erro Validação", MessageDialogButton.Ok, MessageDialogIcon.Warning);
 
                 return false;
