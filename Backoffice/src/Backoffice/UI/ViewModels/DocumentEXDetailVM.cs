@@ -166,8 +166,8 @@ public partial class DocumentEXDetailVM : ObservableObject
     {
         try
         {
-            var docType = await _documentTypeService.GetAllAsync();
-            this._exDocumentType = docType.First(t => t.Code == "EX")!;
+            var documentTypes = await _documentTypeService.GetAllAsync();
+            this._exDocumentType = documentTypes.First(t => t.Code == "EX")!;
 
             var handlingUnitTypes = await _handlingUnitTypeService.GetAllAsync();
             this._palletHandlingUnitType = handlingUnitTypes.First(hut => hut.Code == HandlingUnitType.Pallet)!;
