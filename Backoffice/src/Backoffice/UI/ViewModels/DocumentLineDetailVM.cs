@@ -173,9 +173,9 @@ public partial class DocumentLineDetailVM : ObservableObject
             return true;
         }
 
-        var stockLevelDialogVm = new StockLevelSearchWindow(new InventoryFilter { LocationId = _originLocation!.Id!.Value, ProductId = DocumentLine.ProductId!.Value });
-        bool? dialogResult = stockLevelDialogVm.ShowDialog();
-        var stockLevel = stockLevelDialogVm.Result;
+        var stockLevelSearchWindow = new StockLevelSearchWindow(new InventoryFilter { LocationId = _originLocation!.Id!.Value, ProductId = DocumentLine.ProductId!.Value });
+        bool? dialogResult = stockLevelSearchWindow.ShowDialog();
+        var stockLevel = stockLevelSearchWindow.Result;
 
         if (dialogResult is not true || stockLevel == null)
         {
@@ -191,14 +191,14 @@ public partial class DocumentLineDetailVM : ObservableObject
         //Adiciona o stock a sair a lista para poder ser escolhido como Destination
         if (_movesPackages && stockLevel.HandlingUnit != null)
         {
-            var count = await _inventoryService.GetStockLevelsAsync(new InventoryFilter { HandlingUnitId = stockLevel.HandlingUnit.Id });
-            if (count.Count == 1)
+            var stockLevels = await _inventoryService.GetStockLevelsAsync(new InventoryFilter { HandlingUnitId = stockLevel.HandlingUnit.Id });
+            if (stockLevels.Count == 1)
             {
                 HandlingUnits.Add(stockLevel.HandlingUnit);
 
                 SelectedDocumentLineAllocation.DestinationHandlingUnit = stockLevel.HandlingUnit;
                 SelectedDocumentLineAllocation.DestinationHandlingUnitId = stockLevel.HandlingUnit.Id;
-                SelectedDocumentLineAllocation.Quantity = count[0].Quantity;
+                SelectedDocumentLineAllocation.Quantity = stockLevels[0].Quantity;
             }
         }
 
