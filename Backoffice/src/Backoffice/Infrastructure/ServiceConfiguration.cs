@@ -151,9 +151,9 @@ namespace Backoffice.Infrastructure
 
             services.AddTransient<Func<ReprintDocumentViewModel, IReprintDocumentDialog>>(provider =>
             {
-                return (consultDocumentViewModel) =>
+                return (reprintDocumentViewModel) =>
                 {
-                   return new ReprintDocumentDialog(consultDocumentViewModel);
+                   return new ReprintDocumentDialog(reprintDocumentViewModel);
                 };
             });
 
