@@ -214,11 +214,9 @@ namespace Backoffice.UI.ViewModels
             {
                 // Requires the session to have a terminal, and that terminal to have a series.
                 // Otherwise `.Value` throws.
-                Terminal terminal = await _terminalService.FindByIdAsync(_sessionManager.TerminalId!.Value, null);
-                _terminal = terminal;
+                _terminal = await _terminalService.FindByIdAsync(_sessionManager.TerminalId!.Value, null);
 
-                var terminalSeries = await _seriesService.FindByIdAsync(_terminal.SeriesId!.Value, null);
-                _terminalSeries = terminalSeries;
+                _terminalSeries = await _seriesService.FindByIdAsync(_terminal.SeriesId!.Value, null);
             });
         }
 

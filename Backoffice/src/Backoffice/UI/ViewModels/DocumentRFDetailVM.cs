@@ -182,12 +182,10 @@ public partial class DocumentRFDetailVM : ObservableValidator
         await UIThreadHelper.RunOnUIThreadAsync(async () =>
         {
             // It must be loaded in session before calling ViewModel.
-            var terminal = await _terminalService.FindByIdAsync(_sessionManager.TerminalId!.Value);
-            _terminal = terminal;
+            _terminal = await _terminalService.FindByIdAsync(_sessionManager.TerminalId!.Value);
     
             // Get series based on terminal.
-            var series = await _seriesService.FindByIdAsync(_terminal.SeriesId!.Value);
-            _terminalSeries = series;
+            _terminalSeries = await _seriesService.FindByIdAsync(_terminal.SeriesId!.Value);
         });
     }
 
