@@ -263,7 +263,7 @@ public partial class DocumentRFDetailVM : ObservableValidator
         {
             Date = DateTime.Today,
             DocumentType = _rfDocumentType!,
-            DocumentStatus = (GetInitialDocumentStatus())!,
+            DocumentStatus = GetInitialDocumentStatus(),
             Series = Series.FirstOrDefault(s => s.Id == _terminalSeries!.Id)
         };
 
@@ -290,7 +290,7 @@ public partial class DocumentRFDetailVM : ObservableValidator
         // Date and status are reset to today and the initial status. Series and lines are kept
         // from the source, and the handler is not yet attached.
         DocumentModel.Date = DateTime.Today;
-        DocumentModel.DocumentStatus = (GetInitialDocumentStatus())!;
+        DocumentModel.DocumentStatus = GetInitialDocumentStatus();
         
         IsClosed = false;
         DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
