@@ -182,12 +182,10 @@ public partial class DocumentRFDetailVM : ObservableValidator
         await UIThreadHelper.RunOnUIThreadAsync(async () =>
         {
             // It must be loaded in session before calling ViewModel.
-            var terminal = await _terminalService.FindByIdAsync(_sessionManager.TerminalId!.Value);
-            _terminal = terminal;
+            _terminal = await _terminalService.FindByIdAsync(_sessionManager.TerminalId!.Value);
     
             // Get series based on terminal.
-            var series = await _seriesService.FindByIdAsync(_terminal.SeriesId!.Value);
-            _terminalSeries = series;
+            _terminalSeries = await _seriesService.FindByIdAsync(_terminal.SeriesId!.Value);
         });
     }
 
@@ -222,7 +220,7 @@ public partial class DocumentRFDetailVM : ObservableValidator
     {
         await UIThreadHelper.RunOnUIThreadAsync(async () =>
         {
-            var uoms = await _seriesService.GetAllAsync();
+            var allSeries = await _seriesService.GetAllAsync();
             var selectedSeriesId = DocumentModel.Series?.Id;
             // The selection is cleared before the list is emptied, then restored by Id from the
             // new list. If that Id is no longer present, Series stays null.
@@ -230,8 +228,8 @@ public partial class DocumentRFDetailVM : ObservableValidator
             
             Series.Clear();
             
-            foreach (var uom in uoms) 
-                Series.Add(uom);
+            foreach (var s in allSeries) 
+                Series.Add(s);
 
             if (selectedSeriesId != null)
             {
@@ -265,7 +263,7 @@ public partial class DocumentRFDetailVM : ObservableValidator
         {
             Date = DateTime.Today,
             DocumentType = _rfDocumentType!,
-            DocumentStatus = (GetInitialDocumentStatus())!,
+            DocumentStatus = GetInitialDocumentStatus(),
             Series = Series.FirstOrDefault(s => s.Id == _terminalSeries!.Id)
         };
 
@@ -292,7 +290,7 @@ public partial class DocumentRFDetailVM : ObservableValidator
         // Date and status are reset to today and the initial status. Series and lines are kept
         // from the source, and the handler is not yet attached.
         DocumentModel.Date = DateTime.Today;
-        DocumentModel.DocumentStatus = (GetInitialDocumentStatus())!;
+        DocumentModel.DocumentStatus = GetInitialDocumentStatus();
         
         IsClosed = false;
         DocumentModel.PropertyChanged += DocumentModel_PropertyChanged;
@@ -336,9 +334,9 @@ public partial class DocumentRFDetailVM : ObservableValidator
         DocumentModel.Series = Series.FirstOrDefault(s => s.Id == DocumentModel.SeriesId);
 
         // Determine if document is still editable.
-        var documentStatusMappping = _documentTypeDocumentStatusMappings.First(m => m.DocumentTypeId == _rfDocumentType?.Id && m.DocumentStatusId == DocumentModel.DocumentStatusId);
+        var documentStatusMapping = _documentTypeDocumentStatusMappings.First(m => m.DocumentTypeId == _rfDocumentType?.Id && m.DocumentStatusId == DocumentModel.DocumentStatusId);
         // A final status makes the document closed.
-        IsClosed = documentStatusMappping.IsFinal;
+        IsClosed = documentStatusMapping.IsFinal;
         
         // Attached last for the same reason: the status and series assignments above must not mark
         // the document as changed.
