@@ -1,6 +1,6 @@
 namespace Telvorix.Models;
 
-// <summary>
+/// <summary>
 /// History supplies for machine
 /// </summary>
 public class SupplyHistory
@@ -8,10 +8,10 @@ public class SupplyHistory
 	/// <summary>Machine number</summary>
 	public required UInt64 MachineNumber { get; init; }
 
-	/// <summary	Creationtime	>	
+	/// <summary>Creation time</summary>
 	public required DateTime CreationDateTime { get; init; }
 
-	/// <summary	Version number	>
+	/// <summary>Version number</summary>
 	public required string Version { get; init; }
 
 	/// <summary>
