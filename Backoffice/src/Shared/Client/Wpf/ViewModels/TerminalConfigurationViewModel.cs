@@ -90,9 +90,7 @@ public partial class TerminalConfigurationViewModel : ObservableObject
     {
         await UIThreadHelper.RunOnUIThreadAsync(() =>
         {
-            var printers = new List<string>();
-
-            printers = _printingService.GetPrinters();
+            var printers = _printingService.GetPrinters();
 
             Printers.Clear();
             foreach (var option in printers)
@@ -105,9 +103,7 @@ public partial class TerminalConfigurationViewModel : ObservableObject
 
     protected async Task RefreshLabelReports()
     {
-        var labelReports = new List<ReportFile>();
-
-        labelReports = await _reportFileService.GetByTypeIdAsync(ReportType.PalletLabels);
+        var labelReports = await _reportFileService.GetByTypeIdAsync(ReportType.PalletLabels);
 
         await UIThreadHelper.RunOnUIThreadAsync(() =>
         {
@@ -122,9 +118,7 @@ public partial class TerminalConfigurationViewModel : ObservableObject
 
     protected async Task RefreshDocumentReports()
     {
-        var documentReports = new List<ReportFile>();
-
-        documentReports = await _reportFileService.GetByTypeIdAsync(ReportType.Documents);
+        var documentReports = await _reportFileService.GetByTypeIdAsync(ReportType.Documents);
 
         await UIThreadHelper.RunOnUIThreadAsync(() =>
         {
